@@ -1,12 +1,10 @@
 using System;
 
 
-using System.Management;
 
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-using Microsoft.Office.Interop.PowerPoint;
 
 /// <summary>
 /// This GUID is the standard COM IMessageFilter, so method order must not change.

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using LordeZo.Properties;
-using Microsoft.Win32;
+using ClientUtilities;
 
 namespace LordeZo
 {

@@ -10,7 +10,14 @@ namespace ClientUtilities
             INFO = 0,
             WARNING,
             ERROR,
-            NONE
+            NONE,
+            // Spellings used across the parts, joined to the three kinds above.
+            TYPE_ERROR = ERROR, Error = ERROR, ERR = ERROR, ERROR_LEVEL = ERROR, FAILED = ERROR, FATAL = ERROR,
+            TRACE_ERROR = ERROR, XMS_LOG_ERROR = ERROR,
+            TYPE_WARNING = WARNING, WARN = WARNING, Warning = WARNING,
+            TYPE_INFO = INFO, INFORMATION = INFO, Info = INFO, Infor = INFO, DEBUG = INFO, Debug = INFO, Trace = INFO,
+            Process = INFO, CASUAL = INFO, Change = INFO, FORCED_LOG = INFO, Force = INFO, IMPORTANT = INFO, Log = INFO,
+            Message = INFO, NORMAL = INFO, Normal = INFO, TEST = INFO, UI = INFO
         }
 
         public static string LogPath = "";

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Win32;
 
-namespace LordeZo
+namespace ClientUtilities
 {
     /// <summary>
     /// Thin wrappers over the .NET registry API that never throw: each method catches any
@@ -18,7 +18,9 @@ namespace LordeZo
         public enum Root
         {
             HKLM,   //HKEY_LOCAL_MACHINE
-            HKCU    //HKEY_CURRENT_USER
+            HKCU,   //HKEY_CURRENT_USER
+            HKEY_LOCAL_MACHINE = HKLM, LOCAL_MACHINE = HKLM, LocalMachine = HKLM,
+            HKEY_CURRENT_USER = HKCU, CURRENT_USER = HKCU, CurrentUser = HKCU
         };
 
         /// <summary>
@@ -100,6 +102,17 @@ namespace LordeZo
         }
 
         /// <summary>
+        /// ReadInt without recording a failure in GetError: for optional values that may be absent.
+        /// </summary>
+        public static int ReadIntQuiet(Root root, string path, string key)
+        {
+            string lastError = _errorMsg;
+            int value = ReadInt(root, path, key);
+            _errorMsg = lastError;
+            return value;
+        }
+
+        /// <summary>
         /// Returns null when the key or value is missing, and also when the value is not a string,
         /// because of the "as" cast.
         /// </summary>
@@ -146,6 +159,11 @@ namespace LordeZo
                 _errorMsg = e.Message;
                 return false;
             }
+        }
+
+        public static bool DeleteKey(Root root, string path, string value)
+        {
+            return DeleteValue(root, path, value);
         }
 
         /// <summary>

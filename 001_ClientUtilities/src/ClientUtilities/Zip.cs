@@ -7,9 +7,9 @@ namespace ClientUtilities
     public class Zip
     {
         /// <summary>
-        /// Extracts every entry of zipFilename under directory, overwriting files already there
-        /// and keeping each entry's time as the file's last write time (DomainFiles compares those
-        /// times with the server's). Returns false and logs when anything fails.
+        /// Extracts every entry of zipFilename under directory, overwriting files already there.
+        /// ExtractToFile gives each file its entry's time as last write time (DomainFiles compares
+        /// those times with the server's). Returns false and logs when anything fails.
         /// </summary>
         public bool ZipExtract(String zipFilename, String directory)
         {
@@ -27,7 +27,6 @@ namespace ClientUtilities
                         }
                         Directory.CreateDirectory(Path.GetDirectoryName(target));
                         entry.ExtractToFile(target, true);
-                        File.SetLastWriteTime(target, entry.LastWriteTime.DateTime);
                     }
                 }
                 return true;

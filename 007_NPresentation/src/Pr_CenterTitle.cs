@@ -20,7 +20,7 @@ namespace N_Presentation
 
         #region Constructors
         public Pr_CenterTitle()
-            : base(ObjectType.CENTER_TITLE)
+            : base(ObjectType.CENTERTITLE)
         {
             // Zeroed ID and geometry mark a centre title built without shape data.
             this.ID = 0;
@@ -30,7 +30,7 @@ namespace N_Presentation
         }
 
         public Pr_CenterTitle(int id, float top, float left, float width, float height)
-            : base(ObjectType.CENTER_TITLE, id, top, left, width, height)
+            : base(ObjectType.CENTERTITLE, id, top, left, width, height)
         {
             Text = new Pr_Text();
             this._designInfo = new N_Design.De_CenterTitle();

@@ -16,14 +16,14 @@ namespace N_Presentation
         /// </summary>
         public Pr_CopiedShape(int originalID, MsoShapeType originalType,
                             float left, float top, float width, float height)
-            : base(ObjectType.COPYED_SHAPE, originalID, top, left, width, height)
+            : base(ObjectType.COPIED, originalID, top, left, width, height)
         {
             this._originalType = originalType;
         }
 
         public Pr_CopiedShape(int originalID,
                         float left, float top, float width, float height)
-            : base(ObjectType.COPYED_SHAPE, originalID, top, left, width, height)
+            : base(ObjectType.COPIED, originalID, top, left, width, height)
         {
         }
     }

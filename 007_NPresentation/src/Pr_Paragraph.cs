@@ -52,7 +52,7 @@ namespace N_Presentation
             // The run list is kept as given, not copied.
             _pRuns = runs;
             _bulletLevel = 1;
-            _bulletType = BulletSignType.BULLET_SIGN_NONE;
+            _bulletType = BulletSignType.NONE;
         }
 
         public Pr_Paragraph(List<Pr_Run> runs, Microsoft.Office.Interop.PowerPoint.PpDirection textDirection)
@@ -63,7 +63,7 @@ namespace N_Presentation
                 Microsoft.Office.Core.MsoTextDirection.msoTextDirectionRightToLeft;
             _pRuns = runs;
             _bulletLevel = 1;
-            _bulletType = BulletSignType.BULLET_SIGN_NONE; ;
+            _bulletType = BulletSignType.NONE; ;
         }
  
         #endregion

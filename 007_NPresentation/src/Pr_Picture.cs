@@ -40,7 +40,7 @@ namespace N_Presentation
         /// <param name="top"></param>
         /// <param name="left"></param>
         public Pr_Picture(string filename, float top, float left)
-            : base(ObjectType.Picture, 0, top, left, 0, 0)
+            : base(ObjectType.PICTURE, 0, top, left, 0, 0)
         {
             _filename = filename;
         }
@@ -49,7 +49,7 @@ namespace N_Presentation
         /// Id 0 marks a picture that has no source shape in the presentation.
         /// </summary>
         public Pr_Picture(string filename, float top, float left, float width, float height)
-            : base(ObjectType.Picture, 0, top, left, width, height)
+            : base(ObjectType.PICTURE, 0, top, left, width, height)
         {
             _filename = filename;
         }
@@ -58,7 +58,7 @@ namespace N_Presentation
         /// A picture taken from an existing shape has no file yet, so _filename stays null.
         /// </summary>
         public Pr_Picture(int id, float top, float left, float width, float height)
-            : base(ObjectType.Picture, id, top, left, width, height)
+            : base(ObjectType.PICTURE, id, top, left, width, height)
         {
             _filename = null;
         }
@@ -67,7 +67,7 @@ namespace N_Presentation
         /// Same as the id constructor, but also records the special type of the picture.
         /// </summary>
         public Pr_Picture(int id, float top, float left, float width, float height, SpecialType specialType)
-            : base(ObjectType.Picture, id, top, left, width, height)
+            : base(ObjectType.PICTURE, id, top, left, width, height)
         {
             _filename = null;
             _specialType = specialType;

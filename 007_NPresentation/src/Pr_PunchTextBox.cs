@@ -8,7 +8,7 @@ namespace N_Presentation
         /// Same as a text box apart from its object type.
         /// </summary>
         public Pr_PunchTextBox(int id, float top, float left, float width, float height)
-            : base(ObjectType.PUNCH_TEXTBOX, id, top, left, width, height)
+            : base(ObjectType.PUNCH_TEXT_BOX, id, top, left, width, height)
         {
         }
     }

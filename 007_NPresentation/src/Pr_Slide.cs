@@ -105,7 +105,7 @@ namespace N_Presentation
             // collect all the textboxes
             foreach (Pr_SlideObject obj in _pObjects)
             {
-                if (obj._type == N_EngineGlobals.ObjectType.TEXTBOX)
+                if (obj._type == N_EngineGlobals.ObjectType.TEXT_BOX)
                 {
                     Pr_TextBox textbox = obj as Pr_TextBox;
                     CTextBox saTextBox = new CTextBox();
@@ -176,7 +176,7 @@ namespace N_Presentation
         /// <returns>true if it is a textbox</returns>
         private bool PredicateTextBox(Pr_SlideObject obj)
         {
-            if (obj._type == N_EngineGlobals.ObjectType.TEXTBOX)
+            if (obj._type == N_EngineGlobals.ObjectType.TEXT_BOX)
             {
                 return true;
             }
@@ -195,7 +195,7 @@ namespace N_Presentation
 
             foreach (Pr_SlideObject obj in _pObjects)
             {
-                if (obj._type == N_EngineGlobals.ObjectType.TEXTBOX)
+                if (obj._type == N_EngineGlobals.ObjectType.TEXT_BOX)
                 {
                     Pr_TextBox box = obj as Pr_TextBox;
                     // Centred text reports the shape's left edge instead of the box's left.
@@ -227,7 +227,7 @@ namespace N_Presentation
 
             foreach (Pr_SlideObject obj in _pObjects)
             {
-                if (obj._type == N_EngineGlobals.ObjectType.TEXTBOX)
+                if (obj._type == N_EngineGlobals.ObjectType.TEXT_BOX)
                 {
                     _Y.Add(obj.Top);
                 }
@@ -249,7 +249,7 @@ namespace N_Presentation
 
             foreach (Pr_SlideObject obj in _pObjects)
             {
-                if (obj._type == N_EngineGlobals.ObjectType.TEXTBOX)
+                if (obj._type == N_EngineGlobals.ObjectType.TEXT_BOX)
                 {
                     _width.Add(obj.Width);
                 }
@@ -271,7 +271,7 @@ namespace N_Presentation
 
             foreach (Pr_SlideObject obj in this._pObjects)
             {
-                if (obj._type == N_EngineGlobals.ObjectType.TEXTBOX)
+                if (obj._type == N_EngineGlobals.ObjectType.TEXT_BOX)
                 {
                     _height.Add(obj.Height);
                 }

@@ -24,7 +24,7 @@ namespace N_Presentation
         /// Smartart element that contains a layout engine indepedent information.
         /// </summary>
         public Pr_SmartArt(int id, float top, float left, float width, float height)
-            : base(ObjectType.SMARTART, id, top, left, width, height)
+            : base(ObjectType.SMART_ART, id, top, left, width, height)
         {
             _designInfo = new De_SmartArt();
             // Font parameters start from a blank run with neutral formatting.

@@ -15,7 +15,7 @@ namespace N_Presentation
         public Pr_Table(int originalID, float left, float top, float width, float height)
             : base(originalID, Office.MsoShapeType.msoTable, left, top, width, height)
         {
-            _type = ObjectType.Table;
+            _type = ObjectType.TABLE;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace N_Presentation
     public class Pr_NoteTextBox : Pr_TextBox
     {
         public Pr_NoteTextBox(int id, float top, float left, float width, float height)
-            : base(N_EngineGlobals.ObjectType.NoteTextBox, id, top, left, width, height)
+            : base(N_EngineGlobals.ObjectType.NOTE_TEXT_BOX, id, top, left, width, height)
         { }
     }
 
@@ -22,13 +22,13 @@ namespace N_Presentation
         public List<Pr_Paragraph> _pParagraphs;
 
         public Pr_Text()
-            : base(N_EngineGlobals.ObjectType.Text)
+            : base(N_EngineGlobals.ObjectType.TEXT)
         {
             _pParagraphs = new List<Pr_Paragraph>();
         }
 
         public Pr_Text(List<Pr_Paragraph> paragraphs)
-            : base(N_EngineGlobals.ObjectType.Text)
+            : base(N_EngineGlobals.ObjectType.TEXT)
         {
             _pParagraphs = paragraphs;
         }
@@ -207,7 +207,7 @@ namespace N_Presentation
         {
             foreach (Pr_Paragraph p in _pParagraphs)
             {
-                if (p._bulletType != N_EngineGlobals.BulletSignType.None)
+                if (p._bulletType != N_EngineGlobals.BulletSignType.NONE)
                     return true;
             }
             return false;
@@ -222,7 +222,7 @@ namespace N_Presentation
         {
             foreach (Pr_Paragraph p in _pParagraphs)
             {
-                if (p._bulletLevel == level && p._bulletType == N_EngineGlobals.BulletSignType.None)
+                if (p._bulletLevel == level && p._bulletType == N_EngineGlobals.BulletSignType.NONE)
                     return false;
             }
             return true;
@@ -235,7 +235,7 @@ namespace N_Presentation
         {
             foreach (Pr_Paragraph p in _pParagraphs)
             {
-                p._bulletType = N_EngineGlobals.BulletSignType.None;
+                p._bulletType = N_EngineGlobals.BulletSignType.NONE;
             }
         }
 

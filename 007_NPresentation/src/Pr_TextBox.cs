@@ -28,7 +28,7 @@ namespace N_Presentation
         #region Constructors
 
         public Pr_TextBox(int id, float top, float left, float width, float height)
-            : base(ObjectType.TEXTBOX, id, top, left, width, height)
+            : base(ObjectType.TEXT_BOX, id, top, left, width, height)
         {
             this._text = new Pr_Text();
             this._foreColor = 0;

@@ -359,7 +359,7 @@ namespace N_SmartArtLib
             XElement textLine = textLines.First();
 
             // pPr is created only when there is something to put in it: rtl or numbering.
-            if (direction == Microsoft.Office.Core.MsoTextDirection.msoTextDirectionRightToLeft || signType == BulletSignType.Numbers)
+            if (direction == Microsoft.Office.Core.MsoTextDirection.msoTextDirectionRightToLeft || signType == BulletSignType.NUMBERED)
             {
                XElement pPr = textLine.Element(_a + "pPr");
                if (direction == Microsoft.Office.Core.MsoTextDirection.msoTextDirectionRightToLeft)
@@ -378,7 +378,7 @@ namespace N_SmartArtLib
                   pPr = new XElement(_a + "pPr");
                   textLine.AddFirst(pPr);
                }
-               if (signType == BulletSignType.Numbers)
+               if (signType == BulletSignType.NUMBERED)
                {
                   XAttribute type = new XAttribute("type", "arabicPeriod");
                   // Written as startAt in buAutoNum with type arabicPeriod.
@@ -424,7 +424,7 @@ namespace N_SmartArtLib
          replaceNodeText(son.Element(_dgm + "t").Element(_a + "p"), prRuns, formatChanges);
 
          son.Attribute("modelId").Value = Convert.ToString(newId);
-         if (direction == Microsoft.Office.Core.MsoTextDirection.msoTextDirectionRightToLeft || signType == BulletSignType.Numbers)
+         if (direction == Microsoft.Office.Core.MsoTextDirection.msoTextDirectionRightToLeft || signType == BulletSignType.NUMBERED)
          {
             XElement sonTextLine = son.Element(_dgm + "t").Elements(_a + "p").First();
             XElement pPr;
@@ -435,7 +435,7 @@ namespace N_SmartArtLib
             }
             else pPr = new XElement(_a + "pPr");
 
-            if (signType == BulletSignType.Numbers)
+            if (signType == BulletSignType.NUMBERED)
             {
                XAttribute type = new XAttribute("type", "arabicPeriod");
                XAttribute startAt = new XAttribute("startAt", bulletStartAt);

@@ -73,7 +73,7 @@ namespace N_Design
 
 
         public DeC_theme(string filename, int id, string tableStyle, int styleID, bool keepTemplate)
-            : base(ObjectType.Theme)
+            : base(ObjectType.THEME)
         {
             _themeFilename = filename;
             _themeID = id;
@@ -152,7 +152,7 @@ namespace N_Design
         public int FontStyle;
 
         public DeTa_Title(int id, float top, float left, float width, float height)
-            : base(ObjectType.Title, id, top, left, width, height)
+            : base(ObjectType.TITLE, id, top, left, width, height)
         {
             FontSize = 0;
             FontStyle = 0;
@@ -166,7 +166,7 @@ namespace N_Design
         public N_EngineGlobals.BulletSignType _bulletSignType;
 
         public DeTa_TextBox(int id, float top, float left, float width, float height)
-            : base(ObjectType.TextBox, id, top, left, width, height)
+            : base(ObjectType.TEXT_BOX, id, top, left, width, height)
         {
 
             _fontSize = 0;
@@ -192,7 +192,7 @@ namespace N_Design
         public int FontStyle;
 
         public DeTa_SubTitle(int id, float top, float left, float width, float height)
-            : base(ObjectType.SubTitle, id, top, left, width, height)
+            : base(ObjectType.SUBTITLE, id, top, left, width, height)
         {
             FontSize = 0;
             FontStyle = 0;
@@ -309,7 +309,7 @@ namespace N_Design
         public string _layoutFilename { get; set; }
         public bool _isSmartArt { get; set; }
         public DeC_Layout(string _layoutFilename, bool _isSmartArt)
-            : base(ObjectType.Layout)
+            : base(ObjectType.LAYOUT)
         {
             this._layoutFilename = _layoutFilename;
             this._isSmartArt = _isSmartArt;
@@ -361,7 +361,9 @@ namespace N_Design
             Unkown,
             BlockList,
             VerticalList,
-            HorizontalList
+            HorizontalList,
+            VERTICAL_TABLE,
+            BASIC_MATRIX
         }
         public PPTSmartArtTypes PPTSmartArtType;
         public SmartArtPicType PictureType;
@@ -373,7 +375,7 @@ namespace N_Design
 
 
         public DeTa_SmartArt(int id, float top, float left, float width, float height)
-            : base(ObjectType.SmartArt, id, top, left, width, height)
+            : base(ObjectType.SMART_ART, id, top, left, width, height)
         {
             PictureType = SmartArtPicType.UNKOWN;
             MaxBullets = 0;
@@ -551,7 +553,7 @@ namespace N_Design
         public int FontStyle;
 
         public DeTa_CenterTitle(int id, float top, float left, float width, float height)
-            : base(ObjectType.CenterTitle, id, top, left, width, height)
+            : base(ObjectType.CENTERTITLE, id, top, left, width, height)
         {
             FontSize = 0;
             FontStyle = 0;
@@ -560,7 +562,7 @@ namespace N_Design
     public class DeTa_PunchTextBox : DeTa_TextBox
     {
         public DeTa_PunchTextBox(int id, float top, float left, float width, float height)
-            : base(ObjectType.PunchTextBox, id, top, left, width, height)
+            : base(ObjectType.PUNCH_TEXT_BOX, id, top, left, width, height)
         {
 
         }
@@ -629,28 +631,28 @@ namespace N_Design
             N_EngineGlobals.ObjectType type = N_EngineGlobals.ObjectType_Func.convertString(layoutObject.ObjectType);
             switch (type)
             {
-                case N_EngineGlobals.ObjectType.SmartArt:
+                case N_EngineGlobals.ObjectType.SMART_ART:
                     addSmartArt(layoutObject, layoutSmartArt);
                     break;
-                case N_EngineGlobals.ObjectType.Picture:
+                case N_EngineGlobals.ObjectType.PICTURE:
                     addPicture(layoutObject);
                     break;
-                case N_EngineGlobals.ObjectType.CenterTitle:
+                case N_EngineGlobals.ObjectType.CENTERTITLE:
                     addCenterTitle(layoutObject);
                     break;
-                case N_EngineGlobals.ObjectType.SubTitle:
+                case N_EngineGlobals.ObjectType.SUBTITLE:
                     addSubTitle(layoutObject);
                     break;
-                case N_EngineGlobals.ObjectType.Title:
+                case N_EngineGlobals.ObjectType.TITLE:
                     addTitle(layoutObject);
                     break;
-                case N_EngineGlobals.ObjectType.TextBox:
+                case N_EngineGlobals.ObjectType.TEXT_BOX:
                     addTextBox(layoutObject);
                     break;
-                case N_EngineGlobals.ObjectType.PunchTextBox:
+                case N_EngineGlobals.ObjectType.PUNCH_TEXT_BOX:
                     addPunchTextBox(layoutObject);
                     break;
-                case N_EngineGlobals.ObjectType.NoteTextBox:
+                case N_EngineGlobals.ObjectType.NOTE_TEXT_BOX:
                     addNoteTextBox(layoutObject);
                     break;
                 default:
@@ -668,7 +670,7 @@ namespace N_Design
         {
             foreach (var obj in Objects)
             {
-                if (obj.Type == ObjectType.SmartArt)
+                if (obj.Type == ObjectType.SMART_ART)
                 {
                     DeTa_SmartArt mySmartArt = (DeTa_SmartArt)obj;
                     // A SmartArt object that was not built by addSmartArt may have a null
@@ -701,7 +703,7 @@ namespace N_Design
         {
             foreach (var obj in Objects)
             {
-                if (obj.Type == ObjectType.SmartArt)
+                if (obj.Type == ObjectType.SMART_ART)
                 {
                     DeTa_SmartArt mySmartArt = (DeTa_SmartArt)obj;
                     foreach (var sizeInfo in mySmartArt._sizeInfo)
@@ -733,7 +735,7 @@ namespace N_Design
             List<ImageSize> imageList = new List<ImageSize>();
             for (int i = 0; i < Objects.Count; i++)
             {
-                if (Objects[i].Type == ObjectType.Picture)
+                if (Objects[i].Type == ObjectType.PICTURE)
                 {
                     ImageSize imageSize = new ImageSize();
                     imageSize._width = Objects[i]._width;
@@ -820,7 +822,7 @@ namespace N_Design
             // switches the layout to NoImages.
             isSmartArt = true;
             if (smartArt.PictureType == DeTa_SmartArt.SmartArtPicType.BULLETS)
-                ImageType = N_EngineGlobals.PictureState.NoImages;
+                ImageType = N_EngineGlobals.PictureState.NO_IMAGES;
             Objects.Add(smartArt);
         }
         private void addPicture(LayoutObjectData layoutObject)
@@ -830,12 +832,12 @@ namespace N_Design
             // Adding a picture overrides any image type set earlier. If a SmartArt object with
             // bullets is added afterwards, it sets NoImages again, so the result depends on object
             // order.
-            ImageType = N_EngineGlobals.PictureState.SideImages;
+            ImageType = N_EngineGlobals.PictureState.IMAGES;
         }
         public int getCurrentNumOfSideImages()
         {
             if (Objects == null) return 0;
-            else return Objects.Count(obj => obj.Type == ObjectType.Picture);
+            else return Objects.Count(obj => obj.Type == ObjectType.PICTURE);
         }
         private void addCenterTitle(LayoutObjectData layoutObject)
         {

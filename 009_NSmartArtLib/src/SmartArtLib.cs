@@ -645,7 +645,7 @@ namespace N_SmartArtLib
       private void setRunLanguage(Pr_Run run, XElement rPr)
       {
          // Only Hebrew gets an explicit lang attribute. Other languages keep the inherited value.
-         if (run._languageID == Microsoft.Office.Core.LanguageID.msoLanguageIDHebrew)
+         if (run._languageID == Microsoft.Office.Core.MsoLanguageID.msoLanguageIDHebrew)
             rPr.Add(new XAttribute("lang", "he-IL"));
       }
 

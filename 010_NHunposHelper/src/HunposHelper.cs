@@ -485,7 +485,10 @@ namespace N_HunposHelper
 
         //Hunpos to pos cases exist that are unused, and words tagged with these will be dropped
         // CC, CD, EX, IN, POS, PRP, PRP$, RP, TO
-        IGNORE
+        IGNORE,
+
+        // The analyzer's names; it keeps multi-word terms under Adjective, read as collocations.
+        Noun = NOUN, Verb = VERB, Adjective = COLLOCATION
     }
 
     public class WordPosVal<T>

@@ -76,7 +76,7 @@ namespace N_Analyzer
                         case ObjectType.PR_SUBTITLE:
                             slideHist.addHistogram(keywordHistogram((Pr_Subtitle)obj));
                             break;
-                        case ObjectType.PR_TEXTBOX:
+                        case ObjectType.TEXT_BOX:
                             slideHist.addHistogram(keywordHistogram((Pr_TextBox)obj));
                             break;
                     }

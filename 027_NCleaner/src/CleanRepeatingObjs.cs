@@ -159,7 +159,7 @@ namespace N_Cleaner
           }
 
           presentation._pSlides[slide._slideNum]._slideMessages.addMessage(
-            MESSAGE_TYPE.TYPE_ADVICE,
+            MESSAGE_TYPE.ADVISOR,
             "Removed a " + objTypeName+" object"
             + " from slide as it repeats in " + repeatedObj.objects().Count + " Slides." +
             " If important, consider moving it to Presentation Template.", 

@@ -735,7 +735,7 @@ namespace N_Extractor
                         Shape_TextBox_textRange1(innerShape, slide, true);
                     }
                     
-                    if(slide._pObjects!=null && slide._pObjects.Count>0 && slide._pObjects[0]._type== ObjectType.textbox)
+                    if(slide._pObjects!=null && slide._pObjects.Count>0 && slide._pObjects[0]._type== ObjectType.TEXT_BOX)
                         saTextBox._text._pParagraphs.AddRange(
                             ((Pr_TextBox)slide._pObjects[0])._text._pParagraphs);
                     
@@ -744,8 +744,8 @@ namespace N_Extractor
             // One SmartArt type per slide, indexed by the slide number from 1. A slide with
             // several SmartArts gives them all the same type.
             saTextBox._smartArtType = _saTypes[slider._slideIndex - 1];
-            if (_SApictureList != null && _SApictureList.Count > slider._slideIndex - 1 && _SApictureList[slider._slideIndex - 1].Count > 0)
-                saTextBox._pictures = _SApictureList[slider._slideIndex - 1][0];
+            if (_SApictureList != null && _SApictureList.Count > slider._slideIndex - 1 && _SApictureList[slider._slideIndex - 1].ContainsKey(shape.Id))
+                saTextBox._pictures = _SApictureList[slider._slideIndex - 1][shape.Id];
 
             slider._pObjects.Add(saTextBox);
         }
@@ -1233,7 +1233,7 @@ namespace N_Extractor
                     var textRun = new Pr_Run("",
                                                   shape.TextFrame2.TextRange.LanguageID,
                                                   shape.TextFrame2.TextRange.ParagraphFormat.TextDirection,
-                                                  shape.TextFrame2.TextRange.Font);
+                                                  shape.TextFrame2.TextRange.Font, null);
                     para._pRuns.Add(textRun);
                     para._bulletType = BulletType(shape.TextFrame2.TextRange.ParagraphFormat.Bullet.Type);
                     textBox._text._pParagraphs.Add(para);
@@ -1576,7 +1576,7 @@ namespace N_Extractor
                 runs.Add(new Pr_Run("",
                                                       textRange2.LanguageID,
                                                       textRange2.ParagraphFormat.TextDirection,
-                                                      textRange2.Font));
+                                                      textRange2.Font, null));
             }
             return runs;
         }
@@ -1703,14 +1703,14 @@ namespace N_Extractor
                 {
                     var s = tShape.TextFrame.TextRange.Text.Trim().ToLower();
                     N_EngineGlobals.SpecialType st = N_EngineGlobals.SpecialTypes.convert(s);
-                    // A logo slot that also matches a punch-line, note-line or any-object prompt
-                    // is not treated as a logo.
-                    if (st == N_EngineGlobals.SpecialType.logo && getTextboxType(shapeTop, shapeLeft) != N_EngineGlobals.TextBoxType.normal)
-                        return N_EngineGlobals.SpecialType.none;
+                    // A prompt SpecialTypes does not know (ERROR) that is a punch-line, note-line
+                    // or any-object prompt marks no special picture.
+                    if (st == N_EngineGlobals.SpecialType.ERROR && getTextboxType(shapeTop, shapeLeft) != N_EngineGlobals.TextBoxType.normal)
+                        return N_EngineGlobals.SpecialType.NONE;
                     return st;
                 }
             }
-            return N_EngineGlobals.SpecialType.none;
+            return N_EngineGlobals.SpecialType.NONE;
         }
 
         /// <summary>
@@ -1766,7 +1766,7 @@ namespace N_Extractor
                 case MsoParagraphAlignment.msoAlignThaiDistribute:
                     return Pr_Paragraph.TextAlignment.ThaiDistribute;
                 default:
-                    return Pr_Paragraph.TextAlignment.Non;
+                    return Pr_Paragraph.TextAlignment.Mix;
             }
         }
         #endregion

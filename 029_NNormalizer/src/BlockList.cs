@@ -1,8 +1,5 @@
 using System.Linq;
-using N_AnalysisObjects;
-using N_Classification;
 using N_Design;
-using N_LevelTree;
 using N_EngineGlobals;
 using System.Collections.Generic;
 using N_Presentation;
@@ -51,7 +48,7 @@ namespace N_Normalizer
             // Width and height must both stay within 20 of their averages.
             if (similarWidth && similarHeight)
             {
-                slide.CombineAllTextBoxes(DeTa_SmartArt.SmartArtGroups.Block);
+                slide.CombineAllTextBoxes(DeTa_SmartArt.SmartArtGroups.BlockList);
                 return true;
             }
             

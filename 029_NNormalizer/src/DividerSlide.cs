@@ -1,6 +1,3 @@
-using N_AnalysisObjects;
-using N_Classification;
-using N_LevelTree;
 using N_EngineGlobals;
 using System.Collections.Generic;
 using N_Presentation;
@@ -19,7 +16,7 @@ namespace N_Normalizer
             if (slide._slideIndex == 1)
                 return false;
 
-            List<Pr_SlideObject> titles = slide.getObjects(ObjectType.Title);
+            List<Pr_SlideObject> titles = slide.getObjects(ObjectType.CENTERTITLE);
             if (titles == null || titles.Count != 1)
                 return false;
 

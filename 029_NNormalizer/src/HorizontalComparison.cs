@@ -53,7 +53,7 @@ namespace N_Normalizer
             // Returning false after this point leaves the slide's objects unchanged, but bullet
             // levels of body paragraphs already visited have been raised.
             Pr_TextBox textbox = new Pr_TextBox(slide.GetObjectNewID(), 100, 36, 648, 360);
-            textbox._designInfo.SmartArtGroup = DeTa_SmartArt.SmartArtGroups.SECOND_POSITION_1;
+            textbox._designInfo.SmartArtGroup = DeTa_SmartArt.SmartArtGroups.HorizontalList;
             int columnCount = dict.Count;
             for(int i = 0; i < columnCount; i++)
             {

@@ -37,7 +37,7 @@ namespace N_Normalizer
                     return false;
             }
 
-            slide.CombineAllTextBoxes(DeTa_SmartArt.SmartArtGroups.HorizontalProcessSubtitle);
+            slide.CombineAllTextBoxes(DeTa_SmartArt.SmartArtGroups.HorizontalList);
 
             return true;
         }

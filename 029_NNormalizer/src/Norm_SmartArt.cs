@@ -1,8 +1,5 @@
-using N_AnalysisObjects;
-using N_Classification;
 using N_Design;
 using N_EngineGlobals;
-using N_LevelTree;
 using N_Presentation;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,11 +113,11 @@ namespace N_Normalizer
             {
                 if (paragraph._bulletNumber != null)
                 {
-                    paragraph._bulletType = N_EngineGlobals.BulletSignType.msoBulletNumbered;
+                    paragraph._bulletType = N_EngineGlobals.BulletSignType.NUMBERED;
                 }
                 else
                 {
-                    paragraph._bulletType = N_EngineGlobals.BulletSignType.msoBulletUnnumbered;
+                    paragraph._bulletType = N_EngineGlobals.BulletSignType.UNNUMBERED;
                 }
             }
             return textbox;

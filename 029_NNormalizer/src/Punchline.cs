@@ -332,7 +332,7 @@ namespace N_Normalizer
             if (center == paragraphs.Count)
                 return Pr_Paragraph.TextAlignment.Center;
 
-            return Pr_Paragraph.TextAlignment.Undefined;
+            return Pr_Paragraph.TextAlignment.Mix;
         }
     }
 }

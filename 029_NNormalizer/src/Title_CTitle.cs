@@ -1,6 +1,3 @@
-using N_AnalysisObjects;
-using N_Classification;
-using N_LevelTree;
 using N_EngineGlobals;
 using System.Collections.Generic;
 using N_Presentation;
@@ -15,7 +12,7 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            if (slide.hasObject(ObjectType.Title) && slide.hasObject(ObjectType.Subtitle) == false)
+            if (slide.hasObject(ObjectType.CENTERTITLE) && slide.hasObject(ObjectType.Subtitle) == false)
             {
                 List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TextBox);
                 // With no text boxes an empty subtitle is added so the slide still gets a

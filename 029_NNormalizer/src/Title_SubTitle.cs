@@ -1,7 +1,4 @@
-using N_AnalysisObjects;
-using N_Classification;
 using N_Design;
-using N_LevelTree;
 using N_EngineGlobals;
 using System.Collections.Generic;
 using N_Presentation;

@@ -1,6 +1,3 @@
-using N_AnalysisObjects;
-using N_Classification;
-using N_LevelTree;
 using N_EngineGlobals;
 using System.Collections.Generic;
 using N_Presentation;

@@ -1,8 +1,5 @@
 using System.Linq;
-using N_AnalysisObjects;
-using N_Classification;
 using N_Design;
-using N_LevelTree;
 using N_EngineGlobals;
 using System.Collections.Generic;
 using N_Presentation;
@@ -39,7 +36,7 @@ namespace N_Normalizer
             }
 
             //If we're passed this point it means we have a vertical list
-            slide.CombineAllTextBoxes(DeTa_SmartArt.SmartArtGroups.List);
+            slide.CombineAllTextBoxes(DeTa_SmartArt.SmartArtGroups.VerticalList);
             return true;
         }
         private float CalcAverage(List<float> textBoxesX)

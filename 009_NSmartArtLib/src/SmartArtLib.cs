@@ -114,31 +114,31 @@ namespace N_SmartArtLib
          }
          catch (Exception) { }
          Dictionary<string, SmartArtTypes> dict = new Dictionary<string, SmartArtTypes>() {
-                        {"hList1",SmartArtTypes.Horizontal_Bullet_List},
-                        {"vList2",SmartArtTypes.Picture_Caption_List},
+                        {"hList1",SmartArtTypes.HORIZONTAL_BULLET_LIST},
+                        {"vList2",SmartArtTypes.PICTURE_CAPTION_LIST},
                         {"pList2",SmartArtTypes.Titled_Picture_Blocks},
                         {"vList4",SmartArtTypes.Titled_Pictures_Caption_List},
                         {"default",SmartArtTypes.Basic_Venn},
-                        {"pList1",SmartArtTypes.Picture_Accent_List},
-                        {"list1",SmartArtTypes.Basic_Block_List},
+                        {"pList1",SmartArtTypes.PICTURE_ACCENT_LIST},
+                        {"list1",SmartArtTypes.BASIC_BLOCK_LIST},
                         {"hList2",SmartArtTypes.Picture_Strips},
                         {"bList2",SmartArtTypes.Picture_Accent_Blocks3},
                         {"hList9",SmartArtTypes.Firework},
                         {"hProcess7",SmartArtTypes.Picture_Accent_Process},
-                        {"lProcess2",SmartArtTypes.Continous_Picture_List},
+                        {"lProcess2",SmartArtTypes.CONTINUOUS_PICTURE_LIST},
                         {"hList7",SmartArtTypes.Labeled_Hierarchy},
-                        {"vList3",SmartArtTypes.Vertical_Picture_Accent_List},
+                        {"vList3",SmartArtTypes.VERTICAL_PICTURE_ACCENT_LIST},
                         {"vList5",SmartArtTypes.Picture_Caption_List2},
-                        {"chevron2",SmartArtTypes.Bending_Picture_Accent_List},
+                        {"chevron2",SmartArtTypes.BENDING_PICTURE_ACCENT_LIST},
                         {"vList6",SmartArtTypes.Titled_Pictures_Blocks2},
-                        {"hList6",SmartArtTypes.Horizontal_Picture_List},
+                        {"hList6",SmartArtTypes.HORIZONTAL_PICTURE_LIST},
                         {"hList3",SmartArtTypes.Picture_Caption_List3},
                         {"process4",SmartArtTypes.Hexagonal_Cluster_Parent},
-                        {"pyramid2",SmartArtTypes.Pyramid_List},
-                        {"target3",SmartArtTypes.Target_List},
-                        {"hierarchy3",SmartArtTypes.Hierarchy},
+                        {"pyramid2",SmartArtTypes.PYRAMID_LIST},
+                        {"target3",SmartArtTypes.TARGET_LIST},
+                        {"hierarchy3",SmartArtTypes.HIERARCHY_LIST},
                         {"hierarchy4",SmartArtTypes.Picture_Organization_Chart}};
-         if (!dict.ContainsKey(token)) return SmartArtTypes.NA;
+         if (!dict.ContainsKey(token)) return SmartArtTypes.UNKNOWN;
          return dict[token];
       }
 

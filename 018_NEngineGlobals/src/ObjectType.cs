@@ -4,5 +4,7 @@ namespace N_EngineGlobals
     /// Names must match the stored text; ObjectType_Func maps any unmatched name to UNKNOWN.
     /// </summary>
     public enum ObjectType { TITLE = 0, CENTERTITLE, SUBTITLE, PRESENTATION, SLIDE, TEXT_BOX, PARAGRAPH, TEXT, SENTENCE, SMART_ART,
-        SHAPE, PICTURE, CHART, TABLE, GROUP, LAYOUT, THEME, PUNCH_TEXT_BOX, NOTE_TEXT_BOX, UNKNOWN, COPIED, PICTURE_LIST, LINE, RUN};
+        SHAPE, PICTURE, CHART, TABLE, GROUP, LAYOUT, THEME, PUNCH_TEXT_BOX, NOTE_TEXT_BOX, UNKNOWN, COPIED, PICTURE_LIST, LINE, RUN,
+        // Kinds the cleaner and normalizer name that the extractor never makes, and the analyzer's two weight keys.
+        OT_IMAGE, OT_VIDEO, OT_AUDIO, OT_FLASH, SlideNumber, PageNumber, PR_LEMMA, PR_KEYWORDS};
 }

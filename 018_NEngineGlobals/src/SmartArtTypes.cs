@@ -30,6 +30,10 @@ namespace N_EngineGlobals
         PYRAMID_LIST,
         TARGET_LIST,
         HIERARCHY_LIST,
-        TABLE_HIERARCHY
+        TABLE_HIERARCHY,
+        // Layouts SmartArtLib and the normalizer name that have no member above.
+        Titled_Picture_Blocks, Titled_Pictures_Caption_List, Basic_Venn, Picture_Strips, Picture_Accent_Blocks3, Firework, Picture_Accent_Process,
+        Labeled_Hierarchy, Picture_Caption_List2, Titled_Pictures_Blocks2, Picture_Caption_List3, Hexagonal_Cluster_Parent, Picture_Organization_Chart,
+        BasicProcess, BasicCycle, ListPicArr, ListAccent, ListText
     };
 }

@@ -181,7 +181,7 @@ namespace N_Analyzer
                 foreach (var obj in slide._pObjects)
                 {
                     text = null;
-                    if (obj._type == ObjectType.Title)
+                    if (obj._type == ObjectType.TITLE)
                     {
                         if (hypernymable)
                         {
@@ -190,7 +190,7 @@ namespace N_Analyzer
 
                         text = ((Pr_Title)obj).Text;
                     }
-                    if (obj._type == ObjectType.CenterTitle)
+                    if (obj._type == ObjectType.CENTERTITLE)
                     {
                         if (hypernymable)
                         {
@@ -199,7 +199,7 @@ namespace N_Analyzer
 
                         text = ((Pr_CenterTitle)obj).Text;
                     }
-                    if (obj._type == ObjectType.Subtitle)
+                    if (obj._type == ObjectType.SUBTITLE)
                     {
                         if (hypernymable)
                         {
@@ -208,7 +208,7 @@ namespace N_Analyzer
 
                         text = ((Pr_Subtitle)obj).Text;
                     }
-                    if (obj._type == ObjectType.TextBox)
+                    if (obj._type == ObjectType.TEXT_BOX)
                         text = ((Pr_TextBox)obj)._text;
 
                     if (text != null)
@@ -412,7 +412,7 @@ namespace N_Analyzer
             {
                 foreach (var obj in slide._pObjects)
                 {
-                    if (obj._type == ObjectType.Title)
+                    if (obj._type == ObjectType.TITLE)
                     {
                         AnC_Keywords allKeywords = new AnC_Keywords();
                         Pr_Title title = (Pr_Title)obj;
@@ -435,7 +435,7 @@ namespace N_Analyzer
             {
                 foreach (var obj in slide._pObjects)
                 {
-                    if (obj._type == ObjectType.CenterTitle)
+                    if (obj._type == ObjectType.CENTERTITLE)
                     {
                         AnC_Keywords allKeywords = new AnC_Keywords();
                         Pr_CenterTitle title = (Pr_CenterTitle)obj;
@@ -458,7 +458,7 @@ namespace N_Analyzer
             {
                 foreach (var obj in slide._pObjects)
                 {
-                    if (obj._type == ObjectType.Subtitle)
+                    if (obj._type == ObjectType.SUBTITLE)
                     {
                         AnC_Keywords allKeywords = new AnC_Keywords();
                         Pr_Subtitle title = (Pr_Subtitle)obj;
@@ -495,7 +495,7 @@ namespace N_Analyzer
 
                 foreach (var slideObject in slide._pObjects)
                 {
-                    if (slideObject._type == ObjectType.TextBox)
+                    if (slideObject._type == ObjectType.TEXT_BOX)
                     {
                         An_Text anText = new An_Text()
                         {

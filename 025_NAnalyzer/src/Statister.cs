@@ -24,9 +24,9 @@ namespace N_Analyzer
         /// </summary>
         private readonly Dictionary<ObjectType, float> _weights = new Dictionary<ObjectType, float>()
         {
-            { ObjectType.PR_TITLE, 3f },
-            { ObjectType.PR_CENTERTITLE, 3f },
-            { ObjectType.PR_SUBTITLE, 2f },
+            { ObjectType.TITLE, 3f },
+            { ObjectType.CENTERTITLE, 3f },
+            { ObjectType.SUBTITLE, 2f },
             { ObjectType.PR_LEMMA, 0.6f },
             { ObjectType.PR_KEYWORDS, 0.4f }
         };  
@@ -67,13 +67,13 @@ namespace N_Analyzer
                     // Object types without a case here add nothing to the slide histogram.
                     switch (obj._type)
                     {
-                        case ObjectType.PR_TITLE:
+                        case ObjectType.TITLE:
                             slideHist.addHistogram(keywordHistogram((Pr_Title)obj));
                             break;
-                        case ObjectType.PR_CENTERTITLE:
+                        case ObjectType.CENTERTITLE:
                             slideHist.addHistogram(keywordHistogram((Pr_CenterTitle)obj));
                             break;
-                        case ObjectType.PR_SUBTITLE:
+                        case ObjectType.SUBTITLE:
                             slideHist.addHistogram(keywordHistogram((Pr_Subtitle)obj));
                             break;
                         case ObjectType.TEXT_BOX:
@@ -137,7 +137,7 @@ namespace N_Analyzer
                 List<WordPosVal<int>> keywords = result.getKeywords();
                 foreach (var keyword in keywords)
                 {
-                    result[keyword._word, keyword._pos].grade *= _weights[ObjectType.PR_TITLE];
+                    result[keyword._word, keyword._pos].grade *= _weights[ObjectType.TITLE];
                 }
 
                 title._analysisInfo._keywordHistogram = result;
@@ -168,7 +168,7 @@ namespace N_Analyzer
                 List<WordPosVal<int>> keywords = result.getKeywords();
                 foreach (var keyword in keywords)
                 {
-                    result[keyword._word, keyword._pos].grade *= _weights[ObjectType.PR_CENTERTITLE];
+                    result[keyword._word, keyword._pos].grade *= _weights[ObjectType.CENTERTITLE];
                 }
 
                 title._analysisInfo._keywordHistogram = result;
@@ -197,7 +197,7 @@ namespace N_Analyzer
                 List<WordPosVal<int>> keywords = result.getKeywords();
                 foreach (var keyword in keywords)
                 {
-                    result[keyword._word, keyword._pos].grade *= _weights[ObjectType.PR_SUBTITLE];
+                    result[keyword._word, keyword._pos].grade *= _weights[ObjectType.SUBTITLE];
                 }
 
                 subtitle._analysisInfo._keywordHistogram = result;

@@ -68,7 +68,7 @@ namespace N_Cleaner
       foreach (var repeatedObj in _repeatingObjs)
       {
         ObjectType objType = repeatedObj.objSample()._type;
-        if (objType == ObjectType.OT_TEXTBOX)
+        if (objType == ObjectType.TEXT_BOX)
         {
           int thresholdSlidePercent = 70;
           int minRepeatCount = 5;
@@ -143,7 +143,7 @@ namespace N_Cleaner
 
           string objTypeName = repeatedObj.objSample()._type.ToString();
 
-          if (repeatedObj.objSample()._type == ObjectType.OT_SHAPE)
+          if (repeatedObj.objSample()._type == ObjectType.SHAPE)
           {
             try
             {
@@ -228,13 +228,13 @@ namespace N_Cleaner
         case ObjectType.OT_IMAGE:
         case ObjectType.OT_VIDEO:
         case ObjectType.OT_AUDIO:
-        case ObjectType.OT_TABLE:
-        case ObjectType.OT_GRAPH:
-        case ObjectType.OT_OLE_OBJECT:
-        case ObjectType.OT_GROUPED_OBJECT:
-        case ObjectType.OT_POLYGON:
+        case ObjectType.TABLE:
+        case ObjectType.CHART:
+        case ObjectType.COPIED:
+        case ObjectType.GROUP:
+        case ObjectType.LINE:
           return false;
-        case ObjectType.OT_TEXTBOX:
+        case ObjectType.TEXT_BOX:
           Pr_TextBox slideTxt = slideObj as Pr_TextBox;
           Pr_TextBox repeatTxt = repeatObj as Pr_TextBox;
 
@@ -245,7 +245,7 @@ namespace N_Cleaner
           Pr_Paragraph repeatTxtJoined = repeatTxt._text.getJoinedParagraphs();
 
           return textsMatch(slideTxtJoined.getText(), repeatTxtJoined.getText());
-        case ObjectType.OT_IMAGEFILL:
+        case ObjectType.PICTURE:
           Pr_Picture slideFill = slideObj as Pr_Picture;
           Pr_Picture repeatFill = repeatObj as Pr_Picture;
 
@@ -253,7 +253,7 @@ namespace N_Cleaner
             return false;
 
           return slideFill._filename == repeatFill._filename;
-        case ObjectType.OT_SHAPE:
+        case ObjectType.SHAPE:
           Pr_Shape slideShape = slideObj as Pr_Shape;
           Pr_Shape repeatShape = repeatObj as Pr_Shape;
 

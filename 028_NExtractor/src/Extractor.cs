@@ -959,7 +959,7 @@ namespace N_Extractor
                             }
 
                         
-                            if (bulletType1 == N_EngineGlobals.BulletSignType.Numbered)
+                            if (bulletType1 == N_EngineGlobals.BulletSignType.NUMBERED)
                             {
                                 para._bulletNumber = paragraphTextRange.ParagraphFormat.Bullet.Number;
                             }
@@ -1172,7 +1172,7 @@ namespace N_Extractor
                             }
 
                         
-                            if (bulletType2 == N_EngineGlobals.BulletSignType.Numbered)
+                            if (bulletType2 == N_EngineGlobals.BulletSignType.NUMBERED)
                             {
                                 para._bulletNumber = paragraphTextRange2.ParagraphFormat.Bullet.Number;
                             }
@@ -1274,8 +1274,8 @@ namespace N_Extractor
             if (textBox._text._pParagraphs.Count > 0)
             {
                 Pr_Paragraph previousPar = textBox._text._pParagraphs[textBox._text._pParagraphs.Count - 1];
-                if (bulletType == N_EngineGlobals.BulletSignType.NotABullet &&
-                    previousPar._bulletType != N_EngineGlobals.BulletSignType.NotABullet)
+                if (bulletType == N_EngineGlobals.BulletSignType.NONE &&
+                    previousPar._bulletType != N_EngineGlobals.BulletSignType.NONE)
                 {
                     if (paragraphTextRange2.Text.StartsWith("\t") || paragraphTextRange2.Text.StartsWith("   "))
                     {
@@ -1322,8 +1322,8 @@ namespace N_Extractor
             if (textBox._text._pParagraphs.Count > 0)
             {
                 Pr_Paragraph previousPar = textBox._text._pParagraphs[textBox._text._pParagraphs.Count - 1];
-                if (bulletType == N_EngineGlobals.BulletSignType.NotABullet &&
-                    previousPar._bulletType != N_EngineGlobals.BulletSignType.NotABullet)
+                if (bulletType == N_EngineGlobals.BulletSignType.NONE &&
+                    previousPar._bulletType != N_EngineGlobals.BulletSignType.NONE)
                 {
                     if (paragraphTextRange.Text.StartsWith("\t") || paragraphTextRange.Text.StartsWith("   "))
                     {
@@ -1627,17 +1627,17 @@ namespace N_Extractor
             switch (PpbulletType)
             {
                 case MsoBulletType.msoBulletMixed:
-                    return N_EngineGlobals.BulletSignType.Mixed;
+                    return N_EngineGlobals.BulletSignType.MIX;
                 case MsoBulletType.msoBulletNone:
-                    return N_EngineGlobals.BulletSignType.NotABullet;
+                    return N_EngineGlobals.BulletSignType.NONE;
                 case MsoBulletType.msoBulletUnnumbered:
-                    return N_EngineGlobals.BulletSignType.Unnumbered;
+                    return N_EngineGlobals.BulletSignType.UNNUMBERED;
                 case MsoBulletType.msoBulletNumbered:
-                    return N_EngineGlobals.BulletSignType.Numbered;
+                    return N_EngineGlobals.BulletSignType.NUMBERED;
                 case MsoBulletType.msoBulletPicture:
-                    return N_EngineGlobals.BulletSignType.Image;
+                    return N_EngineGlobals.BulletSignType.PICTURE;
                 default:
-                    return N_EngineGlobals.BulletSignType.NotABullet;
+                    return N_EngineGlobals.BulletSignType.NONE;
             }
         }
         private N_EngineGlobals.BulletSignType BulletType(PpBulletType ppbulletType)
@@ -1645,17 +1645,17 @@ namespace N_Extractor
             switch (ppbulletType)
             {
                 case PpBulletType.ppBulletMixed:
-                    return N_EngineGlobals.BulletSignType.Mixed;
+                    return N_EngineGlobals.BulletSignType.MIX;
                 case PpBulletType.ppBulletNone:
-                    return N_EngineGlobals.BulletSignType.NotABullet;
+                    return N_EngineGlobals.BulletSignType.NONE;
                 case PpBulletType.ppBulletUnnumbered:
-                    return N_EngineGlobals.BulletSignType.Unnumbered;
+                    return N_EngineGlobals.BulletSignType.UNNUMBERED;
                 case PpBulletType.ppBulletNumbered:
-                    return N_EngineGlobals.BulletSignType.Numbered;
+                    return N_EngineGlobals.BulletSignType.NUMBERED;
                 case PpBulletType.ppBulletPicture:
-                    return N_EngineGlobals.BulletSignType.Image;
+                    return N_EngineGlobals.BulletSignType.PICTURE;
                 default:
-                    return N_EngineGlobals.BulletSignType.NotABullet;
+                    return N_EngineGlobals.BulletSignType.NONE;
             }
         }
 

@@ -20,7 +20,7 @@ namespace N_Normalizer
             if (titles == null || titles.Count != 1)
                 return false;
 
-            List<Pr_SlideObject> subtitles = slide.getObjects(ObjectType.Subtitle);
+            List<Pr_SlideObject> subtitles = slide.getObjects(ObjectType.SUBTITLE);
             if (subtitles == null || subtitles.Count != 1)
                 return false;
 

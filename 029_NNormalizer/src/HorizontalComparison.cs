@@ -15,7 +15,7 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> textboxes = slide.getObjects(ObjectType.TEXTBOX);
+            List<Pr_SlideObject> textboxes = slide.getObjects(ObjectType.TEXT_BOX);
             int count;
             // At least two columns of two boxes each are needed, so fewer than four text boxes
             // cannot match.
@@ -91,7 +91,7 @@ namespace N_Normalizer
         }
         bool PredicateTextBox(Pr_SlideObject obj)
         {
-            if(obj._type == ObjectType.TEXTBOX)
+            if(obj._type == ObjectType.TEXT_BOX)
             {
                 return true;
             }

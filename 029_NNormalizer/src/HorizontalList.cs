@@ -14,7 +14,7 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> textBoxes = slide.getObjects(ObjectType.TEXTBOX);
+            List<Pr_SlideObject> textBoxes = slide.getObjects(ObjectType.TEXT_BOX);
             if (textBoxes == null || textBoxes.Count < 2)
                 return false;
 

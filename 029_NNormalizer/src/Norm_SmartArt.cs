@@ -13,7 +13,7 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> smartArts = slide.getObjects(ObjectType.SmartArt);
+            List<Pr_SlideObject> smartArts = slide.getObjects(ObjectType.SMART_ART);
 
             if (smartArts == null || smartArts.Count == 0)
                 return false;
@@ -26,11 +26,11 @@ namespace N_Normalizer
                 bool reenhancementScenario = slide._slideTags != null && slide._slideTags.getLayoutID() != 0;
                 bool differentPictures = true;
                 bool textOnlySmartArt = prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.BasicProcess
-                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.VerticalBulletList
-                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.HorizontalBulletList
+                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.VERTICAL_BULLET_LIST
+                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.HORIZONTAL_BULLET_LIST
                     || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.BasicCycle;
                 bool imageSmartArt = prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.ListPicArr
-                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.PyramidList
+                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.PYRAMID_LIST
                     || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.ListAccent
                     || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.ListText;
 

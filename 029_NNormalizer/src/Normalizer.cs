@@ -105,7 +105,7 @@ namespace N_Normalizer
         {
             foreach (Pr_SlideObject obj in slide._pObjects)
             {
-                if (obj._type == ObjectType.TEXTBOX)
+                if (obj._type == ObjectType.TEXT_BOX)
                     adjustBulletLevel((Pr_TextBox)obj);
             }
         }
@@ -129,8 +129,8 @@ namespace N_Normalizer
                 List<Pr_Paragraph> sublist = new List<Pr_Paragraph>() { paragraphs[index++] };
 
                 while (index < paragraphs.Count &&
-                        (paragraphs[index]._bulletType != BulletSignType.Undefined ||
-                        (paragraphs[index]._bulletType == BulletSignType.Undefined &&
+                        (paragraphs[index]._bulletType != BulletSignType.NONE ||
+                        (paragraphs[index]._bulletType == BulletSignType.NONE &&
                         paragraphs[index]._bulletLevel > 1)))
                 {
                     sublist.Add(paragraphs[index++]);
@@ -141,7 +141,7 @@ namespace N_Normalizer
                     for (int i = 0; i < sublist.Count; i++)
                     {
                         Pr_Paragraph paragraph = sublist[i];
-                        if (paragraph._bulletType == BulletSignType.Undefined)
+                        if (paragraph._bulletType == BulletSignType.NONE)
                         {
                             // Paragraphs after an unsigned one, at its level or deeper, move one
                             // level down until a shallower one appears, so an unsigned line acts
@@ -160,7 +160,7 @@ namespace N_Normalizer
         {
             foreach (Pr_Paragraph paragraph in paragraphs)
             {
-                if (paragraph._bulletType != BulletSignType.Undefined && paragraph._bulletLevel == level)
+                if (paragraph._bulletType != BulletSignType.NONE && paragraph._bulletLevel == level)
                     return true;
             }
             return false;
@@ -170,7 +170,7 @@ namespace N_Normalizer
         {
             foreach (Pr_Paragraph paragraph in paragraphs)
             {
-                if (paragraph._bulletType == BulletSignType.Undefined)
+                if (paragraph._bulletType == BulletSignType.NONE)
                     return true;
             }
             return false;

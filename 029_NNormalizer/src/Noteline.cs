@@ -13,7 +13,7 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TextBox);
+            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TEXT_BOX);
 
             if (textboxs == null)
                 return false;
@@ -71,8 +71,8 @@ namespace N_Normalizer
         {
             List<ObjectType> otherObjectsToExclude = new List<ObjectType> 
             { 
-                ObjectType.Picture,
-                ObjectType.Table
+                ObjectType.PICTURE,
+                ObjectType.TABLE
             };
             // This case applies only when the slide also holds a picture or a table.
             if (!slide.hasObjects(otherObjectsToExclude))

@@ -14,20 +14,20 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> pictures = slide.getObjects(ObjectType.Picture);
+            List<Pr_SlideObject> pictures = slide.getObjects(ObjectType.PICTURE);
 
             if (pictures == null || pictures.Count < 3)
                 return false;
-            List<Pr_SlideObject> textboxes = slide.getObjects(ObjectType.TextBox);
+            List<Pr_SlideObject> textboxes = slide.getObjects(ObjectType.TEXT_BOX);
             // Text boxes are allowed only one per picture, so each can be a caption.
             if (textboxes != null && textboxes.Count > 0 && pictures.Count != textboxes.Count)
                 return false;
 
             List<ObjectType> otherObjectsToExclude = new List<ObjectType> 
             { 
-                ObjectType.TextBox, 
-                ObjectType.Picture, 
-                ObjectType.TextBox_Title, 
+                ObjectType.TEXT_BOX, 
+                ObjectType.PICTURE, 
+                ObjectType.TITLE, 
                 ObjectType.SlideNumber 
                 , ObjectType.PageNumber 
             };

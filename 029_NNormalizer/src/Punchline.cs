@@ -19,7 +19,7 @@ namespace N_Normalizer
 
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> list = slide.getObjects(ObjectType.TEXTBOX);
+            List<Pr_SlideObject> list = slide.getObjects(ObjectType.TEXT_BOX);
             if (list == null)
                 return false;
 

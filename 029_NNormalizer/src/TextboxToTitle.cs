@@ -22,14 +22,14 @@ namespace N_Normalizer
         public bool Execute(Pr_Slide slide)
         {
             // A null or empty list means there is nothing to promote.
-            List<Pr_SlideObject> textboxes = slide.getObjects(ObjectType.TEXTBOX);
+            List<Pr_SlideObject> textboxes = slide.getObjects(ObjectType.TEXT_BOX);
             if (textboxes == null || textboxes.Count == 0)
                 return false;
 
             List<ObjectType> objTypes = new List<ObjectType>{
                 ObjectType.TITLE,
-                ObjectType.CENTER_TITLE, 
-                ObjectType.SUB_TITLE};
+                ObjectType.CENTERTITLE, 
+                ObjectType.SUBTITLE};
 
             if (slide.hasObjects(objTypes))
                 return false;

@@ -12,9 +12,9 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            if (slide.hasObject(ObjectType.CENTERTITLE) && slide.hasObject(ObjectType.Subtitle) == false)
+            if (slide.hasObject(ObjectType.CENTERTITLE) && slide.hasObject(ObjectType.SUBTITLE) == false)
             {
-                List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TextBox);
+                List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TEXT_BOX);
                 // With no text boxes an empty subtitle is added so the slide still gets a
                 // subtitle.
                 if (textboxs == null || textboxs.Count == 0)

@@ -15,21 +15,21 @@ namespace N_Normalizer
 
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> subtitles = slide.getObjects(ObjectType.Subtitle);
+            List<Pr_SlideObject> subtitles = slide.getObjects(ObjectType.SUBTITLE);
             // A null list means no subtitle; an empty list is caught by the count check below.
             if (subtitles == null)
                 return false;
             List<ObjectType> otherObjectsToExclude = new List<ObjectType> 
             { 
-                ObjectType.Subtitle, 
-                ObjectType.TextBox, 
-                ObjectType.Picture
+                ObjectType.SUBTITLE, 
+                ObjectType.TEXT_BOX, 
+                ObjectType.PICTURE
             };
             bool hasOtherObjects = slide.hasOtherObjects(otherObjectsToExclude);
             if (subtitles.Count != 1 || hasOtherObjects)
                 return false;
 
-            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TextBox);
+            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TEXT_BOX);
 
             if (textboxs == null)//Move subtitle to title
             {

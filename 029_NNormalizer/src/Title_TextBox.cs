@@ -21,12 +21,12 @@ namespace N_Normalizer
         /// <param name="slide">Slide to be examined</param>
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TEXTBOX);
+            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TEXT_BOX);
             if (textboxs == null)
                 return false;
 
             List<ObjectType> objTypes = new List<ObjectType>{
-                ObjectType.TEXTBOX,
+                ObjectType.TEXT_BOX,
                 ObjectType.PICTURE};
 
             // Any object other than a textbox or picture disqualifies the slide.

@@ -12,11 +12,11 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> titles = slide.getObjects(ObjectType.TextBox_Title);
+            List<Pr_SlideObject> titles = slide.getObjects(ObjectType.TITLE);
             if (titles == null || titles.Count != 1)
                 return false;
             Pr_Title title = titles[0] as Pr_Title;
-            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TextBox);
+            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TEXT_BOX);
             // A null list means no text boxes, which is allowed; any count other than one rejects
             // the slide.
             if (textboxs != null && textboxs.Count != 1)

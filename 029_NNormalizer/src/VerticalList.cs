@@ -20,7 +20,7 @@ namespace N_Normalizer
             if (textBoxesX == null || textBoxesX.Count < 2)
                 return false;
 
-            List<Pr_SlideObject> textboxes = slide.getObjects(N_EngineGlobals.ObjectType.TextBox);
+            List<Pr_SlideObject> textboxes = slide.getObjects(N_EngineGlobals.ObjectType.TEXT_BOX);
             // Overlapping boxes are layered, not listed, so the slide is rejected.
             if (textboxesOverlap(textboxes))
                 return false;   

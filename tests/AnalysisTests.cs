@@ -132,6 +132,8 @@ namespace DraviMex.Tests
             var list = pres._pSlides[1]._pObjects.OfType<Pr_TextBox>().Single();
             Assert.Equal(N_Design.DeTa_SmartArt.SmartArtGroups.VerticalList, list._designInfo.SmartArtGroup);
             Assert.Equal(4, list._text._pParagraphs.Count);
+            // A title with one bullet box stays so: Title_CTitle only gives a centre title its subtitle.
+            Assert.Single(pres._pSlides[3]._pObjects.OfType<Pr_TextBox>());
 
         }
 

@@ -1,8 +1,5 @@
-using N_AnalysisObjects;
-using N_Classification;
 using N_Design;
 using N_EngineGlobals;
-using N_LevelTree;
 using N_Presentation;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +13,7 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> smartArts = slide.getObjects(ObjectType.SmartArt);
+            List<Pr_SlideObject> smartArts = slide.getObjects(ObjectType.SMART_ART);
 
             if (smartArts == null || smartArts.Count == 0)
                 return false;
@@ -29,11 +26,11 @@ namespace N_Normalizer
                 bool reenhancementScenario = slide._slideTags != null && slide._slideTags.getLayoutID() != 0;
                 bool differentPictures = true;
                 bool textOnlySmartArt = prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.BasicProcess
-                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.VerticalBulletList
-                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.HorizontalBulletList
+                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.VERTICAL_BULLET_LIST
+                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.HORIZONTAL_BULLET_LIST
                     || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.BasicCycle;
                 bool imageSmartArt = prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.ListPicArr
-                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.PyramidList
+                    || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.PYRAMID_LIST
                     || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.ListAccent
                     || prSmartArt._smartArtType == N_EngineGlobals.SmartArtTypes.ListText;
 
@@ -116,11 +113,11 @@ namespace N_Normalizer
             {
                 if (paragraph._bulletNumber != null)
                 {
-                    paragraph._bulletType = N_EngineGlobals.BulletSignType.msoBulletNumbered;
+                    paragraph._bulletType = N_EngineGlobals.BulletSignType.NUMBERED;
                 }
                 else
                 {
-                    paragraph._bulletType = N_EngineGlobals.BulletSignType.msoBulletUnnumbered;
+                    paragraph._bulletType = N_EngineGlobals.BulletSignType.UNNUMBERED;
                 }
             }
             return textbox;

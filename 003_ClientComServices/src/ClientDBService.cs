@@ -85,13 +85,13 @@ namespace ClientComServices
         Log.WriteLine(Log.MsgType.TYPE_INFO, "Open Database Connetion to: " + URI);
         Object obj = Activator.GetObject(typeof(IDBService), URI);
         IDictionary prop = ChannelServices.GetChannelSinkProperties(obj);
-        prop["username"] = Username;
+        try { prop["username"] = Username;
         prop["password"] = Password;
         if ((_proxyServer != null) && (_proxyPort != null))
         {
           prop["proxyName"] = _proxyServer;
           prop["proxyPort"] = _proxyPort;
-        }
+        } } catch (NotSupportedException) { } // read-only under Mono
         _service = obj as IDBService;
         string msg;
         if (_service.Create(Token, out msg))
@@ -153,7 +153,7 @@ namespace ClientComServices
         DBResponse dbResponse;
         dbResponse = _service.MakeXMLFiles(_token, pXMLParameters);
 
-        if (dbResponse.Response == DBResponses.ANS_HARVEST_DONE)
+        if (dbResponse.Response == DBResponses.MakeXMLFilesSuccess)
         {
           return (string[])dbResponse.Data;
         }
@@ -187,7 +187,7 @@ namespace ClientComServices
         DBResponse dbResponse;
         dbResponse = _service.GetChecksum(_token, _domainsIDforImages, _domainsIDforLayouts, _domainsIDforSchemes, _userIDforUsersImages);
 
-        if (dbResponse.Response == DBResponses.ANS_CHECKSUM_INTS)
+        if (dbResponse.Response == DBResponses.GetChecksumSuccess)
         {
           return (int[])dbResponse.Data;
         }
@@ -217,7 +217,7 @@ namespace ClientComServices
         }
         DBResponse dbResponse;
         dbResponse = _service.Library_AddImage(_token, imageInfo, domainName, type);
-        if (dbResponse.Response == DBResponses.ANS_ADD_IMAGE)
+        if (dbResponse.Response == DBResponses.AddImageSuccess)
         {
           return (ImageInfo)dbResponse.Data;
         }
@@ -250,7 +250,7 @@ namespace ClientComServices
         DBResponse dbResponse;
         dbResponse = _service.Library_UpdateImage(_token, imageInfo, type);
 
-        if (dbResponse.Response == DBResponses.ANS_UPDATE_IMAGE)
+        if (dbResponse.Response == DBResponses.UpdateImageSuccess)
         {
           return true;
         }
@@ -283,7 +283,7 @@ namespace ClientComServices
         DBResponse dbResponse;
         dbResponse = _service.Library_DeleteImage(_token, imageInfo, type);
 
-        if (dbResponse.Response == DBResponses.ANS_DELETE_IMAGE)
+        if (dbResponse.Response == DBResponses.DeleteImageSuccess)
         {
           return true;
         }
@@ -318,7 +318,7 @@ namespace ClientComServices
         DBResponse dbResponse;
         dbResponse = _service.SetMyDefaultLogo(_token, prevImageID, newImageID);
 
-        if (dbResponse.Response == DBResponses.ANS_SET_MYDEFAULTLOGO)
+        if (dbResponse.Response == DBResponses.SetMyDefaultLogoSuccess)
         {
           return true;
         }
@@ -351,7 +351,7 @@ namespace ClientComServices
         DBResponse dbResponse;
         dbResponse = _service.GetMyDefaultLogo(_token, userID);
 
-        if (dbResponse.Response == DBResponses.ANS_GET_MYDEFAULTLOGO)
+        if (dbResponse.Response == DBResponses.GetMyDefaultLogoSuccess)
         {
           return (int)dbResponse.Data;
         }

@@ -179,7 +179,7 @@ namespace ClientComServices
                 // remote call.
                 System.Collections.IDictionary property =
                     System.Runtime.Remoting.Channels.ChannelServices.GetChannelSinkProperties(mbrObject);
-                property["username"] = windowsUsername;
+                try { property["username"] = windowsUsername;
                 property["password"] = windowsPassword;
                 // The proxy is set only when both name and port are non-null; a name or port on
                 // its own is ignored.
@@ -187,7 +187,7 @@ namespace ClientComServices
                 {
                     property["proxyName"] = proxyServer;
                     property["proxyPort"] = proxyPort;
-                }
+                } } catch (NotSupportedException) { } // read-only under Mono
 
                 // If the cast gives null, Create throws a null reference exception, and the catch
                 // below reports it.
@@ -534,10 +534,10 @@ namespace ClientComServices
             try
             {
                 // The same call serves reads and writes, with the flag choosing the mode. Success
-                // is ReadFileDone for both, and Data is unboxed as a long; any other type throws
+                // is OpenFileSuccess for both, and Data is unboxed as a long; any other type throws
                 // and is reported by the catch below.
                 ComResponse resp = _fileService.NewOpenFile(_token, filename, read);
-                if (resp.Response == Responses.ReadFileDone)
+                if (resp.Response == Responses.OpenFileSuccess)
                 {
                     _downloadFileSize = (long)resp.Data;
                     return true;
@@ -594,7 +594,7 @@ namespace ClientComServices
                 // No offset is sent, so each call for the same token and name returns the next
                 // block in sequence.
                 ComResponse resp = _fileService.ReadBlock(_token, filename);
-                if (resp.Response == Responses.ReadBlock)
+                if (resp.Response == Responses.BlockReadSuccess)
                 {
                     Buffer b = resp.Data as Buffer;
                     if (b != null)
@@ -612,7 +612,7 @@ namespace ClientComServices
                     }
                 }
                 else
-                    if (resp.Response == Responses.ReadingDone)
+                    if (resp.Response == Responses.BlockReadEnd)
                 {
                     // The end-of-file reply maps to 0, which ends the loop in DownloadFile.
                     return 0;
@@ -638,9 +638,9 @@ namespace ClientComServices
             try
             {
                 ComResponse resp = _fileService.CloseFile(_token, filename);
-                // Only CloseFileFail counts as failure; any other reply returns true. No caller
+                // Only FileCloseFail counts as failure; any other reply returns true. No caller
                 // checks the result.
-                if (resp.Response == Responses.CloseFileFail)
+                if (resp.Response == Responses.FileCloseFail)
                 {
                     Log.WriteLine(Log.MsgType.Error, Resources.FailCloseFile + " " + (string)resp.Data);
                     return false;
@@ -673,10 +673,10 @@ namespace ClientComServices
         {
             try
             {
-                // Only OpenSessionOK counts as success. Any other reply, or an exception, leaves
+                // Only OpenSessionSuccess counts as success. Any other reply, or an exception, leaves
                 // its text in _errorMessage.
                 ComResponse resp = _fileService.OpenSession(_token);
-                if (resp.Response == Responses.OpenSessionOK)
+                if (resp.Response == Responses.OpenSessionSuccess)
                 {
                     return true;
                 }
@@ -696,10 +696,10 @@ namespace ClientComServices
         {
             try
             {
-                // Only CloseSessionOK counts as success, and failures are recorded the same way as
+                // Only CloseSessionSuccess counts as success, and failures are recorded the same way as
                 // in OpenSession.
                 ComResponse resp = _fileService.CloseSession(_token);
-                if (resp.Response == Responses.CloseSessionOK)
+                if (resp.Response == Responses.CloseSessionSuccess)
                 {
                     return true;
                 }
@@ -1011,10 +1011,10 @@ namespace ClientComServices
             err = "";
             try
             {
-                // Only WriteBlockOK counts as success. The lastBlock flag tells the server which
+                // Only BlockWriteSuccess counts as success. The lastBlock flag tells the server which
                 // piece is the final one.
                 ComResponse resp = _fileService.WriteBlock(_token, filename, data, lastBlock);
-                if (resp.Response == Responses.WriteBlockOK)
+                if (resp.Response == Responses.BlockWriteSuccess)
                 {
                     return true;
                 }
@@ -1056,7 +1056,7 @@ namespace ClientComServices
                 // On success, Data is returned as a string. Any other reply has its Data taken as
                 // error text, and null is returned.
                 ComResponse resp = _fileService.NewCreateZipFile(_token, files);
-                if (resp.Response == Responses.CreateZipFileDone)
+                if (resp.Response == Responses.CreateZipFileSuccess)
                 {
                     return (string)resp.Data;
                 }

@@ -337,7 +337,7 @@ namespace N_Share
 
                 // Update statistics
 				if (_comService != null)
-					_comService.UpdateShareStatistics(LanbeTor.ShareType.SshareTw);
+					_comService.UpdateShareStatistics(LanbeTor.ShareType.Twitter);
 
                 M.WriteLine("FINISHED SHARING ON TWITTER");
             }

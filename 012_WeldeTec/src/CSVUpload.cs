@@ -174,7 +174,7 @@ namespace WeldeTec
             ClientComServices.UserSecurityProfile userSecurityProfile = _comService.GetUserSecurityProfile();
             // Uses the private library when the user has one, otherwise the domain library. UserID
             // is set to 0 for the domain library.
-            LanbeTor.LibraryType library = userSecurityProfile.HasPrivateLibrary ? LanbeTor.LibraryType.USERLIB : LanbeTor.LibraryType.DOMAINLIB;
+            LanbeTor.LibraryType library = userSecurityProfile.HasPrivateLibrary ? LanbeTor.LibraryType.USERLIB : LanbeTor.LibraryType.DomainLibrary;
             // Set remaining fields of image
             image.ID = 0;
             image.Mood = 0;

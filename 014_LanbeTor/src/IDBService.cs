@@ -118,6 +118,7 @@ namespace LanbeTor
     public enum LibraryType {
         PrivateLibrary,
         DomainLibrary,
+        USERLIB = PrivateLibrary, Private = PrivateLibrary, Domain = DomainLibrary,
     }
 
     public interface IDBService

@@ -259,7 +259,7 @@ namespace JalviRo
         public void checkConnection()
         {
             // Order: server connection, then database state, then the enhance.
-            if (this._comService.GetConnectionStatus() == ClientComService.Status.ACTIVE)
+            if (this._comService.GetConnectionStatus() == ClientComService.Status.LoggedIn)
             {
                 if (this._database.GetStatus() == Database.DBStatus.OK) { this.RunEnhance(); return; }
                 this.ShowMessageBox(Resources.UpdatingDatabaseError, this._database.GetErrMessage());
@@ -968,7 +968,7 @@ namespace JalviRo
             // after showing, whatever the user chose.
             ShowPromotion showPromotion = msg.Data as ShowPromotion; if (showPromotion == null) { return; }
             if (showPromotion.PromotionType == ShowPromotion.PromotionTypeEnum.Twitter) { this.ShowPromotionTwitter(ShowPromotion.PromotionTypeEnum.Twitter.ToString()); }
-            if (showPromotion.PromotionType == ShowPromotion.PromotionTypeEnum.Upgrade) { this.displayUpgradeWindow(); }
+            if (showPromotion.PromotionType == ShowPromotion.PromotionTypeEnum.PremiumUpgrade) { this.displayUpgradeWindow(); }
             this._comService.DeleteServiceMessage(msg);
         }
 

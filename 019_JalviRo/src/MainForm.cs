@@ -552,7 +552,7 @@ namespace JalviRo
         /// </summary>
         public void checkConnection()
         {   
-            if (_comService.GetConnectionStatus() == ClientComService.Status.OK)
+            if (_comService.GetConnectionStatus() == ClientComService.Status.LoggedIn)
             {
                 if (_database.GetStatus() == Database.DBStatus.OK)
                 {
@@ -833,7 +833,7 @@ namespace JalviRo
 
             // Sent only after a successful login; a failure returns above before reaching this
             // line.
-            _comService.UpdateLoginStatistics(StatLoginType.USER_LOGGED_IN);
+            _comService.UpdateLoginStatistics(StatLoginType.PreEnhance);
 
             if (isRegisteration())
             {
@@ -1163,11 +1163,11 @@ namespace JalviRo
 
             if (_isEnhancePresentation)
             {
-                _comService.UpdateLoginStatistics(StatLoginType.ENHANCE_PRESENTATION_OPENED);                
+                _comService.UpdateLoginStatistics(StatLoginType.Enhance);                
             }
             else
             {
-                _comService.UpdateLoginStatistics(StatLoginType.REENHANCE_PRESENTATION_OPENED);
+                _comService.UpdateLoginStatistics(StatLoginType.ReEnhance);
             }
             
             if (_isEnhancePresentation)
@@ -2143,7 +2143,7 @@ namespace JalviRo
                 ShowPromotionTwitter(ShowPromotion.PromotionTypeEnum.Twitter.ToString());
             }
 
-            if (show.PromotionType == ShowPromotion.PromotionTypeEnum.Upgrade7DaysPremiumMagicFeatures)
+            if (show.PromotionType == ShowPromotion.PromotionTypeEnum.PremiumUpgrade)
             {
                 DisplayUpgradeWindow();
             }

@@ -178,7 +178,7 @@ namespace TalneMex
 
         private void DomainDone()
         {
-            if (_domainFiles.GetStatus() == N_Domain.DomainFiles.DomainStatus.LoadingSuccess)
+            if (_domainFiles.GetStatus() == N_Domain.DomainFiles.DomainStatus.OK)
             {
                 LoadAccountPage(null);
             }

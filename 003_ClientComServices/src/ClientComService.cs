@@ -115,6 +115,9 @@ namespace ClientComServices
 
     private void RegisterHTTPChannel()
     {
+      // Mono's HttpChannel client keeps each call's connection busy for good, so the default
+      // limit of two connections per host would stop the third call.
+      System.Net.ServicePointManager.DefaultConnectionLimit = int.MaxValue;
       try
       {
         foreach (IChannel channel in ChannelServices.RegisteredChannels)

@@ -1,0 +1,151 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using ClientComServices;
+using LanbeTor;
+using N_Domain;
+using Xunit;
+
+namespace DraviMex.Tests
+{
+    /// <summary>Starts the server stand-in (the built Server.exe under mono) on free ports with a temp data folder.</summary>
+    public sealed class ServerFixture : IDisposable
+    {
+        public readonly string DataDir = Path.Combine(Path.GetTempPath(), "server_" + Guid.NewGuid().ToString("N"));
+        public readonly string ComUri;
+        private readonly Process _server;
+
+        public ServerFixture()
+        {
+            Directory.CreateDirectory(Path.Combine(DataDir, "domains", "1"));
+            File.WriteAllText(Path.Combine(DataDir, "domains", "1", "scheme1.xml"), "<scheme/>");
+            File.WriteAllText(Path.Combine(DataDir, "domains", "1", "layouts.xml"), "<layouts/>");
+            int port = FreePort(), filePort = FreePort();
+            ComUri = "http://127.0.0.1:" + port + "/ComService.rem";
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
+            _server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + port + " --file-port " + filePort + " --data \"" + DataDir + "\"")
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            string line;
+            while ((line = _server.StandardOutput.ReadLine()) != null && !line.Contains("ready")) { }
+            Assert.NotNull(line);
+        }
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>Starts a session and waits for its login result, subscribing after Start as the forms do.</summary>
+        public ClientComService Login(string username, string password, out bool result)
+        {
+            ClientComService com = new ClientComService();
+            Assert.True(com.Start(ComUri, username, password, 7, "", 2, 1, 0, 0, "14", null, null));
+            bool? answer = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            com._loginDoneEvent += ok => { answer = ok; done.Set(); };
+            Assert.True(done.WaitOne(30000));
+            result = answer.Value;
+            return com;
+        }
+
+        public void Dispose()
+        {
+            _server.Kill();
+            _server.WaitForExit();
+            Directory.Delete(DataDir, true);
+        }
+    }
+
+    public class ComServiceTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture _server;
+
+        public ComServiceTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void RegisteredUserLogsInAndGettersGiveTheUser()
+        {
+            bool ok;
+            ClientComService com = _server.Login("demo@example.com", "demo", out ok);
+            Assert.True(ok);
+            Assert.Equal(ClientComService.Status.LoggedIn, com.GetConnectionStatus());
+            Assert.Equal("demo@example.com", com.GetUsername());
+            Assert.Equal(UserPaymentProfiles.FREE, com.GetUserPaymentProfile());
+            Assert.Equal(1, com.GetUserDomainID());
+            Assert.True(com.GetUserSecurityProfile().CanRunImageGallery);
+            Assert.False(com.GetUserSecurityProfile().HasPrivateLibrary);
+            Assert.False(com.isPaymentDone());
+            Assert.False(com.Start(_server.ComUri, "demo@example.com", "demo", 7, "", 2, 1, 0, 0, "14", null, null));
+        }
+
+        [Fact]
+        public void WrongPasswordRaisesFalseWithTheServersMessage()
+        {
+            bool ok;
+            ClientComService com = _server.Login("demo@example.com", "wrong", out ok);
+            Assert.False(ok);
+            Assert.Equal("Wrong username or password.", com.GetErrMessage());
+            Assert.Equal(ClientComService.Status.Disconnected, com.GetConnectionStatus());
+        }
+
+        [Fact]
+        public void GuestRegistersThenLogsIn()
+        {
+            bool ok;
+            ClientComService guest = _server.Login("[track1]", "", out ok);
+            Assert.True(ok);
+            RegisterInfo info = new RegisterInfo { email = "new@example.com", password = "pw", firstName = "New" };
+            Assert.InRange(guest.SendRegisterEmail(info), 1000, 9999);
+            Assert.False(guest.isUsernameExist(info.email));
+            Assert.True(guest.RegisterUser(info));
+            Assert.True(guest.isUsernameExist(info.email));
+            Assert.False(guest.RegisterUser(info));
+            _server.Login(info.email, info.password, out ok);
+            Assert.True(ok);
+        }
+
+        [Fact]
+        public void DomainFilesDownloadOnceThenNothingIsNew()
+        {
+            bool ok;
+            ClientComService com = _server.Login("demo@example.com", "demo", out ok);
+            string local = Path.Combine(_server.DataDir, "client"), domainDir = Path.Combine(local, "Domain"), tempDir = Path.Combine(local, "Temp");
+            Directory.CreateDirectory(domainDir);
+            Directory.CreateDirectory(tempDir);
+            DomainFiles domain = new DomainFiles(com, domainDir, tempDir);
+            ManualResetEvent done = new ManualResetEvent(false);
+            domain._domainDoneEvent += () => done.Set();
+            Assert.True(domain.isNeedDownloadDomainFiles());
+            domain.LoadDomainFiles();
+            Assert.True(done.WaitOne(30000));
+            Assert.Equal(DomainFiles.DomainStatus.OK, domain.GetStatus());
+            Assert.Equal("<scheme/>", File.ReadAllText(Path.Combine(domainDir, "scheme1.xml")));
+            DomainFiles again = new DomainFiles(com, domainDir, tempDir);
+            Assert.False(again.isNeedDownloadDomainFiles());
+            Assert.Equal(DomainFiles.DomainStatus.OK, again.GetStatus());
+        }
+
+        [Fact]
+        public void UploadThenDownloadRoundTrips()
+        {
+            bool ok;
+            ClientComService com = _server.Login("demo@example.com", "demo", out ok);
+            string upload = Path.Combine(_server.DataDir, "photo.bin"), back = Path.Combine(_server.DataDir, "back.bin");
+            File.WriteAllBytes(upload, new byte[] { 0, 13, 10, 45, 45, 255, 1 });
+            string dir = com.CreateUploadDir();
+            Assert.True(com._httpFileService.Uploadfile(upload, dir));
+            Assert.True(com._httpFileService.Downloadfile(dir + "photo.bin", back));
+            Assert.Equal(File.ReadAllBytes(upload), File.ReadAllBytes(back));
+        }
+    }
+}

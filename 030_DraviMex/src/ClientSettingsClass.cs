@@ -99,7 +99,7 @@ namespace DraviMex
 
             _settings.UserDirectory = appDataDir + DIR;
 
-            _settings.SoftwareUpdateURI = SOFTWARE_UPDATE_SERVICE_URI;
+            _settings.SoftwareUpdateURI = MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "SoftwareUpdateURI") ?? SOFTWARE_UPDATE_SERVICE_URI;
             _settings.Username = ClientUtilities.MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "Username");
             // An empty Username is handled the same as a missing one. A stored name is
             // lower-cased, so later comparisons are case-insensitive only for registered users.
@@ -133,7 +133,7 @@ namespace DraviMex
             else
                 _settings.ActivationCode = false;
 
-            _settings.ComServiceURI = COM_SERVICE_URI;
+            _settings.ComServiceURI = MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "ComServiceURI") ?? COM_SERVICE_URI;
 
             // Both flags turn on only when the app setting equals exactly 285. Any other number
             // leaves the feature off.

@@ -31,6 +31,7 @@ namespace DraviMex.Tests
             string line;
             while ((line = _server.StandardOutput.ReadLine()) != null && !line.Contains("ready")) { }
             Assert.NotNull(line);
+            new Thread(() => _server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
         }
 
         private static int FreePort()

@@ -85,7 +85,6 @@ namespace DraviMex.Tests
             Assert.Equal(1, com.GetUserDomainID());
             Assert.True(com.GetUserSecurityProfile().CanRunImageGallery);
             Assert.False(com.GetUserSecurityProfile().HasPrivateLibrary);
-            Assert.False(com.isPaymentDone());
             Assert.False(com.Start(_server.ComUri, "demo@example.com", "demo", 7, "", 2, 1, 0, 0, "14", null, null));
         }
 

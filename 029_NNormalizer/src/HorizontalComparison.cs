@@ -15,7 +15,7 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> textboxes = slide.getObjects(ObjectType.TEXTBOX);
+            List<Pr_SlideObject> textboxes = slide.getObjects(ObjectType.TEXT_BOX);
             int count;
             // At least two columns of two boxes each are needed, so fewer than four text boxes
             // cannot match.
@@ -53,7 +53,7 @@ namespace N_Normalizer
             // Returning false after this point leaves the slide's objects unchanged, but bullet
             // levels of body paragraphs already visited have been raised.
             Pr_TextBox textbox = new Pr_TextBox(slide.GetObjectNewID(), 100, 36, 648, 360);
-            textbox._designInfo.SmartArtGroup = DeTa_SmartArt.SmartArtGroups.SECOND_POSITION_1;
+            textbox._designInfo.SmartArtGroup = DeTa_SmartArt.SmartArtGroups.HorizontalList;
             int columnCount = dict.Count;
             for(int i = 0; i < columnCount; i++)
             {
@@ -91,7 +91,7 @@ namespace N_Normalizer
         }
         bool PredicateTextBox(Pr_SlideObject obj)
         {
-            if(obj._type == ObjectType.TEXTBOX)
+            if(obj._type == ObjectType.TEXT_BOX)
             {
                 return true;
             }

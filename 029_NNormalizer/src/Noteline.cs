@@ -1,7 +1,4 @@
 using System.Linq;
-using N_AnalysisObjects;
-using N_Classification;
-using N_LevelTree;
 using N_EngineGlobals;
 using System.Collections.Generic;
 using N_Presentation;
@@ -16,7 +13,7 @@ namespace N_Normalizer
     {
         public bool Execute(Pr_Slide slide)
         {
-            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TextBox);
+            List<Pr_SlideObject> textboxs = slide.getObjects(ObjectType.TEXT_BOX);
 
             if (textboxs == null)
                 return false;
@@ -74,8 +71,8 @@ namespace N_Normalizer
         {
             List<ObjectType> otherObjectsToExclude = new List<ObjectType> 
             { 
-                ObjectType.Picture,
-                ObjectType.Table
+                ObjectType.PICTURE,
+                ObjectType.TABLE
             };
             // This case applies only when the slide also holds a picture or a table.
             if (!slide.hasObjects(otherObjectsToExclude))

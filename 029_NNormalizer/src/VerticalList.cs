@@ -1,8 +1,5 @@
 using System.Linq;
-using N_AnalysisObjects;
-using N_Classification;
 using N_Design;
-using N_LevelTree;
 using N_EngineGlobals;
 using System.Collections.Generic;
 using N_Presentation;
@@ -23,7 +20,7 @@ namespace N_Normalizer
             if (textBoxesX == null || textBoxesX.Count < 2)
                 return false;
 
-            List<Pr_SlideObject> textboxes = slide.getObjects(N_EngineGlobals.ObjectType.TextBox);
+            List<Pr_SlideObject> textboxes = slide.getObjects(N_EngineGlobals.ObjectType.TEXT_BOX);
             // Overlapping boxes are layered, not listed, so the slide is rejected.
             if (textboxesOverlap(textboxes))
                 return false;   
@@ -39,7 +36,7 @@ namespace N_Normalizer
             }
 
             //If we're passed this point it means we have a vertical list
-            slide.CombineAllTextBoxes(DeTa_SmartArt.SmartArtGroups.List);
+            slide.CombineAllTextBoxes(DeTa_SmartArt.SmartArtGroups.VerticalList);
             return true;
         }
         private float CalcAverage(List<float> textBoxesX)

@@ -488,7 +488,10 @@ namespace N_HunposHelper
         IGNORE,
 
         // The analyzer's names; it keeps multi-word terms under Adjective, read as collocations.
-        Noun = NOUN, Verb = VERB, Adjective = COLLOCATION
+        Noun = NOUN, Verb = VERB, Adjective = COLLOCATION,
+
+        // The designer's class for its special keywords ([title picture], ...).
+        SLIDE_TITLE_POS
     }
 
     public class WordPosVal<T>

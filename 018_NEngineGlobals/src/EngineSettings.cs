@@ -2,7 +2,7 @@ using System;
 
 namespace N_EngineGlobals
 {
-    public enum UserPaymentProfile { FREE, CONTRACT, PREMIUM, STANDARD }
+    public enum UserPaymentProfile { FREE, CONTRACT, PREMIUM, STANDARD, TRIAL }
 
     /// <summary>
     /// All members are static, so every value is shared process-wide; an instance of this struct

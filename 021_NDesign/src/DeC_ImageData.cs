@@ -10,8 +10,8 @@ namespace N_Design
     /// </summary>
     public class DeC_ImageData
     {
-        public enum EnumCutout { Cutout, NoCutout, DontCare };
-        public enum EnumContrast { Natural, Dark, Light };
+        public enum EnumCutout { Cutout, NoCutout, DontCare, BOTH = DontCare };
+        public enum EnumContrast { Natural, Dark, Light, BOTH = Natural };
         public enum EnumImageType {Image, Icon, Unknown};
 
         public int _imageID;

@@ -48,6 +48,7 @@ namespace N_Design
     {
         Free,
         Premium,
+        PREMIUM = Premium,
         None,
     };
 }

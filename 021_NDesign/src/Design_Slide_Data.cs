@@ -346,14 +346,18 @@ namespace N_Design
             PyramidList,
             TargetList,
             HierarchyList,
-            TableHierarchy
+            TableHierarchy,
+            // Kinds the designer lets a picture list into that have no member above.
+            HIERARCHY, BACKGROUND_LIST, BACKGROUND_HORIZ, TABLE_VERT, TABLE_HORIZ
         }
 
         public enum SmartArtPicType
         {
             BULLETS,
             NONE,
-            UNKOWN
+            UNKOWN,
+            // The designer's picture-bearing kinds (BULLETS is a bullets-only diagram).
+            MANY, BULLET
         };
         public enum SmartArtGroups
         {
@@ -363,7 +367,8 @@ namespace N_Design
             VerticalList,
             HorizontalList,
             VERTICAL_TABLE,
-            BASIC_MATRIX
+            BASIC_MATRIX,
+            GEN
         }
         public PPTSmartArtTypes PPTSmartArtType;
         public SmartArtPicType PictureType;

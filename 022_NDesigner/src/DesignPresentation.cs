@@ -398,7 +398,7 @@ namespace N_Designer
             }
 
             List<Pr_SlideObject> smartArts = slide.getObjects(ObjectType.PICTURE);
-            List<Pr_SlideObject> pictureLists = slide.getObjects(ObjectType.PICTURELIST);
+            List<Pr_SlideObject> pictureLists = slide.getObjects(ObjectType.PICTURE_LIST);
 
             if (smartArts != null && pictureLists != null)
             {
@@ -549,7 +549,7 @@ namespace N_Designer
             if (imagesFound == null || imagesFound.Count == 0)
             {
                 // no qualified layouts meaning most images are pics
-                slide._pObjects.Add(new Pr_SlideObject(ObjectType.SIDEIMAGE));
+                slide._pObjects.Add(new Pr_SlideObject(ObjectType.PICTURE));
                 getQualifiedLayouts(slide);
                 if (slide._designInfo._qualifiedLayouts.Count > 0)
                 {

@@ -31,7 +31,7 @@ namespace N_Designer
 
       switch (N_EngineGlobals.GUIparams._pushedButton)
       {
-        case N_EngineGlobals.Buttons.copyOrginal:
+        case N_EngineGlobals.Buttons.COPY:
           newDesign = copyOriginal(slide);
           break;
         case N_EngineGlobals.Buttons.undo:
@@ -40,28 +40,28 @@ namespace N_Designer
         case N_EngineGlobals.Buttons.redo:
           newDesign = redo(slide);
           break;
-        case N_EngineGlobals.Buttons.redesignSlidePicture:
+        case N_EngineGlobals.Buttons.REDESIGN_PICTURES:
           newDesign = redesignPictures(slide);
           break;
-        case N_EngineGlobals.Buttons.redesignSlideBullets:
+        case N_EngineGlobals.Buttons.REDESIGN_PICTURE_LIST:
           newDesign = redesignPictureList(slide);
           break;
-        case N_EngineGlobals.Buttons.redesignSlideNoPicture:
+        case N_EngineGlobals.Buttons.REDESIGN_NO_PICTURES:
           newDesign = redesignNoPictures(slide);
           break;
-        case N_EngineGlobals.Buttons.redesignLayout:
+        case N_EngineGlobals.Buttons.REDESIGN_LAYOUT:
           newDesign = redesignLayout(slide);
           break;
-        case N_EngineGlobals.Buttons.choosePicturesFromComputer:
+        case N_EngineGlobals.Buttons.CHOOSE_PICTURES:
           newDesign = choosePictures(slide);
           break;
-        case N_EngineGlobals.Buttons.choosePictureFromDisk:
+        case N_EngineGlobals.Buttons.CHOOSE_PICTURES_FROM_DISK:
           newDesign = choosePictureFromDisk(slide);
           break;
-        case N_EngineGlobals.Buttons.redesignSlide:
+        case N_EngineGlobals.Buttons.REDESIGN_SLIDE:
           newDesign = redesignSlide(slide, presentation);
           break;
-        case N_EngineGlobals.Buttons.debugSelect:
+        case N_EngineGlobals.Buttons.DEBUG_CHOOSE_DESIGN:
           newDesign = debugSelectDesign(slide);
           break;
         case N_EngineGlobals.Buttons.choosePictures:
@@ -87,7 +87,7 @@ namespace N_Designer
             };
           }
           break;
-        case N_EngineGlobals.Buttons.copyOriginalKeepColors:
+        case N_EngineGlobals.Buttons.RETAIN_COLORS:
           {
             N_Design.DeC_SlideDesignMatch tempDesign2 = slide._designInfo._currentDesign;
             if (tempDesign2 == null)
@@ -182,7 +182,7 @@ namespace N_Designer
       {
         _layout = null,
         _userCopy = N_EngineGlobals.GUIparams._copyOriginalSlideTemplate ?
-                      N_Design.UserCopy.CopyOriginal : N_Design.UserCopy.CopyOriginalWithPictures,
+                      N_Design.UserCopy.ORIG_TEMPLATE : N_Design.UserCopy.ENHANCE_TEMPLATE,
         _images = slide._designInfo._allOriginalImages,
         _pictureState = ((slide._designInfo._allOriginalImages != null) && (slide._designInfo._allOriginalImages.Count > 0)) ?
           N_EngineGlobals.PictureState.SetPicturesToGivenLocation : N_EngineGlobals.PictureState.RemovePictures
@@ -791,7 +791,7 @@ namespace N_Designer
       List<N_Design.DeC_SlideDesignMatch> currentDesignList = null;
       switch (delDesign._pictureState)
       {
-        case N_EngineGlobals.PictureState.SetPicturesWithLeftSquiz:
+        case N_EngineGlobals.PictureState.IMAGE_LIST:
           currentDesignList = slide._designInfo._bulletImageDesigns;
           break;
         case N_EngineGlobals.PictureState.SetPicturesToGivenLocation:

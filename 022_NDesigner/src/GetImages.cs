@@ -101,7 +101,7 @@ namespace N_Designer
                 }
                 ClientUtilities.Log.WriteLine(ClientUtilities.Log.MsgType.INFORMATION, "Keywords Bullet " + i.ToString() + "- " + keywordsPrint);
 
-                DeC_ImageData.EnumCutout imageCutout = DeC_ImageData.EnumCutout.CUT;
+                DeC_ImageData.EnumCutout imageCutout = DeC_ImageData.EnumCutout.Cutout;
                 DeC_ImageData.EnumContrast imageContrast = DeC_ImageData.EnumContrast.BOTH;
                 imagesBullet = findImages<int>(keywordsDic, imageCutout, imageContrast );
                 if (imagesBullet == null || imagesBullet.Count == 0)
@@ -383,9 +383,9 @@ namespace N_Designer
             // A dark scheme background asks for light-contrast images and a light one for dark.
             // Any other value gives BOTH. A null schemeBackground throws.
             if (schemeBackground.ToLower() == "dark")
-                return DeC_ImageData.EnumContrast.LIGHT;
+                return DeC_ImageData.EnumContrast.Light;
             else if (schemeBackground.ToLower() == "light")
-                return DeC_ImageData.EnumContrast.DARK;
+                return DeC_ImageData.EnumContrast.Dark;
 
             return DeC_ImageData.EnumContrast.BOTH;
 

@@ -90,22 +90,22 @@ namespace N_Designer
                     // object comes first.
                     foreach (DeTa_LayoutObject item2 in item1.Objects)
                     {
-                        if(item2._specialType == SpecialType.PICTURE_TITLE)
+                        if(item2._specialType == SpecialType.TITLE_PICTURE)
                         {
                             this._titlePictureLayouts.Add(item1);
                             break;
                         }
-                        if(item2._specialType == SpecialType.PICTURE_DIVIDER)
+                        if(item2._specialType == SpecialType.DIVIDER_PICTURE)
                         {
                             this._dividerPictureLayouts.Add(item1);
                             break;
                         }
-                        if(item2._specialType == SpecialType.PICTURE_AGENDA)
+                        if(item2._specialType == SpecialType.AGENDA_PICTURE)
                         {
                             this._agendaPictureLayouts.Add(item1);
                             break;
                         }
-                        if(item2._specialType == SpecialType.PICTURE_THANKYOU)
+                        if(item2._specialType == SpecialType.THANKYOU_PICTURE)
                         {
                             this._thankyouPictureLayouts.Add(item1);
                             break;
@@ -261,7 +261,7 @@ namespace N_Designer
                 Pr_TextBox sTextBox = slideObject as Pr_TextBox;
                 DeTa_TextBox lTextBox = layoutObject as DeTa_TextBox;
                 bool hasBullet = sTextBox._text.hasBulletSign();
-                bool isBullettextBox = lTextBox._bulletSignType == BulletSignType.NO ? false : true;
+                bool isBullettextBox = lTextBox._bulletSignType == BulletSignType.NONE ? false : true;
                 // A plain text placeholder rejects bulleted text, but a bullet placeholder accepts
                 // unbulleted text.
                 if (!isBullettextBox)

@@ -313,7 +313,7 @@ namespace N_Designer {
                     return PictureAccentList(text, smartArtWidth, smartArtHeight, maxSubBulletLevel, fontName, fontSize, fontStyle);
                 case DeTa_SmartArt.PPTSmartArtTypes.PictureCaptionList:
                     return PictureCaptionList(text, smartArtWidth, smartArtHeight, maxSubBulletLevel, fontName, fontSize, fontStyle);
-                case DeTa_SmartArt.PPTSmartArtTypes.GroupList:
+                case DeTa_SmartArt.PPTSmartArtTypes.GroupedList:
                     return GroupList(text, smartArtWidth, smartArtHeight, maxSubBulletLevel, fontName, fontSize, fontStyle);
                 case DeTa_SmartArt.PPTSmartArtTypes.VerticalBoxList:
                     return VerticalBoxList(text, smartArtWidth, smartArtHeight, maxSubBulletLevel, fontName, fontSize, fontStyle);

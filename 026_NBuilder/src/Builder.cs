@@ -170,7 +170,7 @@ namespace N_Builder
                             abortBuilder();
                             return;
                         }
-                        if (slide._designInfo != null && slide._designInfo._currentDesign != null && slide._designInfo._currentDesign._userCopy == UserCopy.FORCE)
+                        if (slide._designInfo != null && slide._designInfo._currentDesign != null && slide._designInfo._currentDesign._userCopy == UserCopy.ORIG_TEMPLATE)
                         {
                             try
                             {
@@ -375,7 +375,7 @@ namespace N_Builder
             // transition again.
             GUIparams._newTheme = null;
             GUIparams._newTransition = null;
-            GUIparams._pushedButton = Buttons.REVERT;
+            GUIparams._pushedButton = Buttons.NONE;
 
             if (ExtraGlobals._stopEnhance)
             {
@@ -856,13 +856,13 @@ namespace N_Builder
                         continue;
                     case ObjectType.LAYOUT_GROUPED_PIC_WITH_TEXT:
                         continue;
-                    case ObjectType.LAYOUT_TITLE:
+                    case ObjectType.TITLE:
                         BuildTitlesOM.buildTitleOM(slide, p, l, Pr);
                         break;
-                    case ObjectType.LAYOUT_CENTEREDTITLE:
+                    case ObjectType.CENTERTITLE:
                         BuildTitlesOM.buildCenterTitleOM(slide, p, l, Pr);
                         break;
-                    case ObjectType.LAYOUT_SUBTITLE:
+                    case ObjectType.SUBTITLE:
                         BuildTitlesOM.buildSubtitleOM(slide, p, l, Pr);
                         break;
                     case ObjectType.LAYOUT_SHAPE:
@@ -980,7 +980,7 @@ namespace N_Builder
                             continue;
                         buildTextBoxXML(modifierXML, slide, lObj, pObj);
                         break;
-                    case ObjectType.LAYOUT_SMARTART:
+                    case ObjectType.SMART_ART:
                         Log.WriteLine("Building SA");
                         // The same SmartArtLib instance is passed through every SmartArt object,
                         // so all of them edit a single loaded SmartArt part.
@@ -1114,7 +1114,7 @@ namespace N_Builder
             buildSmartArtXML(ModifyXML modifierXML, Pr_Slide slide, DeTa_LayoutObject lobj, Pr_SlideObject slideObj, N_SmartArtLib.SmartArtLib SA, out bool hasSmartArt)
         {
 
-            if (slideObj._type == ObjectType.LAYOUT_PICCAP)
+            if (slideObj._type == ObjectType.PICTURE_LIST)
                 return buildSmartArtPictureListXML(modifierXML, slide, lobj, (slideObj as Pr_PictureList), SA, out hasSmartArt);
 
 

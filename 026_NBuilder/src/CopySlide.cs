@@ -8,10 +8,8 @@ using System.Drawing;
 
 using N_Design;
 using N_Presentation;
-using N_TextPart;
 using N_EngineGlobals;
 using N_ExtraGlobals;
-using N_Builder.SmartArt;
 using N_SmartArtLib;
 using N_ImageManipulator;
 using System.Windows.Forms;

@@ -243,7 +243,7 @@ namespace N_Builder
             // Shapes of CONTAINER and CHART objects are not copied.
             foreach (Pr_SlideObject o in prSlide._pObjects)
             {
-                if (o._type == ObjectType.CONTAINER || o._type == ObjectType.CHART)
+                if (o._type == ObjectType.GROUP || o._type == ObjectType.CHART)
                 {
                     removeOrigGroupShapes.Add(o.ID);
                 }

@@ -295,7 +295,7 @@ namespace N_Builder
 
             }
             pProp.Level = level;
-            if (paragraph._bulletType == BulletSignType.XMS_BULLET_NUMBERED)
+            if (paragraph._bulletType == BulletSignType.NUMBERED)
             {
                 var magBullet = new AutoNumberedBullet()
                 {
@@ -310,13 +310,13 @@ namespace N_Builder
          
             switch (paragraph._alignment)
             {
-                case Pr_Paragraph.TextAlignment.Centered:
+                case Pr_Paragraph.TextAlignment.Center:
                     pProp.Alignment = TextAlignmentTypeValues.Center;
                     break;
-                case Pr_Paragraph.TextAlignment.Distributed:
+                case Pr_Paragraph.TextAlignment.Distribute:
                     pProp.Alignment = TextAlignmentTypeValues.Distributed;
                     break;
-                case Pr_Paragraph.TextAlignment.Justified:
+                case Pr_Paragraph.TextAlignment.Justify:
                     pProp.Alignment = TextAlignmentTypeValues.Justified;
                     break;
                 case Pr_Paragraph.TextAlignment.JustifyLow:
@@ -328,7 +328,7 @@ namespace N_Builder
                 case Pr_Paragraph.TextAlignment.Right:
                     pProp.Alignment = TextAlignmentTypeValues.Right;
                     break;
-                case Pr_Paragraph.TextAlignment.ThaiDistributed:
+                case Pr_Paragraph.TextAlignment.ThaiDistribute:
                     pProp.Alignment = TextAlignmentTypeValues.ThaiDistributed;
                     break;
                 // Alignments not listed leave the alignment attribute unset, so the paragraph

@@ -46,9 +46,9 @@ namespace N_Builder
             while ((slideObj.Height > startShapeHeight || slideObj.Width > startShapeWidth) && failedCount < 10)
             {
                 float height = slideObj.Height;
-                foreach (Microsoft.Office.Core.TextRange2 oTextPara in slideObj.TextFrame2.TextRange.Paragraphs())
+                foreach (Microsoft.Office.Core.TextRange2 oTextPara in slideObj.TextFrame2.TextRange.get_Paragraphs())
                 {
-                    foreach (Microsoft.Office.Core.TextRange2 oTextRange in oTextPara.Runs())
+                    foreach (Microsoft.Office.Core.TextRange2 oTextRange in oTextPara.get_Runs())
                     {
                         float fontSize = oTextRange.Font.Size;
                         fontSize *= 0.95f;
@@ -91,7 +91,7 @@ namespace N_Builder
                 if (destShape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoFalse) return;
                 if (destShape.TextFrame.HasText == Microsoft.Office.Core.MsoTriState.msoFalse) return;
                 Microsoft.Office.Core.TextRange2 destRange = destShape.TextFrame2.TextRange;
-                Microsoft.Office.Core.TextRange2 lastRun = destRange.Runs(destRange.Runs().Count);
+                Microsoft.Office.Core.TextRange2 lastRun = destRange.get_Runs(destRange.get_Runs().Count);
                 if (lastRun.Text.Length > 0)
                 {
                     // A trailing paragraph mark on the last run would add an empty line to the
@@ -124,9 +124,9 @@ namespace N_Builder
                 {
                     runsCount--;
                     if (runsCount<0) break;
-                    foreach (Microsoft.Office.Core.TextRange2 oTextPara in destRange.Paragraphs())
+                    foreach (Microsoft.Office.Core.TextRange2 oTextPara in destRange.get_Paragraphs())
                     {
-                        foreach (Microsoft.Office.Core.TextRange2 oTextRange in oTextPara.Runs())
+                        foreach (Microsoft.Office.Core.TextRange2 oTextRange in oTextPara.get_Runs())
                         {
                             float fontSize = oTextRange.Font.Size;
                             fontSize *= 0.95f;
@@ -162,9 +162,9 @@ namespace N_Builder
                     for(int j = 1; j <= tableShape.Table.Rows.Count; j++)
                     {
                         Shape fontScaleShape = tableShape.Table.Cell(j, i).Shape;
-                        foreach (Microsoft.Office.Core.TextRange2 oTextPara in fontScaleShape.TextFrame2.TextRange.Paragraphs())
+                        foreach (Microsoft.Office.Core.TextRange2 oTextPara in fontScaleShape.TextFrame2.TextRange.get_Paragraphs())
                         {
-                            foreach (Microsoft.Office.Core.TextRange2 oTextRange in oTextPara.Runs())
+                            foreach (Microsoft.Office.Core.TextRange2 oTextRange in oTextPara.get_Runs())
                             {
                                 float fontSize = oTextRange.Font.Size;
                                 try

@@ -11,6 +11,7 @@ using N_EngineGlobals;
 using N_Extractor;
 using N_HunposHelper;
 using N_Normalizer;
+using N_Analyzer;
 using N_Presentation;
 using N_WordNetHelper;
 using Xunit;
@@ -135,6 +136,12 @@ namespace DraviMex.Tests
             // A title with one bullet box stays so: Title_CTitle only gives a centre title its subtitle.
             Assert.Single(pres._pSlides[3]._pObjects.OfType<Pr_TextBox>());
 
+            new Analyzer(new N_Database.Database(null, _fx.Dir, _fx.Dir)).analyze(pres);
+            var top = pres._analysisInfo._keywordHistogram.sortedHistogram().Take(3).Select(k => k._word).ToList();
+            Assert.Equal("server", top[0]);
+            Assert.Contains("storage", top);
+            Assert.Contains("computer", pres._analysisInfo._dbHypernymMapNouns["server"]);
+            Assert.Contains(pres._analysisInfo._hyperHistogram.getKeywords(), k => k._word == "computer");
         }
 
         [Fact]

@@ -339,6 +339,19 @@ namespace ClientComServices
       return resp == null ? null : (string)resp.Data;
     }
 
+    /// <summary>
+    /// Has the server mail the log file uploaded to it (its server path) to support.
+    /// </summary>
+    public bool SendLogFileEmail(string logFilename)
+    {
+      return Call(() => _service.SendLogFileEmail(Token, logFilename), Responses.SendLogFileEmailSuccess, Resources.ExceptionAtSendEmail) != null;
+    }
+
+    public bool SendMsgEmail(string subject, string body)
+    {
+      return Call(() => _service.SendMsgEmail(Token, subject, body), Responses.SendMsgEmailSuccess, Resources.ExceptionAtSendEmail) != null;
+    }
+
     public void EndCommServices()
     {
       if (_status == Status.LoggedIn)

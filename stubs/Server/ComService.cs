@@ -65,7 +65,7 @@ namespace ServerStandIn
                 foreach (string file in Directory.GetFiles(domainDir))
                     files.Add(new DomainFileInfo { Filename = Path.GetFileName(file), Datetime = File.GetLastWriteTime(file) });
             LoginResponse response = new LoginResponse { _serversInfo = _servers, _userInfo = info, _domainFilesInfo = files.ToArray(),
-                _serviceMessages = new ServiceMessage[0], _pricingOptions = new PricingOptions[0] };
+                _serviceMessages = new ServiceMessage[0], _pricingOptions = Billing.PricingOptions(_servers) };
             lock (_sessions)
             {
                 response._token = _random.Next(1, int.MaxValue);

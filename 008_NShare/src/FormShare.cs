@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using System.IO;
 
 using ClientComServices;
-using IComService;
+using LanbeTor;
 
 namespace N_Share
 {

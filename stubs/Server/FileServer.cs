@@ -40,7 +40,7 @@ namespace ServerStandIn
                 }
                 else
                 {
-                    byte[] data = File.ReadAllBytes(_store.FullPath(path));
+                    byte[] data = path.EndsWith("/Publish.aspx") ? Publish.Answer(_store, context.Request) : File.ReadAllBytes(_store.FullPath(path));
                     response.ContentLength64 = data.Length;
                     response.OutputStream.Write(data, 0, data.Length);
                     _store.Log("GET " + path);

@@ -16,6 +16,7 @@ namespace DraviMex.Tests
     {
         public readonly string DataDir = Path.Combine(Path.GetTempPath(), "server_" + Guid.NewGuid().ToString("N"));
         public readonly string ComUri;
+        public readonly string FileUri;
         private readonly Process _server;
 
         public ServerFixture()
@@ -25,6 +26,7 @@ namespace DraviMex.Tests
             File.WriteAllText(Path.Combine(DataDir, "domains", "1", "layouts.xml"), "<layouts/>");
             int port = FreePort(), filePort = FreePort();
             ComUri = "http://127.0.0.1:" + port + "/ComService.rem";
+            FileUri = "http://127.0.0.1:" + filePort;
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
             _server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + port + " --file-port " + filePort + " --data \"" + DataDir + "\"")
                 { UseShellExecute = false, RedirectStandardOutput = true });

@@ -67,6 +67,21 @@ namespace DraviMex.Tests
         }
 
         [Fact]
+        public void FacebookShareOpensTheSharerOnTheLink()
+        {
+            string deck = Deck(_dir + "publish_3.pptx");
+            using (FormFacebook form = new FormFacebook(deck, "Plan", true, _dir + "publish_3.png", Login()))
+            {
+                form.Show();
+                Click(form, "ButtonShare_Click");
+                Uri sharer = Get<ExtendedWebBrowser>(form, "webBrowser").Url;
+                Assert.Equal("http://www.facebook.com/sharer.php", sharer.GetLeftPart(UriPartial.Path));
+                Assert.Matches(new Regex("u=" + Regex.Escape(Uri.EscapeDataString(_server.FileUri)) + ".*publish_3.pptx&t=Plan", RegexOptions.IgnoreCase), sharer.OriginalString);
+                Assert.Contains("Stat share: demo@example.com FaceBook", File.ReadAllText(Path.Combine(_server.DataDir, "server.log")));
+            }
+        }
+
+        [Fact]
         public void SlideShareShowsTheServersLink()
         {
             using (FormSlideShare form = new FormSlideShare(Deck(_dir + "publish_2.pptx"), "Q3", true, Login()))

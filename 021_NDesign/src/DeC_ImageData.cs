@@ -10,9 +10,9 @@ namespace N_Design
     /// </summary>
     public class DeC_ImageData
     {
-        public enum EnumCutout { Cutout, NoCutout, DontCare };
-        public enum EnumContrast { Natural, Dark, Light };
-        public enum EnumImageType {Image, Icon, Unknown};
+        public enum EnumCutout { Cutout, NoCutout, DontCare, USE_SERVER_DECISION, CUT = Cutout, YES = Cutout, BOTH = DontCare };
+        public enum EnumContrast { Natural, Dark, Light, BOTH = Natural, DARK = Dark, LIGHT = Light };
+        public enum EnumImageType {Image, Icon, Unknown, TABLE, ICON = Icon, REGULAR = Image};
 
         public int _imageID;
         public string _filename;

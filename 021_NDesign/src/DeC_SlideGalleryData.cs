@@ -49,5 +49,7 @@ namespace N_Design
         Free,
         Premium,
         None,
+        PREMIUM = Premium,
+        CASH = Premium,
     };
 }

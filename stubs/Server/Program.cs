@@ -43,8 +43,10 @@ namespace ServerStandIn
             ServersInfo servers = new ServersInfo { ComServerURI = baseUri + "ComService.rem", DBServerURI = baseUri + "DBService.rem",
                 FileServerURI = "http://127.0.0.1:" + filePort, ComServerUsername = "", ComServerPassword = "",
                 DBServerUsername = "", DBServerPassword = "", FileServerUsername = "", FileServerPassword = "" };
-            RemotingServices.Marshal(new ComService(store, servers), "ComService.rem");
-            // IDBService (DBService.rem, named in the login answer) and ISwUpdateService register here when they come.
+            ComService comService = new ComService(store, servers);
+            RemotingServices.Marshal(comService, "ComService.rem");
+            RemotingServices.Marshal(new DBService(store, comService), "DBService.rem");
+            // ISwUpdateService registers here when it comes.
 
             new FileServer(store, filePort).Start();
             store.Log("Server stand-in ready: " + servers.ComServerURI + ", files at " + servers.FileServerURI + ", data in " + store.DataDir);

@@ -35,13 +35,13 @@ namespace DraviMex.Tests
             return dir;
         }
 
-        /// <summary>A fresh read of a local DB folder: runs in the background and ends with the done event.</summary>
+        /// <summary>A fresh read of a local DB folder: runs in the background and ends with the done event (subscribed after, as the forms do).</summary>
         private static Database Read(ClientComService com, string localDB, string temp)
         {
             Database db = new Database(com, localDB, temp);
+            Assert.True(db.ReadDatabase());
             ManualResetEvent done = new ManualResetEvent(false);
             db._dbDoneReadingEvent += () => done.Set();
-            Assert.True(db.ReadDatabase());
             Assert.True(done.WaitOne(30000));
             Assert.Equal(Database.DBStatus.OK, db.GetStatus());
             return db;

@@ -28,7 +28,24 @@ namespace N_Database
         public enum DBStatus { Reading, OK, Error, SUCCESS = OK }
 
         public delegate void DBReadingDoneDelegate();
-        public event DBReadingDoneDelegate _dbDoneReadingEvent;
+        private DBReadingDoneDelegate _dbDoneReading;
+        private bool _readingDone;
+        private readonly object _lock = new object();
+
+        /// <summary>
+        /// Callers subscribe right after ReadDatabase returns true, so a read that ended before
+        /// that is handed to each new subscriber as it subscribes.
+        /// </summary>
+        public event DBReadingDoneDelegate _dbDoneReadingEvent
+        {
+            add
+            {
+                bool done;
+                lock (_lock) { _dbDoneReading += value; done = _readingDone; }
+                if (done) value();
+            }
+            remove { lock (_lock) { _dbDoneReading -= value; } }
+        }
 
         private ClientComService _comService;
         private string _localDBDirectory;
@@ -99,6 +116,7 @@ namespace N_Database
             }
 
             _dbStatus = DBStatus.Reading;
+            lock (_lock) { _readingDone = false; }
             _dbThread = new Thread(() => DBReadingThread(changed, serverChecksum));
             _dbThread.Name = "Database Thread";
             _dbThread.Start();
@@ -129,9 +147,11 @@ namespace N_Database
             {
                 SetError("Exception at reading the library database. Error=" + e.Message);
             }
-            if (_dbDoneReadingEvent != null)
+            DBReadingDoneDelegate done;
+            lock (_lock) { _readingDone = true; done = _dbDoneReading; }
+            if (done != null)
             {
-                _dbDoneReadingEvent();
+                done();
             }
         }
 

@@ -103,14 +103,18 @@ namespace ClientSoftwareUpdate
                 Log.WriteLine(Log.MsgType.INFO, "Open software update URI=" + _settings.SoftwareUpdateURI);
                 Object obj = Activator.GetObject(typeof(ISwUpdateService), _settings.SoftwareUpdateURI);
                 IDictionary dic = ChannelServices.GetChannelSinkProperties(obj);
-                dic["username"] = ClientComService.GetWindowsUsername();
-                dic["password"] = ClientComService.GetWindowsPassword();
-
-                if ((_settings.ProxyServer != null) && (_settings.ProxyPort != null))
+                try
                 {
-                    dic["proxyName"] = _settings.ProxyServer;
-                    dic["proxyPort"] = _settings.ProxyPort;
+                    dic["username"] = ClientComService.GetWindowsUsername();
+                    dic["password"] = ClientComService.GetWindowsPassword();
+
+                    if ((_settings.ProxyServer != null) && (_settings.ProxyPort != null))
+                    {
+                        dic["proxyName"] = _settings.ProxyServer;
+                        dic["proxyPort"] = _settings.ProxyPort;
+                    }
                 }
+                catch (NotSupportedException) { }
 
                 _swUpdateService = obj as ISwUpdateService;
 
@@ -304,12 +308,12 @@ namespace ClientSoftwareUpdate
 
         private void ShowPromotion(PromotionMsg promotionMsg)
         {
-            if (promotionMsg.PromotionType == PromotionMsg.PromotionTypeEnum.URL)
+            if (promotionMsg.PromotionType == PromotionMsg.PromotionTypeEnum.OpenURL)
             {
                 ShowURL(promotionMsg.URL, promotionMsg.WindowWidth, promotionMsg.WindowHeight);
             }
 
-            if (promotionMsg.PromotionType == PromotionMsg.PromotionTypeEnum.FILE)
+            if (promotionMsg.PromotionType == PromotionMsg.PromotionTypeEnum.RunFile)
             {
                 RunFile(promotionMsg.Filename);
             }

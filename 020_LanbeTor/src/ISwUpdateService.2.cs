@@ -80,7 +80,8 @@ namespace LanbeTor
         Available,
         AvailableWithQuestion,
         AvailableWithMessage,
-        NoUpdate
+        NoUpdate,
+        FORCE_UPDATE = Available, VOLUNTARY_UPDATE = AvailableWithQuestion, FORCE_UPDATE_WITH_MESSAGE = AvailableWithMessage
     };
 #endregion // IN CLIENT PROGRAM
 }

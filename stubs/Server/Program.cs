@@ -37,7 +37,7 @@ namespace ServerStandIn
             props["port"] = port;
             props["bindTo"] = "127.0.0.1";
             props["machineName"] = "127.0.0.1";
-            ChannelServices.RegisterChannel(new HttpChannel(props, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider()), false);
+            ChannelServices.RegisterChannel(new HttpChannel(props, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider { Next = new SoapServerFormatterSinkProvider() }), false);
 
             string baseUri = "http://127.0.0.1:" + port + "/";
             ServersInfo servers = new ServersInfo { ComServerURI = baseUri + "ComService.rem", DBServerURI = baseUri + "DBService.rem",
@@ -45,6 +45,7 @@ namespace ServerStandIn
                 DBServerUsername = "", DBServerPassword = "", FileServerUsername = "", FileServerPassword = "" };
             RemotingServices.Marshal(new ComService(store, servers), "ComService.rem");
             // IDBService (DBService.rem, named in the login answer) and ISwUpdateService register here when they come.
+            RemotingServices.Marshal(new SwUpdateService(store, servers.FileServerURI), "SwUpdateService.rem");
 
             new FileServer(store, filePort).Start();
             store.Log("Server stand-in ready: " + servers.ComServerURI + ", files at " + servers.FileServerURI + ", data in " + store.DataDir);

@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ClientSoftwareUpdate;
+using ClientUtilities;
+using Xunit;
+
+namespace DraviMex.Tests
+{
+    public class SwUpdateTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture _server;
+        private readonly string _install, _download;
+
+        public SwUpdateTests(ServerFixture server)
+        {
+            _server = server;
+            string client = Path.Combine(server.DataDir, "client_" + Guid.NewGuid().ToString("N"));
+            _install = Path.Combine(client, "install") + "/";
+            _download = Path.Combine(client, "download");
+            Directory.CreateDirectory(_install);
+            Directory.CreateDirectory(_download);
+            File.WriteAllText(_install + "DraviMex.dll", "old");
+        }
+
+        private SoftwareUpdate NewUpdate()
+        {
+            Settings settings = new Settings { SoftwareUpdateURI = _server.ComUri.Replace("ComService.rem", "SwUpdateService.rem"),
+                LogDirectory = _download + "/../", InstallDirectory = _install, DownloadToDirectory = _download, ClientSN = 7, VersionMajor = 2 };
+            return new SoftwareUpdate(settings);
+        }
+
+        private static object Call(object obj, string method)
+        {
+            return obj.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, null);
+        }
+
+        /// <summary>Puts an update of the given type (zip holding DraviMex.dll = "new") into the server's data folder.</summary>
+        private void ServerHasUpdate(string type)
+        {
+            string dir = Path.Combine(_server.DataDir, "swupdate");
+            Directory.CreateDirectory(dir);
+            File.Delete(Path.Combine(dir, "update.zip"));
+            using (ZipArchive zip = ZipFile.Open(Path.Combine(dir, "update.zip"), ZipArchiveMode.Create))
+            using (StreamWriter writer = new StreamWriter(zip.CreateEntry("DraviMex.dll").Open())) writer.Write("new");
+            File.WriteAllText(Path.Combine(dir, "update.xml"), "<SwUpdateResponse1><_type>" + type + "</_type>" +
+                "<_messageBefore>Update now?</_messageBefore><_zipFileURI>swupdate/update.zip</_zipFileURI></SwUpdateResponse1>");
+        }
+
+        [Fact]
+        public void NoUpdateOnServerEndsWithNothingDownloaded()
+        {
+            File.Delete(Path.Combine(_server.DataDir, "swupdate", "update.xml"));
+            Call(NewUpdate(), "UpdateThread");
+            Assert.False(SoftwareUpdate._isUpgradeInProcess);
+            Assert.Empty(Directory.GetFileSystemEntries(_download));
+            Assert.Equal("old", File.ReadAllText(_install + "DraviMex.dll"));
+            Assert.Contains(": no update", File.ReadAllText(Path.Combine(_server.DataDir, "server.log")));
+        }
+
+        [Fact]
+        public void ForcedUpdateIsDownloadedAndUnzippedIntoInstallFolder()
+        {
+            ServerHasUpdate("FORCE_UPDATE");
+            SoftwareUpdate update = NewUpdate();
+            Assert.True((bool)Call(update, "OpenConnection"));
+            SwUpdateMsg msg = (SwUpdateMsg)Call(update, "CheckSwUpdate");
+            Assert.True(msg.Token > 0);
+            SwUpdateForm form = new SwUpdateForm(msg);
+            // Downloads on a thread of its own, as the form's download thread does (WebClient reports to the caller's context).
+            bool downloaded = false;
+            Thread download = new Thread(() => downloaded = (bool)Call(form, "DownloadFiles"));
+            download.Start();
+            Assert.True(download.Join(60000) && downloaded);
+            Assert.True(File.Exists(Path.Combine(_download, "update.zip")));
+            Assert.True((bool)Call(form, "CopyFiles"));
+            Assert.Equal("new", File.ReadAllText(_install + "DraviMex.dll"));
+        }
+
+        [Fact]
+        public void VoluntaryUpdateDeclinedLeavesInstallFolderUntouched()
+        {
+            ServerHasUpdate("VOLUNTARY_UPDATE");
+            // Answers No to the update question once it is shown.
+            Thread answer = new Thread(() =>
+            {
+                for (int i = 0; i < 300; i++, Thread.Sleep(100))
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        if (open.Text != "Update VelleTec Client?") continue;
+                        open.BeginInvoke(new Action(() => open.DialogResult = DialogResult.No));
+                        return;
+                    }
+                }
+            });
+            answer.Start();
+            Call(NewUpdate(), "UpdateThread");
+            answer.Join();
+            Assert.Equal("old", File.ReadAllText(_install + "DraviMex.dll"));
+            Assert.Empty(Directory.GetFileSystemEntries(_download));
+            Assert.Contains("User answer no update.", File.ReadAllText(Path.Combine(_server.DataDir, "server.log")));
+        }
+    }
+}

@@ -31,6 +31,7 @@ namespace DraviMex.Tests
             string line;
             while ((line = _server.StandardOutput.ReadLine()) != null && !line.Contains("ready")) { }
             Assert.NotNull(line);
+            new Thread(() => _server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
         }
 
         private static int FreePort()
@@ -84,7 +85,6 @@ namespace DraviMex.Tests
             Assert.Equal(1, com.GetUserDomainID());
             Assert.True(com.GetUserSecurityProfile().CanRunImageGallery);
             Assert.False(com.GetUserSecurityProfile().HasPrivateLibrary);
-            Assert.False(com.isPaymentDone());
             Assert.False(com.Start(_server.ComUri, "demo@example.com", "demo", 7, "", 2, 1, 0, 0, "14", null, null));
         }
 

@@ -52,6 +52,9 @@ namespace TalneMex
             // later, from LoginDoneChangeScreen.
             _domainFiles._domainDoneEvent += new N_Domain.DomainFiles.DomainDoneDelegate(domainFilesDoneEvent);
             _loginPanel = new Login();
+            // The window handle is made before sign-in starts, so a result raised at once (even
+            // within this constructor) can be posted to the UI thread.
+            CreateHandle();
 
             if (_comService.Start(_settings.ComServiceURI,
                                 _settings.Username,
@@ -102,8 +105,8 @@ namespace TalneMex
 
         /// <summary>
         /// Raised by the service, possibly off the UI thread. BeginInvoke moves the screen change
-        /// onto the UI thread without blocking the caller. It throws if the window handle is
-        /// missing or disposed; that is logged and the screen stays as it is.
+        /// onto the UI thread without blocking the caller. It throws if the window is already
+        /// disposed; that is logged and the screen stays as it is.
         /// </summary>
         private void LoginFinished(bool isLoginSuccess)
         {

@@ -139,7 +139,7 @@ namespace ServerStandIn
 
         public ComResponse isVoucherValid(int token, string voucher)
         {
-            return Answer(Responses.isVoucherValidFail, "Voucher refused.");
+            return Answer(Responses.isVoucherValidSuccess, null); // no code is in use here; redeeming refuses it
         }
 
         public ComResponse SetUserPromotion(int token, ShowPromotion.PromotionTypeEnum promotionType)

@@ -384,11 +384,10 @@ namespace JalviRo
         {
             switch (GUIparams._pictureState[_slideNum - 1])
             {
-                case PictureState.BULLETS:
+                case PictureState.BULLET_PICTURES:
                     setReplacementImagesBullets();
                     break;
-                case PictureState.SINGLE_TITLE:
-                case PictureState.MULTIPLE_TITLE:
+                case PictureState.SIDE_PICTURES:
                     setReplacementImagesSide();
                     break;
             }
@@ -477,9 +476,9 @@ namespace JalviRo
             {
                 // Bullet suggestions are kept per original image. Title suggestions are one list
                 // shared by all pictures on the slide.
-                if (GUIparams._pictureState[_slideNum - 1] == PictureState.BULLETS)
+                if (GUIparams._pictureState[_slideNum - 1] == PictureState.BULLET_PICTURES)
                     GUIparams._replacementImages[_originalImageIndex] = GUIparams._bulletImages[_slideNum - 1][_originalImageIndex][indexAll];
-                if (GUIparams._pictureState[_slideNum - 1] == PictureState.SINGLE_TITLE || GUIparams._pictureState[_slideNum - 1] == PictureState.MULTIPLE_TITLE)
+                if (GUIparams._pictureState[_slideNum - 1] == PictureState.SIDE_PICTURES)
                     GUIparams._replacementImages[_originalImageIndex] = GUIparams._sideImages[_slideNum - 1][indexAll];
             }
             else
@@ -678,9 +677,9 @@ namespace JalviRo
                 _imagesSearch = new List<ReplacementImage>();
                 foreach (SearchScore item in searchRes)
                 {
-                    // A result is premium when its price type is CASH. The file name joins the
+                    // A result is premium when its price type is Premium. The file name joins the
                     // stored path and name directly.
-                    _imagesSearch.Add(new ReplacementImage() { _filename = item._image._path + item._image._filename, _imageProvider = item._image._source, _premium=(item._image._priceType==PriceTypeEnum.CASH)});
+                    _imagesSearch.Add(new ReplacementImage() { _filename = item._image._path + item._image._filename, _imageProvider = item._image._source, _premium=(item._image._priceType==PriceTypeEnum.Premium)});
                 }
                 // A new search always opens the selected original image on its first page.
                 _startIndex[_originalImageIndex] = 0;

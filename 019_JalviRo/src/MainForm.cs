@@ -997,7 +997,7 @@ namespace JalviRo
         }
 
         /// <summary>
-        /// Also handed to UCLogin as its registration callback; the login panel is removed before
+        /// Queued by LoginDoneEvent when registration is needed; the login panel is removed before
         /// the registration page is added.
         /// </summary>
         private void ShowRegistrationForm()
@@ -1432,7 +1432,7 @@ namespace JalviRo
         /// </summary>
         private void LoadLoginPage()
         {
-            _loginPanel = new UCLogin(_settings, ShowRegistrationForm, _comService, closeForm);
+            _loginPanel = new UCLogin(_settings, _comService, closeForm);
             FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             _buttonStatus = ButtonStatuses.LOGIN;
             _loginPanel.SetText(Resources.LoginInProcess);
@@ -1758,7 +1758,7 @@ namespace JalviRo
         }
 
         /// <summary>
-        /// Errors from Close are ignored. The COM release is retried every 100 ms until it
+        /// Errors from Close are ignored. The COM release of a COM object is retried every 100 ms until it
         /// succeeds, with no retry limit. A full collection with waiting for finalizers then runs
         /// before the static reference is cleared. With no new presentation it does nothing.
         /// </summary>
@@ -1774,8 +1774,8 @@ namespace JalviRo
 
                 bool is_objectRelease = false;
 
-                // remove Presentaion COM object
-                while (!is_objectRelease)
+                // remove Presentaion COM object (a managed object, such as the Office stand-in's, is no COM object to release)
+                while (!is_objectRelease && Marshal.IsComObject(N_EngineGlobals.NewPresentation._newPres))
                 {
                     try
                     {

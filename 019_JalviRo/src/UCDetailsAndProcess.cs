@@ -309,7 +309,7 @@ namespace JalviRo
         {
             if (!_mainForm.beforeEnhance()) return;
             ThemeImage ti = _themeData[_moodIndex - 1][index];
-            DeC_SchemeData.PriceType priceType = ti._priceType;
+            PriceTypeEnum priceType = ti._priceType;
             _mainForm.setUpgraded();
             disableControls();
 

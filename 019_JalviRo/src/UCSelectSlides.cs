@@ -15,6 +15,8 @@ using System.Windows.Forms;
 using ClientUtilities;
 using Microsoft.Office.Interop.PowerPoint;
 using JalviRo;
+using Application = System.Windows.Forms.Application;
+using Font = System.Drawing.Font;
 
 namespace JalviRo
 {

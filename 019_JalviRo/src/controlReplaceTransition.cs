@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.PowerPoint;
+using Font = System.Drawing.Font;
 
 namespace JalviRo
 {

@@ -94,7 +94,7 @@ namespace DraviMex.Tests
             bool ok;
             ClientComService com = _server.Login("demo@example.com", "wrong", out ok);
             Assert.False(ok);
-            Assert.Equal("Wrong username or password.", com.GetErrMessage());
+            Assert.Equal("Login Failed! Incorrect Username or Password", com.GetErrMessage());
             Assert.Equal(ClientComService.Status.Disconnected, com.GetConnectionStatus());
         }
 

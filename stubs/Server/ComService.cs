@@ -55,7 +55,7 @@ namespace ServerStandIn
             else if (!ClientUtilities.UnRegistredUsers.isUserUnRegistred(name))
             {
                 _store.Log("Login failed: " + name);
-                return Answer(Responses.LoginFail, "Wrong username or password.");
+                return Answer(Responses.LoginFail, "Login Failed! Incorrect Username or Password");
             }
             info.DomainFilesPath = "domains/" + info.DomainID + "/";
             info.StylesName = new string[0];

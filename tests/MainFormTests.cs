@@ -155,5 +155,19 @@ namespace DraviMex.Tests
             Call(free, "pictureBox_Click");
             Assert.Equal(new[] { 1 }, picked);
         }
+
+        [Fact]
+        public void CancelOpensOneExitQuestionAndYesClosesTheWindow()
+        {
+            MainForm form = Open("demo@example.com", "wrong");
+            form.buttonCancel_Click(null, null);
+            form.buttonCancel_Click(null, null);
+            FormStopVelleTec question = Application.OpenForms.OfType<FormStopVelleTec>().Single();
+            Assert.False(form.IsDisposed);
+
+            Call(question, "buttonYes_Click");
+            Assert.True(form.IsDisposed);
+            Assert.False(FormStopVelleTec._isOpen);
+        }
     }
 }

@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ClientComServices;
+using ClientUtilities;
+using LanbeTor;
+using TalneMex;
+using Xunit;
+
+namespace DraviMex.Tests
+{
+    /// <summary>The forms open the shared log file: their tests run alone, after the others.</summary>
+    [CollectionDefinition("Forms", DisableParallelization = true)]
+    public class FormsCollection { }
+
+    /// <summary>The account form against the server stand-in, signed in as its free user; modal boxes are answered by a timer.</summary>
+    [Collection("Forms")]
+    public class AccountFormTests : IClassFixture<ServerFixture>, IDisposable
+    {
+        private readonly ServerFixture _server;
+        private readonly Settings _settings;
+
+        public AccountFormTests(ServerFixture server)
+        {
+            _server = server;
+            string root = Path.Combine(Path.GetTempPath(), "account_" + Guid.NewGuid().ToString("N")) + "/";
+            _settings = new Settings { RegistryPath = @"Software\VelleTecTest\" + Guid.NewGuid().ToString("N"), ComServiceURI = server.ComUri,
+                Username = "demo@example.com", Password = "demo", ClientSN = 7, TrackId = "", VersionMajor = 2,
+                LogDirectory = root, TempDirectory = root + "tmp/", DomainDirectory = root + "domain/", UserDirectory = root + "user/" };
+            foreach (string dir in new[] { _settings.TempDirectory, _settings.DomainDirectory, _settings.UserDirectory }) Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Log.CloseLogFile();
+        }
+
+        private AccountForm Open(out AccountPanel panel)
+        {
+            ClientComService com = new ClientComService();
+            AccountForm form = new AccountForm(new Microsoft.Office.Interop.PowerPoint.Application(), _settings, com,
+                new N_Database.Database(com, _settings.TempDirectory, _settings.TempDirectory));
+            form.Show();
+            Stopwatch watch = Stopwatch.StartNew();
+            while ((panel = form.Controls.OfType<AccountPanel>().FirstOrDefault()) == null && watch.Elapsed.TotalSeconds < 60)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.NotNull(panel);
+            return form;
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Runs a handler of the control; every modal box it opens is closed, its texts returned.</summary>
+        private static List<string> Run(Control control, string handler)
+        {
+            List<string> boxes = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    boxes.Add(box.Text + ": " + string.Join(" ", box.Controls.Find("labelMain", true).Select(c => c.Text)));
+                    box.Close();
+                }
+            };
+            timer.Start();
+            control.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
+            timer.Stop();
+            return boxes;
+        }
+
+        [Fact]
+        public void FreeUserSeesThePaymentPanelWithTheServersPlans()
+        {
+            AccountPanel panel;
+            using (Open(out panel))
+            {
+                Assert.Equal("Basic", Find<Label>(panel, "labelAccountTypeInfo").Text);
+                PaymentPanel pay = Find<Panel>(panel, "panelPay").Controls.OfType<PaymentPanel>().Single();
+                PricingOptions[] plans = (PricingOptions[])typeof(PaymentPanel).GetField("_pricingOptions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pay);
+                Assert.Equal(new[] { "Standard", "Pro" }, plans.Select(p => p.label));
+                Assert.True(Find<PictureBox>(pay, "pictureBoxStandart").Enabled);
+                Assert.False(Find<PictureBox>(pay, "pictureBoxBasic").Enabled);
+            }
+        }
+
+        [Fact]
+        public void WellFormedVoucherIsRefusedByTheServerAndSaidSo()
+        {
+            AccountPanel panel;
+            using (AccountForm form = Open(out panel))
+            {
+                Run(panel, "buttonActivationCode_Click");
+                KeyPaymentPanel key = Find<Panel>(panel, "panelPay").Controls.OfType<KeyPaymentPanel>().Single();
+                Find<TextBox>(key, "textBoxActivationCode").Text = "AB12-CD34-EF56-GH78";
+                Assert.Equal(new[] { "Error: Unable to verify your activation code." }, Run(key, "buttonActivate_Click"));
+                Assert.Equal("Voucher refused.", form._comService.GetErrMessage());
+            }
+        }
+
+        [Fact]
+        public void MalformedVoucherIsRefusedBeforeAnyServerCall()
+        {
+            AccountPanel panel;
+            using (AccountForm form = Open(out panel))
+            {
+                Run(panel, "buttonActivationCode_Click");
+                KeyPaymentPanel key = Find<Panel>(panel, "panelPay").Controls.OfType<KeyPaymentPanel>().Single();
+                Find<TextBox>(key, "textBoxActivationCode").Text = "AB12-CD34";
+                Assert.Equal(new[] { "Error: " }, Run(key, "buttonActivate_Click"));
+                Assert.Equal("", form._comService.GetErrMessage());
+            }
+        }
+
+        [Fact]
+        public void SaveWritesUsernameAndProtectedPassword()
+        {
+            AccountPanel panel;
+            using (Open(out panel))
+            {
+                Find<TextBox>(panel, "textBoxUsername").Text = "demo@example.com";
+                Find<TextBox>(panel, "textBoxPassword").Text = "s3cret";
+                Run(panel, "buttonSave_Click");
+            }
+            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(_settings.RegistryPath);
+            Assert.Equal("demo@example.com", key.GetValue("Username"));
+            string ep = (string)key.GetValue("EP");
+            Assert.NotEqual("s3cret", ep);
+            Assert.Equal("s3cret", DataProtection.Unprotect(ep));
+        }
+
+        [Fact]
+        public void ClearCacheEmptiesTheUserFolder()
+        {
+            File.WriteAllText(_settings.UserDirectory + "cached.xml", "<x/>");
+            AccountPanel panel;
+            using (Open(out panel))
+            {
+                Run(panel, "buttonClearCache_Click");
+            }
+            Assert.False(Directory.Exists(_settings.UserDirectory) && Directory.EnumerateFileSystemEntries(_settings.UserDirectory).Any());
+        }
+    }
+}

@@ -111,6 +111,7 @@ namespace DraviMex.Tests
         {
             string path = MakeDeck();
             var deck = new Application().Presentations.Open(path);
+            N_ExtraGlobals.ExtraGlobals._stopEnhance = false; // as the Engine starts a run
             Pr_Presentation pres = new Extractor(deck, false, null, "deck.pptx", _fx.Dir).extract(true, false);
 
             Assert.Equal(4, pres._pSlides.Count);

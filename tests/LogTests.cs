@@ -12,6 +12,7 @@ namespace DraviMex.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "log_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            Log.CloseLogFile(); // another test's session may have left the log open elsewhere
             Assert.True(Log.OpenLogFile(dir));
             Log.WriteLine(Log.MsgType.TYPE_ERROR, "an error");
             Log.WriteLine(Log.MsgType.WARN, "a warning");

@@ -26,6 +26,7 @@ namespace DraviMex.Tests
             var start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LordeZo.exe") + "\" /s")
             { UseShellExecute = false };
             start.EnvironmentVariables["HOME"] = home;
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(home, "machine"); // an empty HKLM
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (var p = Process.Start(start))
                 Assert.True(p.WaitForExit(60000));

@@ -113,7 +113,7 @@ namespace ClientComServices
       return true;
     }
 
-    private void RegisterHTTPChannel()
+    public static void RegisterHTTPChannel()
     {
       // Mono's HttpChannel client keeps each call's connection busy for good, so the default
       // limit of two connections per host would stop the third call.

@@ -101,6 +101,7 @@ namespace ClientSoftwareUpdate
             try
             {
                 Log.WriteLine(Log.MsgType.INFO, "Open software update URI=" + _settings.SoftwareUpdateURI);
+                ClientComService.RegisterHTTPChannel();
                 Object obj = Activator.GetObject(typeof(ISwUpdateService), _settings.SoftwareUpdateURI);
                 IDictionary dic = ChannelServices.GetChannelSinkProperties(obj);
                 try

@@ -37,7 +37,7 @@ namespace ServerStandIn
             props["port"] = port;
             props["bindTo"] = "127.0.0.1";
             props["machineName"] = "127.0.0.1";
-            ChannelServices.RegisterChannel(new HttpChannel(props, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider { Next = new SoapServerFormatterSinkProvider() }), false);
+            ChannelServices.RegisterChannel(new HttpChannel(props, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider()), false);
 
             string baseUri = "http://127.0.0.1:" + port + "/";
             ServersInfo servers = new ServersInfo { ComServerURI = baseUri + "ComService.rem", DBServerURI = baseUri + "DBService.rem",

@@ -124,6 +124,20 @@ namespace DraviMex.Tests
         }
 
         [Fact]
+        public void UnregisteredUserIsAskedToRegisterAndTheFormClosesWithYes()
+        {
+            _settings.Username = "[track1]";
+            _settings.Password = "";
+            AccountPanel panel;
+            using (AccountForm form = Open(out panel))
+            {
+                Assert.Equal("Unregistered User", Find<Label>(panel, "labelWelcomeUser").Text);
+                Run(Find<Panel>(panel, "panelPay").Controls.OfType<MessagePanel>().Single(), "pictureBoxMsg_Click");
+                Assert.Equal(DialogResult.Yes, form.DialogResult);
+            }
+        }
+
+        [Fact]
         public void SaveWritesUsernameAndProtectedPassword()
         {
             AccountPanel panel;

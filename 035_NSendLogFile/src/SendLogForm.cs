@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using ClientComServices;
 using ClientUtilities;
@@ -32,7 +33,12 @@ namespace N_SendLogFile
         /// </summary>
         public bool Send()
         {
-            string error = Upload();
+            // The upload runs on a worker thread: WebClient posts its completion to the caller's
+            // synchronization context, which on the UI thread would be blocked waiting for it.
+            string error = null;
+            Thread worker = new Thread(() => error = Upload());
+            worker.Start();
+            worker.Join();
             Log.WriteLine(error == null ? Log.MsgType.INFO : Log.MsgType.ERROR, "Send log file: " + (error ?? "sent"));
             labelResult.Text = error == null
                 ? "The log file was sent to our support team. Thank you."
@@ -67,7 +73,7 @@ namespace N_SendLogFile
                 {
                     return _comService._httpFileService.GetErrorMsg();
                 }
-                if (!_comService.SendLogFileEmail(serverDir + "/" + Log.LogFilename))
+                if (!_comService.SendLogFileEmail(serverDir.TrimEnd('/') + "/" + Log.LogFilename))
                 {
                     return _comService.GetErrMessage();
                 }

@@ -31,8 +31,8 @@ namespace DraviMex.Tests
             string root = Path.Combine(Path.GetTempPath(), "account_" + Guid.NewGuid().ToString("N")) + "/";
             _settings = new Settings { RegistryPath = @"Software\VelleTecTest\" + Guid.NewGuid().ToString("N"), ComServiceURI = server.ComUri,
                 Username = "demo@example.com", Password = "demo", ClientSN = 7, TrackId = "", VersionMajor = 2,
-                LogDirectory = root, TempDirectory = root + "tmp/", DomainDirectory = root + "domain/", UserDirectory = root + "user/" };
-            foreach (string dir in new[] { _settings.TempDirectory, _settings.DomainDirectory, _settings.UserDirectory }) Directory.CreateDirectory(dir);
+                LogDirectory = root, TempDirectory = root + "tmp/", LocalDBDirectory = root + "db/", DomainDirectory = root + "domain/", UserDirectory = root + "user/" };
+            foreach (string dir in new[] { _settings.TempDirectory, _settings.LocalDBDirectory, _settings.DomainDirectory, _settings.UserDirectory }) Directory.CreateDirectory(dir);
         }
 
         public void Dispose()
@@ -44,7 +44,7 @@ namespace DraviMex.Tests
         {
             ClientComService com = new ClientComService();
             AccountForm form = new AccountForm(new Microsoft.Office.Interop.PowerPoint.Application(), _settings, com,
-                new N_Database.Database(com, _settings.TempDirectory, _settings.TempDirectory));
+                new N_Database.Database(com, _settings.LocalDBDirectory, _settings.TempDirectory));
             form.Show();
             Stopwatch watch = Stopwatch.StartNew();
             while ((panel = form.Controls.OfType<AccountPanel>().FirstOrDefault()) == null && watch.Elapsed.TotalSeconds < 60)

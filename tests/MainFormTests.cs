@@ -28,9 +28,9 @@ namespace DraviMex.Tests
             _server = server;
             string root = Path.Combine(Path.GetTempPath(), "enhance_" + Guid.NewGuid().ToString("N")) + "/";
             _settings = new Settings { RegistryPath = @"Software\VelleTecTest\" + Guid.NewGuid().ToString("N"), ComServiceURI = server.ComUri,
-                ClientSN = 7, TrackId = "", VersionMajor = 2, LogDirectory = root, TempDirectory = root + "tmp/",
+                ClientSN = 7, TrackId = "", VersionMajor = 2, LogDirectory = root, TempDirectory = root + "tmp/", LocalDBDirectory = root + "db/",
                 DomainDirectory = root + "domain/", GuideDirectory = root + "guide/" };
-            foreach (string dir in new[] { _settings.TempDirectory, _settings.DomainDirectory }) Directory.CreateDirectory(dir);
+            foreach (string dir in new[] { _settings.TempDirectory, _settings.LocalDBDirectory, _settings.DomainDirectory }) Directory.CreateDirectory(dir);
             _boxCloser.Tick += delegate
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
@@ -55,7 +55,7 @@ namespace DraviMex.Tests
             _settings.Password = password;
             ClientComService com = new ClientComService();
             MainForm form = new MainForm(new Microsoft.Office.Interop.PowerPoint.Application(), _settings, true, com,
-                new N_Database.Database(com, _settings.TempDirectory, _settings.TempDirectory), null);
+                new N_Database.Database(com, _settings.LocalDBDirectory, _settings.TempDirectory), null);
             form.Show();
             return form;
         }

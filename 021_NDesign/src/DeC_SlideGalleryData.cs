@@ -50,5 +50,6 @@ namespace N_Design
         Premium,
         PREMIUM = Premium,
         None,
+        CASH = Premium,
     };
 }

@@ -8,7 +8,6 @@ using WeldeTec.Properties;
 using System.Drawing.Imaging;
 using System.Drawing;
 using System.Windows.Forms;
-using N_Design.Forms;
 using System.Threading;
 
 #region LibraryDB
@@ -20,7 +19,8 @@ namespace WeldeTec
         public enum TypeOfLibrary
         {
             Domain,
-            Private
+            Private,
+            MY_LIBRARY = Private, IMAGE_GALLERY = Domain
         }
         #endregion TypeOfLibrary
 

@@ -25,7 +25,8 @@ namespace WeldeTec
     /// </summary>
     public class VBLibrary
     {
-        public enum LIBRARY_TYPE { MyLibrary, ImageGallery, IconGallery, None, SlideGallery }
+        public enum LIBRARY_TYPE { MyLibrary, ImageGallery, IconGallery, None, SlideGallery,
+            MY_LIBRARY = MyLibrary, IMAGE_GALLERY = ImageGallery, ICON_GALLERY = IconGallery, NONE = None, SLIDE_GALLERY = SlideGallery }
 
         /// <summary>
         /// Number of thumbnail slots filled for each page or scroll position.
@@ -636,7 +637,7 @@ namespace WeldeTec
                 Size size = Image.FromFile(filename).Size;
 
                 Microsoft.Office.Interop.PowerPoint.Shape shape = slideShape;
-                DeTa_Picture pdiPic = new DeTa_Picture();
+                DeTa_Picture pdiPic = new DeTa_Picture(-1, shape.Top, shape.Left, shape.Width, shape.Height, SpecialType.NONE);
                 pdiPic._picture = new De_Picture(-1, filename, size.Width, size.Height, DeC_ImageData.EnumCutout.USE_SERVER_DECISION);
 
                 // Zero crops insert the whole picture.

@@ -1,0 +1,214 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using ClientComServices;
+using ClientUtilities;
+using LanbeTor;
+using N_Database;
+using WeldeTec;
+using Xunit;
+using DocumentFormat.OpenXml.Packaging;
+using P = DocumentFormat.OpenXml.Presentation;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+
+namespace DraviMex.Tests
+{
+    /// <summary>The library pane (VBLibraryGUI driven by VBLibrary) against the server stand-in, hosted in a form under Xvfb.</summary>
+    public class LibraryPaneTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture _server;
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "library_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+
+        public LibraryPaneTests(ServerFixture server)
+        {
+            _server = server;
+            Directory.CreateDirectory(_dir);
+        }
+
+        private static void Pump(Func<bool> until)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!until())
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(20);
+                Assert.True(watch.ElapsedMilliseconds < 60000, "timed out");
+            }
+        }
+
+        private Settings MakeSettings(string user, string password, string name)
+        {
+            string dir = Path.Combine(_dir, name) + Path.DirectorySeparatorChar;
+            foreach (string d in new[] { "Log", "Temp", "DB" })
+                Directory.CreateDirectory(dir + d);
+            return new Settings { Username = user, Password = password, ComServiceURI = _server.ComUri, LogDirectory = dir + "Log" + Path.DirectorySeparatorChar,
+                TempDirectory = dir + "Temp" + Path.DirectorySeparatorChar, LocalDBDirectory = dir + "DB" + Path.DirectorySeparatorChar, DomainDirectory = dir };
+        }
+
+        /// <summary>Opens a pane as the ribbon does, for a signed-in session, and waits until it shows thumbnails or a message.</summary>
+        private VBLibraryGUI OpenPane(ClientComService com, Settings settings, VBLibrary.LIBRARY_TYPE type, PowerPoint.Application app)
+        {
+            VBLibraryGUI gui = new VBLibraryGUI(() => { }, () => { }, type, "", () => { });
+            Form form = new Form { ClientSize = new Size(286, 520) };
+            form.Controls.Add(gui);
+            form.Show();
+            new VBLibrary(gui, app, settings, com, new Database(com, settings.LocalDBDirectory, settings.TempDirectory), type);
+            Label message = (Label)Find(gui, "labelMessage");
+            Pump(() => Slots(gui).Any(s => s.Visible) || Find(gui, "panelMessage").Visible && !message.Text.StartsWith("Retrieving") && !message.Text.StartsWith("Connecting"));
+            return gui;
+        }
+
+        private static Control Find(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).Single();
+        }
+
+        private static singlePicControl[] Slots(VBLibraryGUI gui)
+        {
+            return Enumerable.Range(0, gui.getNumControls()).Select(i => (singlePicControl)Find(gui, "singlePicControl" + i)).ToArray();
+        }
+
+        /// <summary>Thumbnail sizes of the visible slots once all are loaded (the server makes them 100 on the longer side).</summary>
+        private static Size[] Thumbs(VBLibraryGUI gui)
+        {
+            return Slots(gui).Where(s => s.Visible).Select(s => ((PictureBox)Find(s, "pictureBox")).Image.Size).ToArray();
+        }
+
+        private string MakePng(string name, int width, int height)
+        {
+            string file = _dir + name;
+            using (Bitmap bitmap = new Bitmap(width, height))
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            return file;
+        }
+
+        /// <summary>Adds an image to the user's private library through LibraryDB, as the add dialog does.</summary>
+        private static void AddImage(ClientComService com, string file, string keyword)
+        {
+            LibraryDB lib = new LibraryDB(com, new Database(com, "", ""), LibraryDB.TypeOfLibrary.MY_LIBRARY);
+            ImageInfo added = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            lib._uploadDone = info => { added = info; done.Set(); };
+            Size size = Image.FromFile(file).Size;
+            Assert.True(lib.AddToDatabase(new ImageInfo { Name = keyword, Filename = file, Path = "", Active = true, Width = size.Width, Height = size.Height,
+                DomainID = com.GetUserDomainID(), UserID = com.GetUserId(), ImageType = "image", Contrast = "Natural", Source = "",
+                Keywords = new[] { new ImageInfoKeyword { Word = keyword, Weight = 3, Pos = "Noun" } } }));
+            Assert.True(done.WaitOne(30000));
+            Assert.NotNull(added);
+        }
+
+        /// <summary>A deck of one empty slide, opened in the Office stand-in.</summary>
+        private PowerPoint.Application OneSlideDeck()
+        {
+            string path = _dir + "deck.pptx";
+            new PowerPoint.Application().Presentations.Add().SaveAs(path);
+            using (PresentationDocument doc = PresentationDocument.Open(path, true))
+            {
+                PresentationPart pp = doc.PresentationPart;
+                SlidePart slide = pp.AddNewPart<SlidePart>();
+                slide.AddPart(pp.SlideMasterParts.First().SlideLayoutParts.First());
+                using (StreamWriter w = new StreamWriter(slide.GetStream(FileMode.Create)))
+                    w.Write("<p:sld xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" xmlns:p=\"http://schemas.openxmlformats.org/presentationml/2006/main\"><p:cSld><p:spTree>"
+                        + "<p:nvGrpSpPr><p:cNvPr id=\"1\" name=\"\"/><p:cNvGrpSpPr/><p:nvPr/></p:nvGrpSpPr><p:grpSpPr/></p:spTree></p:cSld></p:sld>");
+                pp.Presentation.InsertAfter(new P.SlideIdList(new P.SlideId { Id = 256, RelationshipId = pp.GetIdOfPart(slide) }), pp.Presentation.SlideMasterIdList);
+                pp.Presentation.Save();
+            }
+            PowerPoint.Application app = new PowerPoint.Application();
+            app.Presentations.Open(path);
+            return app;
+        }
+
+        [Fact]
+        public void MyImagesListsTheUsersImagesSearchPutsTheMatchFirstAndInsertAddsAPicture()
+        {
+            bool ok;
+            ClientComService com = _server.Login("premium@example.com", "premium", out ok);
+            AddImage(com, MakePng("harbor.png", 40, 20), "harbor");
+            AddImage(com, MakePng("mountain.png", 20, 40), "mountain");
+            PowerPoint.Application app = OneSlideDeck();
+            VBLibraryGUI gui = OpenPane(com, MakeSettings("premium@example.com", "premium", "list"), VBLibrary.LIBRARY_TYPE.MY_LIBRARY, app);
+
+            Pump(() => Thumbs(gui).Contains(new Size(100, 50)) && Thumbs(gui).Contains(new Size(50, 100)));
+
+            ((TextBox)Find(gui, "textBoxSearch")).Text = "mountain";
+            ((Button)Find(gui, "buttonSearch")).PerformClick();
+            Pump(() => Thumbs(gui).Length > 0 && Thumbs(gui)[0] == new Size(50, 100));
+            Assert.Single(Thumbs(gui));
+
+            Slots(gui)[0].ContextMenuStrip.Items["menuInsert"].PerformClick();
+            PowerPoint.Shapes shapes = app.ActivePresentation.Slides[1].Shapes;
+            Pump(() => shapes.Count == 1);
+            Assert.Equal(Microsoft.Office.Core.MsoShapeType.msoPicture, shapes[1].Type);
+        }
+
+        [Fact]
+        public void AnImageSavedThroughEditBasicIsListedAfterTheNextRead()
+        {
+            bool ok;
+            ClientComService com = _server.Login("premium@example.com", "premium", out ok);
+            EditBasic dlg = new EditBasic(com, new Database(com, "", ""), LibraryDB.TypeOfLibrary.MY_LIBRARY);
+            dlg.setAddImage(MakePng("tower.png", 10, 40));
+            dlg.Show();
+            ((TextBox)Find(dlg, "textBoxKeywords")).Text = "tower, old town";
+            ((Button)Find(dlg, "buttonSave")).PerformClick();
+            Pump(() => dlg.DialogResult == DialogResult.OK);
+            ImageInfo added = dlg.GetNewImagesInfo().Single();
+            Assert.Equal(new[] { "tower", "old town" }, added.Keywords.Select(k => k.Word));
+            Assert.Equal(com.GetUserId(), added.UserID);
+
+            VBLibraryGUI gui = OpenPane(com, MakeSettings("premium@example.com", "premium", "add"), VBLibrary.LIBRARY_TYPE.MY_LIBRARY, OneSlideDeck());
+            ((TextBox)Find(gui, "textBoxSearch")).Text = "tower";
+            ((Button)Find(gui, "buttonSearch")).PerformClick();
+            Pump(() => Thumbs(gui).Length == 1 && Thumbs(gui)[0] == new Size(25, 100));
+        }
+
+        [Fact]
+        public void DeletingAnImageRemovesItFromThePaneAndTheLibrary()
+        {
+            bool ok;
+            ClientComService com = _server.Login("premium@example.com", "premium", out ok);
+            AddImage(com, MakePng("lighthouse.png", 30, 20), "lighthouse");
+            Settings settings = MakeSettings("premium@example.com", "premium", "delete");
+            VBLibraryGUI gui = OpenPane(com, settings, VBLibrary.LIBRARY_TYPE.MY_LIBRARY, OneSlideDeck());
+            ((TextBox)Find(gui, "textBoxSearch")).Text = "lighthouse";
+            ((Button)Find(gui, "buttonSearch")).PerformClick();
+            Pump(() => Thumbs(gui).Length == 1 && Thumbs(gui)[0] == new Size(100, 66));
+
+            // The delete asks "Delete?" first: a timer answers Yes.
+            System.Windows.Forms.Timer yes = new System.Windows.Forms.Timer { Interval = 200 };
+            yes.Tick += (s, e) =>
+            {
+                foreach (Form open in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
+                    foreach (Button button in open.Controls.OfType<Button>().Where(b => b.Text.Replace("&", "") == "Yes"))
+                        button.PerformClick();
+            };
+            yes.Start();
+            Slots(gui)[0].ContextMenuStrip.Items["menuDelete"].PerformClick();
+            yes.Stop();
+            Assert.Empty(Thumbs(gui));
+
+            Database fresh = new Database(com, settings.LocalDBDirectory, settings.TempDirectory);
+            ManualResetEvent read = new ManualResetEvent(false);
+            fresh._dbDoneReadingEvent += () => read.Set();
+            if (fresh.ReadDatabase())
+                Assert.True(read.WaitOne(30000));
+            Assert.Equal(Database.DBStatus.OK, fresh.GetStatus());
+            Assert.DoesNotContain(fresh._imagesList, i => i._imageName == "lighthouse");
+        }
+
+        [Fact]
+        public void AGuestWithoutTheGalleryPrivilegeIsAskedToRegisterInsteadOfThumbnails()
+        {
+            bool ok;
+            ClientComService com = _server.Login("[track9]", "", out ok);
+            Assert.True(ok);
+            VBLibraryGUI gui = OpenPane(com, MakeSettings("[track9]", "", "guest"), VBLibrary.LIBRARY_TYPE.IMAGE_GALLERY, OneSlideDeck());
+            Assert.True(Find(gui, "buttonRegister").Visible);
+            Assert.DoesNotContain(Slots(gui), s => s.Visible);
+        }
+    }
+}

@@ -171,12 +171,12 @@ namespace DraviMex.Tests
         {
             bool ok;
             ClientComService com = _server.Login("premium@example.com", "premium", out ok);
-            AddImage(com, MakePng("lighthouse.png", 30, 20), "lighthouse");
+            AddImage(com, MakePng("lighthouse.png", 40, 30), "lighthouse");
             Settings settings = MakeSettings("premium@example.com", "premium", "delete");
             VBLibraryGUI gui = OpenPane(com, settings, VBLibrary.LIBRARY_TYPE.MY_LIBRARY, OneSlideDeck());
             ((TextBox)Find(gui, "textBoxSearch")).Text = "lighthouse";
             ((Button)Find(gui, "buttonSearch")).PerformClick();
-            Pump(() => Thumbs(gui).Length == 1 && Thumbs(gui)[0] == new Size(100, 66));
+            Pump(() => Thumbs(gui).Length == 1 && Thumbs(gui)[0] == new Size(100, 75));
 
             // The delete asks "Delete?" first: a timer answers Yes.
             System.Windows.Forms.Timer yes = new System.Windows.Forms.Timer { Interval = 200 };

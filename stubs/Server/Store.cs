@@ -39,9 +39,22 @@ namespace ServerStandIn
                 using (FileStream stream = File.OpenRead(_usersFile)) _users = (List<ServerUser>)_serializer.Deserialize(stream);
         }
 
+        /// <summary>
+        /// Names are matched ignoring case, as on the company's Windows server (the library's
+        /// downloader asks for its thumbnails in lower case): an existing entry of another case is taken.
+        /// </summary>
         public string FullPath(string serverPath)
         {
-            return Path.Combine(DataDir, serverPath.Replace('\\', '/').TrimStart('/'));
+            string found = DataDir;
+            foreach (string part in serverPath.Replace('\\', '/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string next = Path.Combine(found, part);
+                if (!File.Exists(next) && !Directory.Exists(next) && Directory.Exists(found))
+                    foreach (string entry in Directory.GetFileSystemEntries(found))
+                        if (string.Equals(Path.GetFileName(entry), part, StringComparison.OrdinalIgnoreCase)) next = entry;
+                found = next;
+            }
+            return found;
         }
 
         public ServerUser FindUser(string username)

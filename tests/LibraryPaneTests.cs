@@ -18,7 +18,8 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 namespace DraviMex.Tests
 {
     /// <summary>The library pane (VBLibraryGUI driven by VBLibrary) against the server stand-in, hosted in a form under Xvfb.</summary>
-    public class LibraryPaneTests : IClassFixture<ServerFixture>
+    [Collection("Forms")]
+    public class LibraryPaneTests : IClassFixture<ServerFixture>, IDisposable
     {
         private readonly ServerFixture _server;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "library_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
@@ -27,6 +28,14 @@ namespace DraviMex.Tests
         {
             _server = server;
             Directory.CreateDirectory(_dir);
+        }
+
+        private readonly System.Collections.Generic.List<VBLibrary> _panes = new System.Collections.Generic.List<VBLibrary>();
+
+        /// <summary>Closes the panes as the ribbon does when one is hidden (their download threads stop).</summary>
+        public void Dispose()
+        {
+            _panes.ForEach(pane => pane.closing());
         }
 
         private static void Pump(Func<bool> until)
@@ -56,9 +65,11 @@ namespace DraviMex.Tests
             Form form = new Form { ClientSize = new Size(286, 520) };
             form.Controls.Add(gui);
             form.Show();
-            new VBLibrary(gui, app, settings, com, new Database(com, settings.LocalDBDirectory, settings.TempDirectory), type);
+            _panes.Add(new VBLibrary(gui, app, settings, com, new Database(com, settings.LocalDBDirectory, settings.TempDirectory), type));
             Label message = (Label)Find(gui, "labelMessage");
             Pump(() => Slots(gui).Any(s => s.Visible) || Find(gui, "panelMessage").Visible && !message.Text.StartsWith("Retrieving") && !message.Text.StartsWith("Connecting"));
+            // The first page is loaded before anything else is asked (the thumbnails are 100 on their longer side).
+            Pump(() => Thumbs(gui).All(t => Math.Max(t.Width, t.Height) == 100));
             return gui;
         }
 

@@ -16,20 +16,20 @@ namespace DraviMex.Tests
 {
     /// <summary>The enhance window against the server stand-in; every modal box is closed by a timer and its title kept.</summary>
     [Collection("Forms")]
-    public class MainFormTests : IClassFixture<ServerFixture>, IDisposable
+    public class MainFormTests : IClassFixture<ServerFixture>, IClassFixture<DicEngFixture>, IDisposable
     {
         private readonly ServerFixture _server;
         private readonly Settings _settings;
         private readonly List<string> _boxes = new List<string>();
         private readonly System.Windows.Forms.Timer _boxCloser = new System.Windows.Forms.Timer { Interval = 100 };
 
-        public MainFormTests(ServerFixture server)
+        public MainFormTests(ServerFixture server, DicEngFixture dic)
         {
             _server = server;
             string root = Path.Combine(Path.GetTempPath(), "enhance_" + Guid.NewGuid().ToString("N")) + "/";
             _settings = new Settings { RegistryPath = @"Software\VelleTecTest\" + Guid.NewGuid().ToString("N"), ComServiceURI = server.ComUri,
                 ClientSN = 7, TrackId = "", VersionMajor = 2, LogDirectory = root, TempDirectory = root + "tmp/", LocalDBDirectory = root + "db/",
-                DomainDirectory = root + "domain/", GuideDirectory = root + "guide/" };
+                DomainDirectory = root + "domain/", GuideDirectory = root + "guide/", WordNetDirectory = dic.Dir + @"\Dic-Eng\", HunPosDirectory = dic.Dir + @"\Dic-Eng\" };
             foreach (string dir in new[] { _settings.TempDirectory, _settings.LocalDBDirectory, _settings.DomainDirectory }) Directory.CreateDirectory(dir);
             _boxCloser.Tick += delegate
             {
@@ -49,12 +49,12 @@ namespace DraviMex.Tests
             Log.CloseLogFile();
         }
 
-        private MainForm Open(string username, string password)
+        private MainForm Open(string username, string password, bool isEnhance = true, Microsoft.Office.Interop.PowerPoint.Application app = null)
         {
             _settings.Username = username;
             _settings.Password = password;
             ClientComService com = new ClientComService();
-            MainForm form = new MainForm(new Microsoft.Office.Interop.PowerPoint.Application(), _settings, true, com,
+            MainForm form = new MainForm(app ?? new Microsoft.Office.Interop.PowerPoint.Application(), _settings, isEnhance, com,
                 new N_Database.Database(com, _settings.LocalDBDirectory, _settings.TempDirectory), null);
             form.Show();
             return form;
@@ -92,6 +92,47 @@ namespace DraviMex.Tests
         {
             if (!form.IsDisposed)
                 typeof(MainForm).GetMethod("closeForm", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+        }
+
+        /// <summary>A saved three-slide deck from the shipped library's layouts (a title slide, two title-and-content slides), open in PowerPoint.</summary>
+        private Microsoft.Office.Interop.PowerPoint.Application Deck()
+        {
+            string library = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/Server/data/library/layouts/"));
+            var app = new Microsoft.Office.Interop.PowerPoint.Application();
+            var deck = app.Presentations.Add();
+            foreach (string layout in new[] { "Layout1", "Layout2", "Layout2" })
+                deck.Slides.InsertFromFile(library + layout + ".pptx", deck.Slides.Count);
+            string[][] texts = { new[] { "Cloud Servers", "Storage for the company" }, new[] { "Server plans", "Servers run the applications" }, new[] { "Our team", "People meet every week" } };
+            for (int i = 0; i < 3; i++)
+                for (int j = 0; j < 2; j++)
+                    deck.Slides[i + 1].Shapes[j + 1].TextFrame.TextRange.Text = texts[i][j];
+            deck.SaveAs(_settings.LogDirectory + "deck.pptx");
+            return app;
+        }
+
+        private static T Page<T>(MainForm form) where T : Control
+        {
+            return form.Controls.Find("mainPanel", true).Single().Controls.OfType<T>().FirstOrDefault();
+        }
+
+        [Fact]
+        public void RegisteredUsersEnhanceEndsOnThePreviewPage()
+        {
+            MainForm form = Open("demo@example.com", "demo", true, Deck());
+            try
+            {
+                UCDetailsAndProcess details = WaitFor(() => Page<UCDetailsAndProcess>(form));
+                details.GetType().GetMethod("executeTheme", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { 0 });
+                UCpreview preview = WaitFor(() => Page<UCpreview>(form));
+                Assert.Empty(_boxes);
+                Assert.Equal(3, N_EngineGlobals.NewPresentation._newPres.Slides.Count);
+                Assert.NotSame(form._origPresentation, N_EngineGlobals.NewPresentation._newPres);
+                Assert.Equal(3, preview.Controls.OfType<FlowLayoutPanel>().Sum(p => p.Controls.OfType<PanelPreviewSlide>().Count()));
+            }
+            finally
+            {
+                Close(form);
+            }
         }
 
         [Fact]

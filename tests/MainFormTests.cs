@@ -29,7 +29,7 @@ namespace DraviMex.Tests
             string root = Path.Combine(Path.GetTempPath(), "enhance_" + Guid.NewGuid().ToString("N")) + "/";
             _settings = new Settings { RegistryPath = @"Software\VelleTecTest\" + Guid.NewGuid().ToString("N"), ComServiceURI = server.ComUri,
                 ClientSN = 7, TrackId = "", VersionMajor = 2, LogDirectory = root, TempDirectory = root + "tmp/", LocalDBDirectory = root + "db/",
-                DomainDirectory = root + "domain/", GuideDirectory = root + "guide/", WordNetDirectory = dic.Dir + @"\Dic-Eng\", HunPosDirectory = dic.Dir + @"\Dic-Eng\" };
+                DomainDirectory = root + "domain/", GuideDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../030_DraviMex/GuideFiles/")), WordNetDirectory = dic.Dir + @"\Dic-Eng\", HunPosDirectory = dic.Dir + @"\Dic-Eng\" };
             foreach (string dir in new[] { _settings.TempDirectory, _settings.LocalDBDirectory, _settings.DomainDirectory }) Directory.CreateDirectory(dir);
             _boxCloser.Tick += delegate
             {
@@ -53,6 +53,7 @@ namespace DraviMex.Tests
         {
             _settings.Username = username;
             _settings.Password = password;
+            N_EngineGlobals.CustomTags.reenhancePresentation = !isEnhance; // as the ribbon does
             ClientComService com = new ClientComService();
             MainForm form = new MainForm(app ?? new Microsoft.Office.Interop.PowerPoint.Application(), _settings, isEnhance, com,
                 new N_Database.Database(com, _settings.LocalDBDirectory, _settings.TempDirectory), null);
@@ -102,7 +103,7 @@ namespace DraviMex.Tests
             var deck = app.Presentations.Add();
             foreach (string layout in new[] { "Layout1", "Layout2", "Layout2" })
                 deck.Slides.InsertFromFile(library + layout + ".pptx", deck.Slides.Count);
-            string[][] texts = { new[] { "Cloud Servers", "Storage for the company" }, new[] { "Server plans", "Servers run the applications" }, new[] { "Our team", "People meet every week" } };
+            string[][] texts = { new[] { "Cloud Servers", "Storage for the company" }, new[] { "New ideas", "Every idea counts" }, new[] { "Our team", "People meet every week" } };
             for (int i = 0; i < 3; i++)
                 for (int j = 0; j < 2; j++)
                     deck.Slides[i + 1].Shapes[j + 1].TextFrame.TextRange.Text = texts[i][j];
@@ -128,6 +129,79 @@ namespace DraviMex.Tests
                 Assert.Equal(3, N_EngineGlobals.NewPresentation._newPres.Slides.Count);
                 Assert.NotSame(form._origPresentation, N_EngineGlobals.NewPresentation._newPres);
                 Assert.Equal(3, preview.Controls.OfType<FlowLayoutPanel>().Sum(p => p.Controls.OfType<PanelPreviewSlide>().Count()));
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        [Fact]
+        public void ReEnhanceOfTwoSelectedSlidesChangesOnlyThose()
+        {
+            var app = Deck();
+            foreach (string[] tag in new[] { new[] { "VBSchemeID", "1" }, new[] { "VBStyleID", "1" }, new[] { "VBKeepTemplate", "0" }, new[] { "VBMood", "1" } })
+                app.ActivePresentation.Tags.Add(tag[0], tag[1]);
+            Assert.True(N_EngineGlobals.CustomTags.getEnhanceProperties(app.ActivePresentation));
+            MainForm form = Open("demo@example.com", "demo", false, app);
+            try
+            {
+                UCSelectSlides select = WaitFor(() => Page<UCSelectSlides>(form));
+                Assert.Equal("Click the slides to enhance again, then click Enhance.", Find<RichTextBox>(select, "richTextBoxGuide").Text.Trim());
+                form.Refresh();
+                Application.DoEvents();
+                List<SelectSlideControl> tiles = Find<Panel>(select, "panelOfSlides").Controls.OfType<SelectSlideControl>().ToList();
+                Assert.Equal(3, tiles.Count);
+                Call(tiles[1], "pictureBox1_Click");
+                Call(tiles[2], "pictureBox1_Click");
+                Call(select, "reEnhance_Click");
+                WaitFor(() => Page<UCpreview>(form));
+                Assert.Empty(_boxes);
+                bool notSelected, userCopy, nullLayout;
+                Assert.Equal(new[] { true, false, false }, new[] { 1, 2, 3 }.Select(i => { form.isCopiedSlide(i, out notSelected, out userCopy, out nullLayout); return notSelected; }));
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        private static Button Command(UCpreview preview, string text)
+        {
+            return preview.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Text == text);
+        }
+
+        private static void Redesign(UCpreview preview, string command)
+        {
+            Assert.True(Command(preview, command).Enabled);
+            Command(preview, command).PerformClick();
+            WaitFor(() => preview._duringRedesign ? null : preview);
+        }
+
+        /// <summary>What a slide of the new presentation shows: each shape's kind, place and text or picture.</summary>
+        private static string Looks(int slide)
+        {
+            var s = N_EngineGlobals.NewPresentation._newPres.Slides[slide];
+            return s.Tags["VBLAYOUTID"] + "/" + s.Tags["VBPICTUREIDS"] + ":" + string.Join("|", s.Shapes.Cast<Microsoft.Office.Interop.PowerPoint.Shape>().Select(x => x.Type + "," + x.Left + "," + x.Width));
+        }
+
+        [Fact]
+        public void PreviewRedesignOfSlide2ChangesOnlySlide2AndUndoBringsItBack()
+        {
+            MainForm form = Open("demo@example.com", "demo", true, Deck());
+            try
+            {
+                UCDetailsAndProcess details = WaitFor(() => Page<UCDetailsAndProcess>(form));
+                details.GetType().GetMethod("executeTheme", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { 0 });
+                UCpreview preview = WaitFor(() => Page<UCpreview>(form));
+                preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { 2 });
+                string[] before = { Looks(1), Looks(2), Looks(3) };
+                Redesign(preview, "Redesign Slide");
+                Assert.NotEqual(before[1], Looks(2));
+                Assert.Equal(new[] { before[0], before[2] }, new[] { Looks(1), Looks(3) });
+                Redesign(preview, "Undo");
+                Assert.Equal(before, new[] { Looks(1), Looks(2), Looks(3) });
+                Assert.Empty(_boxes);
             }
             finally
             {

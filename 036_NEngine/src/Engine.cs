@@ -158,6 +158,9 @@ namespace N_Engine
         {
             if (files == null)
                 return true;
+            // The designer's TextStatistic made a TextBox on this thread, which installs a WinForms
+            // context here: WebClient would post its completion to this thread, blocked waiting for it.
+            SynchronizationContext.SetSynchronizationContext(null);
             foreach (string file in files)
             {
                 if (ExtraGlobals._stopEnhance)

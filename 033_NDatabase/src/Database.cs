@@ -312,8 +312,6 @@ namespace N_Database
                     }
                     layoutsList.Find(l => l.LayoutID == layoutID)?.addObject(obj, smartArt);
                 }
-                // A layout that got no picture (nor a bullets diagram) from its objects is a layout without pictures.
-                layoutsList.FindAll(l => l.ImageType == N_EngineGlobals.PictureState.NAType).ForEach(l => l.ImageType = N_EngineGlobals.PictureState.NO_IMAGES);
 
                 var schemesList = new List<DeC_SchemeData>();
                 foreach (DataRow row in Rows(schemes, "Schemes"))

@@ -21,6 +21,7 @@ namespace DraviMex.Tests
         private readonly ServerFixture _server;
         private readonly Settings _settings;
         private readonly List<string> _boxes = new List<string>();
+        private string _saveAs; // the file name the save dialog is given
         private readonly System.Windows.Forms.Timer _boxCloser = new System.Windows.Forms.Timer { Interval = 100 };
 
         public MainFormTests(ServerFixture server, DicEngFixture dic)
@@ -35,6 +36,13 @@ namespace DraviMex.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
+                    ComboBox fileName = box.Controls.OfType<ComboBox>().FirstOrDefault(c => c.Text.EndsWith(".pptx"));
+                    if (fileName != null && _saveAs != null)
+                    {
+                        fileName.Text = _saveAs;
+                        box.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                        continue;
+                    }
                     _boxes.Add(box.Text);
                     box.Close();
                 }
@@ -116,15 +124,42 @@ namespace DraviMex.Tests
             return form.Controls.Find("mainPanel", true).Single().Controls.OfType<T>().FirstOrDefault();
         }
 
+        /// <summary>Waits for the details page, chooses the first style (as its click does) and waits for the preview page.</summary>
+        private static UCpreview Enhance(MainForm form)
+        {
+            UCDetailsAndProcess details = WaitFor(() => Page<UCDetailsAndProcess>(form));
+            details.GetType().GetMethod("executeTheme", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { 0 });
+            return WaitFor(() => Page<UCpreview>(form));
+        }
+
+        [Fact]
+        public void SaveWritesTheNewPresentationWhereAskedAndOpensTheShareHub()
+        {
+            MainForm form = Open("demo@example.com", "demo", true, Deck());
+            try
+            {
+                UCpreview preview = Enhance(form);
+                _saveAs = _settings.LogDirectory + "saved.pptx";
+                Command(preview, "Save").PerformClick();
+                Assert.True(form.IsDisposed);
+                Assert.Equal(3, new Microsoft.Office.Interop.PowerPoint.Application().Presentations.Open(_saveAs).Slides.Count);
+                Form share = Application.OpenForms.OfType<N_Share.FormShare>().Single();
+                share.Close();
+                Assert.Empty(_boxes);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
         [Fact]
         public void RegisteredUsersEnhanceEndsOnThePreviewPage()
         {
             MainForm form = Open("demo@example.com", "demo", true, Deck());
             try
             {
-                UCDetailsAndProcess details = WaitFor(() => Page<UCDetailsAndProcess>(form));
-                details.GetType().GetMethod("executeTheme", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { 0 });
-                UCpreview preview = WaitFor(() => Page<UCpreview>(form));
+                UCpreview preview = Enhance(form);
                 Assert.Empty(_boxes);
                 Assert.Equal(3, N_EngineGlobals.NewPresentation._newPres.Slides.Count);
                 Assert.NotSame(form._origPresentation, N_EngineGlobals.NewPresentation._newPres);
@@ -191,9 +226,7 @@ namespace DraviMex.Tests
             MainForm form = Open("demo@example.com", "demo", true, Deck());
             try
             {
-                UCDetailsAndProcess details = WaitFor(() => Page<UCDetailsAndProcess>(form));
-                details.GetType().GetMethod("executeTheme", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { 0 });
-                UCpreview preview = WaitFor(() => Page<UCpreview>(form));
+                UCpreview preview = Enhance(form);
                 preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { 2 });
                 string[] before = { Looks(1), Looks(2), Looks(3) };
                 Redesign(preview, "Redesign Slide");

@@ -22,6 +22,7 @@ namespace DraviMex.Tests
         private readonly Settings _settings;
         private readonly List<string> _boxes = new List<string>();
         private string _saveAs; // the file name the save dialog is given
+        private string _search; // what the replace-pictures dialog searches for
         private readonly System.Windows.Forms.Timer _boxCloser = new System.Windows.Forms.Timer { Interval = 100 };
 
         public MainFormTests(ServerFixture server, DicEngFixture dic)
@@ -36,6 +37,22 @@ namespace DraviMex.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
+                    if (box is FormReplacePictures && _search != null)
+                    {
+                        // Search the library; once its thumbnails are there, pick the first and press OK.
+                        List<ControlReplacePicture> found = Find<FlowLayoutPanel>(box, "flowPanelThumbs").Controls.OfType<ControlReplacePicture>().ToList();
+                        if (Find<TextBox>(box, "textboxSearch").Text != _search)
+                        {
+                            Find<TextBox>(box, "textboxSearch").Text = _search;
+                            box.GetType().GetMethod("performSearch", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, null);
+                        }
+                        else if (found.Count > 0)
+                        {
+                            Call(found[0], "pictureBox_Click");
+                            Call(box, "buttonOK2_Click");
+                        }
+                        continue;
+                    }
                     ComboBox fileName = box.Controls.OfType<ComboBox>().FirstOrDefault(c => c.Text.EndsWith(".pptx"));
                     if (fileName != null && _saveAs != null)
                     {
@@ -145,6 +162,26 @@ namespace DraviMex.Tests
                 Assert.Equal(3, new Microsoft.Office.Interop.PowerPoint.Application().Presentations.Open(_saveAs).Slides.Count);
                 Form share = Application.OpenForms.OfType<N_Share.FormShare>().Single();
                 share.Close();
+                Assert.Empty(_boxes);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        [Fact]
+        public void ReplacingAPictureWithALibraryPictureOfAnotherKeywordPutsItOnTheSlide()
+        {
+            MainForm form = Open("demo@example.com", "demo", true, Deck());
+            try
+            {
+                UCpreview preview = Enhance(form);
+                preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { 2 });
+                Assert.Contains("/3,", Looks(2)); // the idea picture (id 3)
+                _search = "clock";
+                Redesign(preview, "Choose Pictures");
+                Assert.Contains("/6,", Looks(2));
                 Assert.Empty(_boxes);
             }
             finally

@@ -38,6 +38,7 @@ namespace DraviMex.Tests
             Assert.True(_db.ReadDatabase());
             _db._dbDoneReadingEvent += () => read.Set();
             Assert.True(read.WaitOne(30000));
+            NewPresentation._newPres = null;
             GUIparams._newTheme = null;
             GUIparams._redesignSlideNum = -1;
             GUIparams._mood = 1;
@@ -82,10 +83,10 @@ namespace DraviMex.Tests
             return _app.Presentations.Open(path);
         }
 
-        Engine Run(Engine engine, Presentation deck)
+        Engine Run(Engine engine, Presentation deck, AnalysisEvent progress = null)
         {
             _done.Reset();
-            Assert.True(engine.engineer((p, m) => { }, (ex, msg) => { _isException = ex; _errMessage = msg; _done.Set(); },
+            Assert.True(engine.engineer(progress ?? ((p, m) => { }), (ex, msg) => { _isException = ex; _errMessage = msg; _done.Set(); },
                 () => NewPresentation._newPres = _app.Presentations.Add(Microsoft.Office.Core.MsoTriState.msoFalse),
                 f => NewPresentation._newPres = _app.Presentations.Open(f, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue, Microsoft.Office.Core.MsoTriState.msoFalse),
                 () => { if (NewPresentation._newPres != null) NewPresentation._newPres.Close(); NewPresentation._newPres = null; },
@@ -107,14 +108,44 @@ namespace DraviMex.Tests
             Assert.False(_isException, _errMessage);
             Presentation pres = NewPresentation._newPres;
             Assert.Equal(3, pres.Slides.Count);
+            Assert.Equal("Plain", pres.Designs[1].Name);
             Assert.Equal("1", pres.Tags["VBSchemeID"]);
             Assert.Equal("1", pres.Tags["VBStyleID"]);
             for (int i = 1; i <= 3; i++)
             {
-                Assert.Contains(pres.Slides[i].Tags["VBLAYOUTID"], new[] { "1", "2", "3", "4" });
+                Assert.Equal(i == 1 ? "1" : "2", pres.Slides[i].Tags["VBLAYOUTID"]);
                 Assert.Equal(Text(deck.Slides[i]).Replace("\r", "|"), Text(pres.Slides[i]).Replace("\r", "|"));
             }
             Assert.False(_aborted.WaitOne(0));
+        }
+    
+        [Fact]
+        public void StopWhileBuildingEndsInUserAbortWithNoNewPresentation()
+        {
+            Engine engine = new Engine(_app, () => _aborted.Set());
+            Run(engine, MakeDeck(), (p, m) => { if (m.Contains("Building") && m.Contains("(2/")) engine.stop(); });
+            Assert.True(_aborted.WaitOne(10000));
+            Assert.True(_isException);
+            Assert.Null(NewPresentation._newPres);
+            Assert.False(engine._isDuringEnhance);
+        }
+
+        [Fact]
+        public void RedesignOfOneSlideRebuildsOnlyThatSlide()
+        {
+            Presentation deck = MakeDeck();
+            Engine engine = Run(new Engine(_app, () => _aborted.Set()), deck);
+            Assert.False(_isException, _errMessage);
+            int[] before = NewPresentation._newPres.Slides.Cast<Slide>().Select(s => s.SlideID).ToArray();
+            GUIparams._pushedButton = Buttons.REDESIGN_SLIDE;
+            GUIparams._redesignSlideNum = 2;
+            Run(engine, deck);
+            Assert.False(_isException, _errMessage);
+            int[] after = NewPresentation._newPres.Slides.Cast<Slide>().Select(s => s.SlideID).ToArray();
+            Assert.Equal(3, after.Length);
+            Assert.Equal(new[] { before[0], before[2] }, new[] { after[0], after[2] });
+            Assert.NotEqual(before[1], after[1]);
+            Assert.Equal(Text(deck.Slides[2]).Replace("\r", "|"), Text(NewPresentation._newPres.Slides[2]).Replace("\r", "|"));
         }
     }
 }

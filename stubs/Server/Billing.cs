@@ -1,7 +1,7 @@
 /*
  * Stand-in for the company's server: its billing plans, sent with every login answer. Each plan
- * links to a page of the stand-in's file service (which takes no payment, so the client keeps
- * finding the user unpaid); the client appends the amount and the user to the link's query.
+ * links to an address of the stand-in's file service that holds no page: no payment is taken, so
+ * the client keeps finding the user unpaid. The client appends the amount and the user to the query.
  */
 using LanbeTor;
 

@@ -48,6 +48,8 @@ namespace N_Design
     {
         Free,
         Premium,
+        PREMIUM = Premium,
         None,
+        CASH = Premium,
     };
 }

@@ -90,7 +90,7 @@ namespace DraviMex.Tests
             Database database = new Database(com, _settings.LocalDBDirectory, _settings.TempDirectory);
             string png = _root + "logo.png";
             using (Bitmap bitmap = new Bitmap(40, 20)) bitmap.Save(png, ImageFormat.Png);
-            using (MyLogoForm form = Open("pro@example.com", "pro", com, database))
+            using (MyLogoForm form = Open("premium@example.com", "premium", com, database))
             {
                 Assert.Equal(0, database.getLogoImageID());
                 Assert.Empty(Run(form, "SelectImageFile", png));
@@ -109,7 +109,7 @@ namespace DraviMex.Tests
             ClientComService com = new ClientComService();
             string text = _root + "notes.png";
             File.WriteAllText(text, "no image");
-            using (MyLogoForm form = Open("pro@example.com", "pro", com, new Database(com, _settings.LocalDBDirectory, _settings.TempDirectory)))
+            using (MyLogoForm form = Open("premium@example.com", "premium", com, new Database(com, _settings.LocalDBDirectory, _settings.TempDirectory)))
             {
                 Assert.Equal(new[] { "Unsupported image type (.png, .jpeg, .jpg)." }, Run(form, "SelectImageFile", text));
                 Assert.False(Get<Button>(form, "buttonSave").Enabled);

@@ -85,6 +85,8 @@ namespace DraviMex
 
             // read CSN
             _settings.ClientSN = ClientUtilities.MyRegistry.ReadInt(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "CSN");
+            if (_settings.ClientSN == 0)
+                _settings.ClientSN = ClientUtilities.MyRegistry.ReadInt(MyRegistry.Root.CURRENT_USER, REGISTRY_PATH, "CSN");
 
             String appDataDir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);            
             _settings.LogDirectory = appDataDir + LOG_DIR;
@@ -100,7 +102,7 @@ namespace DraviMex
             _settings.UserDirectory = appDataDir + DIR;
 
             _settings.SoftwareUpdateURI = MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "SoftwareUpdateURI") ?? SOFTWARE_UPDATE_SERVICE_URI;
-            _settings.Username = ClientUtilities.MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "Username");
+            _settings.Username = ClientUtilities.MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "Username") ?? ClientUtilities.MyRegistry.ReadStr(MyRegistry.Root.CURRENT_USER, REGISTRY_PATH, "Username");
             // An empty Username is handled the same as a missing one. A stored name is
             // lower-cased, so later comparisons are case-insensitive only for registered users.
             if (_settings.Username == null || _settings.Username == "")
@@ -111,7 +113,7 @@ namespace DraviMex
             {
                 _settings.Username = _settings.Username.ToLower();
             }
-            String ep = ClientUtilities.MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "EP");
+            String ep = ClientUtilities.MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "EP") ?? ClientUtilities.MyRegistry.ReadStr(MyRegistry.Root.CURRENT_USER, REGISTRY_PATH, "EP");
             if (ep == null)
             {
                 _settings.Password = "";

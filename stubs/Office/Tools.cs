@@ -48,6 +48,39 @@ namespace Microsoft.Office.Tools
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return l.GetEnumerator(); }
     }
 
+    // The VSTO add-in base: the add-in's generated half gets the application in Initialize and names its ribbons in
+    // CreateRibbonObjects. Load/Unload are what PowerPoint does with an add-in when it starts and when it closes.
+    public class AddIn
+    {
+        public CustomTaskPaneCollection CustomTaskPanes { get; } = new CustomTaskPaneCollection();
+        public Ribbon.OfficeRibbon[] Ribbons { get; private set; } = new Ribbon.OfficeRibbon[0];
+        public event EventHandler Startup;
+        public event EventHandler Shutdown;
+        protected virtual void Initialize(Microsoft.Office.Interop.PowerPoint.Application application) { }
+        protected virtual Ribbon.OfficeRibbon[] CreateRibbonObjects() { return new Ribbon.OfficeRibbon[0]; }
+
+        // Creates the add-in class an add-in assembly holds (the one deriving from AddIn), as the VSTO loader does.
+        public static AddIn Create(System.Reflection.Assembly assembly)
+        {
+            Type t = assembly.GetTypes().First(x => typeof(AddIn).IsAssignableFrom(x) && !x.IsAbstract);
+            return (AddIn)Activator.CreateInstance(t, true);
+        }
+
+        public void Load(Microsoft.Office.Interop.PowerPoint.Application application)
+        {
+            Initialize(application);
+            Ribbons = CreateRibbonObjects();
+            if (Startup != null) Startup(this, EventArgs.Empty);
+            foreach (var r in Ribbons) r.PerformLoad();
+        }
+
+        public void Unload()
+        {
+            foreach (var r in Ribbons) r.PerformClose();
+            if (Shutdown != null) Shutdown(this, EventArgs.Empty);
+        }
+    }
+
     public class CustomTaskPaneEventArgs : EventArgs
     {
         public CustomTaskPaneEventArgs(CustomTaskPane p) { Pane = p; }

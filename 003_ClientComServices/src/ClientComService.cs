@@ -124,7 +124,9 @@ namespace ClientComServices
         {
           if (channel.ChannelName == "http") return;
         }
-        HttpChannel httpChannel = new HttpChannel(new Hashtable(), new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider());
+        // Priority 2 puts it before the SOAP client channel Mono registers by itself when the software update's
+        // check at ribbon load reaches the server first (that channel cannot carry the login answer's lists).
+        HttpChannel httpChannel = new HttpChannel(new Hashtable { { "priority", 2 } }, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider());
         ChannelServices.RegisterChannel(httpChannel, false);
       }
       catch (System.Runtime.Remoting.RemotingException ex)

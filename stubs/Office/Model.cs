@@ -270,7 +270,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             using (var b = new System.Drawing.Bitmap(w, h))
             {
                 using (var g = System.Drawing.Graphics.FromImage(b)) g.Clear(System.Drawing.Color.White);
-                b.Save(FileName, System.Drawing.Imaging.ImageFormat.Png);
+                // Through a FileStream, so that MONO_IOMAP maps a \-joined path (libgdiplus would take it literally).
+                using (var f = System.IO.File.Create(FileName)) b.Save(f, System.Drawing.Imaging.ImageFormat.Png);
             }
         }
         internal Slide Clone()

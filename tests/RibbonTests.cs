@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Office.Tools;
+using Microsoft.Office.Tools.Ribbon;
+using Microsoft.Win32;
+using Xunit;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+
+namespace DraviMex.Tests
+{
+    /// <summary>
+    /// The ribbon as the host raises it: the add-in created and loaded on a stand-in application, its controls clicked.
+    /// The add-in reads its settings from the fixed key Software\VelleTec\Client (HKLM for the service URIs, HKCU for
+    /// the user): the values there are kept and put back after each test. Modal boxes are closed by a timer, their
+    /// caption, text and form type kept.
+    /// </summary>
+    [Collection("Forms")]
+    public class RibbonTests : IClassFixture<ServerFixture>, IDisposable
+    {
+        private const string KEY = @"Software\VelleTec\Client";
+        private readonly ServerFixture _server;
+        private readonly List<string> _boxes = new List<string>();
+        private readonly System.Windows.Forms.Timer _boxCloser = new System.Windows.Forms.Timer { Interval = 100 };
+        private readonly Dictionary<RegistryKey, Dictionary<string, object>> _saved = new Dictionary<RegistryKey, Dictionary<string, object>>();
+        private readonly string _temp = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VisualBeeClient", "Temp");
+        private AddIn _addIn;
+        private PowerPoint.Application _app;
+
+        public RibbonTests(ServerFixture server)
+        {
+            _server = server;
+            foreach (RegistryKey hive in new[] { Registry.LocalMachine, Registry.CurrentUser })
+                using (RegistryKey key = hive.CreateSubKey(KEY))
+                    _saved[hive] = key.GetValueNames().ToDictionary(n => n, n => key.GetValue(n));
+            Set(Registry.LocalMachine, "ComServiceURI", server.ComUri);
+            Set(Registry.LocalMachine, "SoftwareUpdateURI", server.ComUri.Replace("ComService", "SwUpdateService"));
+            foreach (string name in new[] { "InstallDir", "Username", "EP" }) Set(Registry.LocalMachine, name, null);
+            _boxCloser.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    string text = string.Join(" ", box.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box)));
+                    // The share forms delete their thumbnail when they close: whether one is there is noted first.
+                    _boxes.Add(box.GetType().Name + ": " + box.Text + ": " + text + (Directory.GetFiles(_temp, "publish_*.png").Any() ? " [thumbnail]" : ""));
+                    box.Close();
+                }
+            };
+            _boxCloser.Start();
+        }
+
+        public void Dispose()
+        {
+            _boxCloser.Stop();
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
+            if (_addIn != null) _addIn.Unload();
+            foreach (var hive in _saved)
+                using (RegistryKey key = hive.Key.CreateSubKey(KEY))
+                {
+                    foreach (string name in key.GetValueNames()) key.DeleteValue(name);
+                    foreach (var value in hive.Value) key.SetValue(name: value.Key, value: value.Value);
+                }
+        }
+
+        private static void Set(RegistryKey hive, string name, string value)
+        {
+            using (RegistryKey key = hive.CreateSubKey(KEY))
+                if (value == null) key.DeleteValue(name, false); else key.SetValue(name, value);
+        }
+
+        /// <summary>What the host does: the application with the deck open (none: no presentation), the add-in loaded.</summary>
+        private OfficeRibbon Start(string user, string password, string deck = "Sample.pptx")
+        {
+            Set(Registry.CurrentUser, "Username", user);
+            Set(Registry.CurrentUser, "EP", password);
+            _app = new PowerPoint.Application();
+            if (deck != null)
+                _app.Presentations.Open(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, deck));
+            _addIn = AddIn.Create(typeof(ClientSettingsClass).Assembly);
+            _addIn.Load(_app);
+            return _addIn.Ribbons.Single();
+        }
+
+        private static void Click(OfficeRibbon ribbon, string control)
+        {
+            ((RibbonButton)ribbon.AllControls().Single(c => c.Name == control)).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static T WaitFor<T>(Func<T> find) where T : class
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            T found;
+            while ((found = find()) == null && watch.Elapsed.TotalSeconds < 60)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.NotNull(found);
+            return found;
+        }
+
+        private static JalviRo.MainForm EnhanceWindow()
+        {
+            return Application.OpenForms.OfType<JalviRo.MainForm>().FirstOrDefault(f => f.Visible);
+        }
+
+        [Fact]
+        public void LoadOfAnUnregisteredUserOpensTheEnhanceWindowToRegister()
+        {
+            OfficeRibbon ribbon = Start(null, null);
+            Assert.NotNull(EnhanceWindow());
+            Assert.True(ribbon.AllControls().Single(c => c.Name == "groupLibrary").Visible);
+        }
+
+        [Fact]
+        public void LoadOfARegisteredUserShowsTheLibraryGroupOnlyForAnEmailName()
+        {
+            OfficeRibbon ribbon = Start("demo@example.com", "demo");
+            Assert.Null(EnhanceWindow());
+            Assert.True(ribbon.AllControls().Single(c => c.Name == "groupLibrary").Visible);
+            _addIn.Unload();
+            ribbon = Start("demo", "demo");
+            Assert.False(ribbon.AllControls().Single(c => c.Name == "groupLibrary").Visible);
+        }
+
+        [Fact]
+        public void EnhanceOpensTheEnhanceWindow()
+        {
+            Click(Start("demo@example.com", "demo"), "EnhanceButton");
+            Assert.NotNull(EnhanceWindow());
+        }
+
+        [Fact]
+        public void ReEnhanceOfANeverEnhancedDeckSaysSoAndOpensNothing()
+        {
+            Click(Start("demo@example.com", "demo"), "enhanceSlides");
+            Assert.Contains(_boxes, b => b.Contains("never enhanced"));
+            Assert.Null(EnhanceWindow());
+        }
+
+        [Fact]
+        public void ReEnhanceOfAnEnhancedDeckOpensTheSlideSelection()
+        {
+            OfficeRibbon ribbon = Start("demo@example.com", "demo");
+            PowerPoint.Presentation deck = _app.ActivePresentation;
+            foreach (string tag in new[] { "VBSchemeID", "VBStyleID", "VBKeepTemplate", "VBMood" }) deck.Tags.Add(tag, "1");
+            Click(ribbon, "enhanceSlides");
+            Assert.True(N_EngineGlobals.CustomTags.reenhancePresentation);
+            WaitFor(() => EnhanceWindow() == null ? null : Descendants(EnhanceWindow()).OfType<JalviRo.UCSelectSlides>().FirstOrDefault(c => c.Visible));
+        }
+
+        private static IEnumerable<Control> Descendants(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        [Fact]
+        public void GalleryOpensItsPaneAndASecondGalleryAsksToCloseTheFirst()
+        {
+            OfficeRibbon ribbon = Start("demo@example.com", "demo");
+            Click(ribbon, "buttonImageGallery");
+            CustomTaskPane pane = _addIn.CustomTaskPanes.Single();
+            Assert.True(pane.Visible);
+            Assert.Equal(WeldeTec.VBLibrary.LIBRARY_TYPE.IMAGE_GALLERY, typeof(WeldeTec.VBLibraryGUI)
+                .GetField("_libType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane.Control));
+            Click(ribbon, "buttonIconGallery");
+            Assert.Contains(_boxes, b => b.Contains("To open the Icon Gallery, please close the Image Gallery first."));
+            Assert.Single(_addIn.CustomTaskPanes);
+        }
+
+        [Fact]
+        public void AccountAboutLogoAndTemplatesOpenTheirForms()
+        {
+            OfficeRibbon ribbon = Start("demo@example.com", "demo");
+            foreach (string button in new[] { "buttonAccount", "buttonAbout", "buttonMyLogo", "buttonMyTemplates" }) Click(ribbon, button);
+            foreach (string form in new[] { "AccountForm", "AboutMainForm", "MyLogoForm" })
+                Assert.Contains(_boxes, b => b.StartsWith(form + ":"));
+        }
+
+        [Fact]
+        public void ShareButtonsSaveACopyAndAThumbnailAndOpenTheirForms()
+        {
+            OfficeRibbon ribbon = Start("demo@example.com", "demo");
+            foreach (string button in new[] { "buttonShareFacebook", "buttonShareTwitter", "buttonSlideShare" }) Click(ribbon, button);
+            foreach (string form in new[] { "FormFacebook", "FormTwitter", "FormSlideShare" })
+                Assert.Contains(_boxes, b => b.StartsWith(form + ":"));
+            Assert.Equal(3, Directory.GetFiles(_temp, "publish_*.pptx").Length);
+            Assert.Contains(_boxes, b => b.StartsWith("FormFacebook:") && b.Contains("[thumbnail]"));
+        }
+
+        [Fact]
+        public void ShareWithNoActivePresentationSaysSo()
+        {
+            Click(Start("demo@example.com", "demo", null), "buttonShareTwitter");
+            Assert.Contains(_boxes, b => b.Contains("no active presentation"));
+            Assert.DoesNotContain(_boxes, b => b.StartsWith("FormTwitter:"));
+        }
+
+        [Fact]
+        public void SearchOpensAPaneForTheDeckAndASecondClickHidesIt()
+        {
+            OfficeRibbon ribbon = Start("demo@example.com", "demo");
+            Click(ribbon, "buttonSearch");
+            CustomTaskPane pane = _addIn.CustomTaskPanes.Single();
+            Assert.IsType<SybeLix.ControlSearchPresentations>(pane.Control);
+            Assert.Same(_app.ActivePresentation, pane.Window);
+            Click(ribbon, "buttonSearch");
+            Assert.False(pane.Visible);
+        }
+    }
+}

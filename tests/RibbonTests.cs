@@ -60,6 +60,7 @@ namespace DraviMex.Tests
             _boxCloser.Stop();
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
             if (_addIn != null) _addIn.Unload();
+            ClientUtilities.Log.CloseLogFile();
             foreach (var hive in _saved)
                 using (RegistryKey key = hive.Key.CreateSubKey(KEY))
                 {

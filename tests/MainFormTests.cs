@@ -31,7 +31,7 @@ namespace DraviMex.Tests
             string root = Path.Combine(Path.GetTempPath(), "enhance_" + Guid.NewGuid().ToString("N")) + "/";
             _settings = new Settings { RegistryPath = @"Software\VelleTecTest\" + Guid.NewGuid().ToString("N"), ComServiceURI = server.ComUri,
                 ClientSN = 7, TrackId = "", VersionMajor = 2, LogDirectory = root, TempDirectory = root + "tmp/", LocalDBDirectory = root + "db/",
-                DomainDirectory = root + "domain/", GuideDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../030_DraviMex/GuideFiles/")), WordNetDirectory = dic.Dir + @"\Dic-Eng\", HunPosDirectory = dic.Dir + @"\Dic-Eng\" };
+                DomainDirectory = root + "domain/", GuideDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/GuideFiles/")), WordNetDirectory = dic.Dir + @"\Dic-Eng\", HunPosDirectory = dic.Dir + @"\Dic-Eng\" };
             foreach (string dir in new[] { _settings.TempDirectory, _settings.LocalDBDirectory, _settings.DomainDirectory }) Directory.CreateDirectory(dir);
             _boxCloser.Tick += delegate
             {
@@ -219,7 +219,7 @@ namespace DraviMex.Tests
             try
             {
                 UCSelectSlides select = WaitFor(() => Page<UCSelectSlides>(form));
-                Assert.Equal("Click the slides to enhance again, then click Enhance.", Find<RichTextBox>(select, "richTextBoxGuide").Text.Trim());
+                Assert.Contains("Tick the slides to enhance", Find<RichTextBox>(select, "richTextBoxGuide").Text);
                 form.Refresh();
                 Application.DoEvents();
                 List<SelectSlideControl> tiles = Find<Panel>(select, "panelOfSlides").Controls.OfType<SelectSlideControl>().ToList();

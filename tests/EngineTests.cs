@@ -16,8 +16,6 @@ namespace DraviMex.Tests
     /// <summary>Enhance runs through the Engine against the server stand-in and its shipped library, set up as MainForm does.</summary>
     public class EngineTests : IClassFixture<ServerFixture>, IClassFixture<DicEngFixture>
     {
-        readonly ServerFixture _server;
-        readonly DicEngFixture _dic;
         readonly Application _app = new Application();
         readonly ManualResetEvent _done = new ManualResetEvent(false), _aborted = new ManualResetEvent(false);
         bool _isException;
@@ -27,8 +25,6 @@ namespace DraviMex.Tests
 
         public EngineTests(ServerFixture server, DicEngFixture dic)
         {
-            _server = server;
-            _dic = dic;
             _com = server.Login("demo@example.com", "demo", out _);
             string dir = Path.Combine(dic.Dir, Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir + "LocalDB");

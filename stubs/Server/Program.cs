@@ -37,7 +37,7 @@ namespace ServerStandIn
             props["port"] = port;
             props["bindTo"] = "127.0.0.1";
             props["machineName"] = "127.0.0.1";
-            ChannelServices.RegisterChannel(new HttpChannel(props, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider()), false);
+            ChannelServices.RegisterChannel(new HttpChannel(props, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider { Next = new SoapServerFormatterSinkProvider() }), false);
 
             string baseUri = "http://127.0.0.1:" + port + "/";
             ServersInfo servers = new ServersInfo { ComServerURI = baseUri + "ComService.rem", DBServerURI = baseUri + "DBService.rem",
@@ -46,7 +46,7 @@ namespace ServerStandIn
             ComService comService = new ComService(store, servers);
             RemotingServices.Marshal(comService, "ComService.rem");
             RemotingServices.Marshal(new DBService(store, comService), "DBService.rem");
-            // ISwUpdateService registers here when it comes.
+            RemotingServices.Marshal(new SwUpdateService(store, servers.FileServerURI), "SwUpdateService.rem");
 
             new FileServer(store, filePort).Start();
             store.Log("Server stand-in ready: " + servers.ComServerURI + ", files at " + servers.FileServerURI + ", data in " + store.DataDir);

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using ClientComServices;
 using ClientUtilities;
@@ -132,8 +133,11 @@ namespace ValteRen
                 return;
             }
             labelLogin.Text = Resources.UpdatingDatabase;
-            _database._dbDoneReadingEvent += DatabaseFinished;
-            if (!_database.ReadDatabase())
+            if (_database.ReadDatabase())
+            {
+                _database._dbDoneReadingEvent += DatabaseFinished;
+            }
+            else
             {
                 DatabaseDone();
             }
@@ -154,7 +158,6 @@ namespace ValteRen
 
         private void DatabaseDone()
         {
-            _database._dbDoneReadingEvent -= DatabaseFinished;
             if (_database.GetStatus() != Database.DBStatus.OK)
             {
                 ShowFailed(_database.GetErrMessage());
@@ -178,7 +181,9 @@ namespace ValteRen
 
         /// <summary>
         /// The current logo is downloaded from the file server into the temp folder; no logo shows
-        /// the empty image, a failed download the not-found image.
+        /// the empty image, a failed download the not-found image. Downloadfile waits for a
+        /// completion WebClient posts to the calling thread's context, so it runs on a worker
+        /// thread, never on the UI thread.
         /// </summary>
         private void ShowCurrentImage()
         {
@@ -189,8 +194,32 @@ namespace ValteRen
             if (_logoImageID == 0)
                 return;
             string path = _database.getImagePathByID(_logoImageID);
+            Thread downloadThread = new Thread(() => DownloadCurrentImage(path));
+            downloadThread.Name = "Logo Download Thread";
+            downloadThread.IsBackground = true;
+            downloadThread.Start();
+        }
+
+        private void DownloadCurrentImage(string path)
+        {
             string local = _settings.TempDirectory + Path.GetFileName(path);
-            if (path != null && _comService._httpFileService.Downloadfile(path, local))
+            bool isDownloaded = path != null && _comService._httpFileService.Downloadfile(path, local);
+            try
+            {
+                BeginInvoke(new Action<bool, string>(CurrentImageDownloaded), isDownloaded, local);
+            }
+            catch (Exception ex)
+            {
+                Log.WriteLine(Log.MsgType.Error, "Exception in DownloadCurrentImage - BeginInvoke! Error = " + ex.Message);
+            }
+        }
+
+        private void CurrentImageDownloaded(bool isDownloaded, string local)
+        {
+            // An image the user picked meanwhile stays shown.
+            if (_selectedFile != null)
+                return;
+            if (isDownloaded)
             {
                 SetImage(LoadImage(local));
             }

@@ -18,7 +18,8 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 namespace DraviMex.Tests
 {
     /// <summary>The library pane (VBLibraryGUI driven by VBLibrary) against the server stand-in, hosted in a form under Xvfb.</summary>
-    public class LibraryPaneTests : IClassFixture<ServerFixture>
+    [Collection("Forms")]
+    public class LibraryPaneTests : IClassFixture<ServerFixture>, IDisposable
     {
         private readonly ServerFixture _server;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "library_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
@@ -27,6 +28,14 @@ namespace DraviMex.Tests
         {
             _server = server;
             Directory.CreateDirectory(_dir);
+        }
+
+        private readonly System.Collections.Generic.List<VBLibrary> _panes = new System.Collections.Generic.List<VBLibrary>();
+
+        /// <summary>Closes the panes as the ribbon does when one is hidden (their download threads stop).</summary>
+        public void Dispose()
+        {
+            _panes.ForEach(pane => pane.closing());
         }
 
         private static void Pump(Func<bool> until)
@@ -56,9 +65,11 @@ namespace DraviMex.Tests
             Form form = new Form { ClientSize = new Size(286, 520) };
             form.Controls.Add(gui);
             form.Show();
-            new VBLibrary(gui, app, settings, com, new Database(com, settings.LocalDBDirectory, settings.TempDirectory), type);
+            _panes.Add(new VBLibrary(gui, app, settings, com, new Database(com, settings.LocalDBDirectory, settings.TempDirectory), type));
             Label message = (Label)Find(gui, "labelMessage");
             Pump(() => Slots(gui).Any(s => s.Visible) || Find(gui, "panelMessage").Visible && !message.Text.StartsWith("Retrieving") && !message.Text.StartsWith("Connecting"));
+            // The first page is loaded before anything else is asked (the thumbnails are 100 on their longer side).
+            Pump(() => Thumbs(gui).All(t => Math.Max(t.Width, t.Height) == 100));
             return gui;
         }
 
@@ -171,12 +182,12 @@ namespace DraviMex.Tests
         {
             bool ok;
             ClientComService com = _server.Login("premium@example.com", "premium", out ok);
-            AddImage(com, MakePng("lighthouse.png", 30, 20), "lighthouse");
+            AddImage(com, MakePng("lighthouse.png", 40, 30), "lighthouse");
             Settings settings = MakeSettings("premium@example.com", "premium", "delete");
             VBLibraryGUI gui = OpenPane(com, settings, VBLibrary.LIBRARY_TYPE.MY_LIBRARY, OneSlideDeck());
             ((TextBox)Find(gui, "textBoxSearch")).Text = "lighthouse";
             ((Button)Find(gui, "buttonSearch")).PerformClick();
-            Pump(() => Thumbs(gui).Length == 1 && Thumbs(gui)[0] == new Size(100, 66));
+            Pump(() => Thumbs(gui).Length == 1 && Thumbs(gui)[0] == new Size(100, 75));
 
             // The delete asks "Delete?" first: a timer answers Yes.
             System.Windows.Forms.Timer yes = new System.Windows.Forms.Timer { Interval = 200 };

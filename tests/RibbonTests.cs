@@ -132,6 +132,30 @@ namespace DraviMex.Tests
         }
 
         [Fact]
+        public void LoadWithAForcedUpdateOnTheServerUnpacksItIntoTheInstallFolder()
+        {
+            _boxCloser.Stop(); // the update's progress dialog is modal and closes itself
+            string install = Path.Combine(_server.DataDir, "install") + "/";
+            Directory.CreateDirectory(install);
+            Set(Registry.CurrentUser, "InstallDir", install);
+            SwUpdateTests.ServerHasUpdate(_server.DataDir, "FORCE_UPDATE");
+            try
+            {
+                Start("demo@example.com", "demo");
+                string log = Path.Combine(_server.DataDir, "server.log");
+                // The update thread closes its connection once the progress dialog has closed itself.
+                WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains("SwUpdate CloseConnection") ? log : null);
+                Assert.Equal("new", File.ReadAllText(install + "DraviMex.dll"));
+                Assert.True(ClientSoftwareUpdate.SoftwareUpdate._isUpgradeInProcess); // until PowerPoint restarts
+            }
+            finally
+            {
+                ClientSoftwareUpdate.SoftwareUpdate._isUpgradeInProcess = false;
+                File.Delete(Path.Combine(_server.DataDir, "swupdate", "update.xml"));
+            }
+        }
+
+        [Fact]
         public void EnhanceOpensTheEnhanceWindow()
         {
             Click(Start("demo@example.com", "demo"), "EnhanceButton");

@@ -39,9 +39,9 @@ namespace DraviMex.Tests
         }
 
         /// <summary>Puts an update of the given type (zip holding DraviMex.dll = "new") into the server's data folder.</summary>
-        private void ServerHasUpdate(string type)
+        internal static void ServerHasUpdate(string dataDir, string type)
         {
-            string dir = Path.Combine(_server.DataDir, "swupdate");
+            string dir = Path.Combine(dataDir, "swupdate");
             Directory.CreateDirectory(dir);
             File.Delete(Path.Combine(dir, "update.zip"));
             using (ZipArchive zip = ZipFile.Open(Path.Combine(dir, "update.zip"), ZipArchiveMode.Create))
@@ -64,7 +64,7 @@ namespace DraviMex.Tests
         [Fact]
         public void ForcedUpdateIsDownloadedAndUnzippedIntoInstallFolder()
         {
-            ServerHasUpdate("FORCE_UPDATE");
+            ServerHasUpdate(_server.DataDir, "FORCE_UPDATE");
             SoftwareUpdate update = NewUpdate();
             Assert.True((bool)Call(update, "OpenConnection"));
             SwUpdateMsg msg = (SwUpdateMsg)Call(update, "CheckSwUpdate");
@@ -83,7 +83,7 @@ namespace DraviMex.Tests
         [Fact]
         public void VoluntaryUpdateDeclinedLeavesInstallFolderUntouched()
         {
-            ServerHasUpdate("VOLUNTARY_UPDATE");
+            ServerHasUpdate(_server.DataDir, "VOLUNTARY_UPDATE");
             // Answers No to the update question once it is shown.
             Thread answer = new Thread(() =>
             {

@@ -28,7 +28,13 @@ namespace DraviMex.Tests
         private readonly List<string> _boxes = new List<string>();
         private readonly System.Windows.Forms.Timer _boxCloser = new System.Windows.Forms.Timer { Interval = 100 };
         private readonly Dictionary<RegistryKey, Dictionary<string, object>> _saved = new Dictionary<RegistryKey, Dictionary<string, object>>();
-        private readonly string _temp = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VisualBeeClient", "Temp");
+        private static string Temp()
+        {
+            ClientSettingsClass settings = new ClientSettingsClass();
+            settings.ReadSettings();
+            return settings._settings.TempDirectory;
+        }
+        private readonly string _temp = Temp();
         private AddIn _addIn;
         private PowerPoint.Application _app;
 

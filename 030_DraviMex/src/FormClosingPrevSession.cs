@@ -20,7 +20,7 @@ namespace DraviMex
             _replay = replay;
             _isPreviousOpen = isPreviousOpen;
 
-            Text = "VisualBee";
+            Text = "VelleTec";
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = false;

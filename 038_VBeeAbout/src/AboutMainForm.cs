@@ -17,7 +17,7 @@ namespace VBeeAbout
 
         public AboutMainForm(Settings settings)
         {
-            Text = "About VisualBee";
+            Text = "About VelleTec";
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = false;
@@ -25,11 +25,11 @@ namespace VBeeAbout
             ClientSize = new Size(340, 170);
 
             FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, Padding = new Padding(12) };
-            panel.Controls.Add(new Label { AutoSize = true, Font = new Font(Font, FontStyle.Bold), Text = "VisualBee for PowerPoint" });
+            panel.Controls.Add(new Label { AutoSize = true, Font = new Font(Font, FontStyle.Bold), Text = "VelleTec for PowerPoint" });
             panel.Controls.Add(new Label { Name = "labelVersion", AutoSize = true,
                 Text = "Version " + settings.VersionMajor + "." + settings.VersionMinor + "." + settings.VersionBuild + "." + settings.VersionRevision });
             panel.Controls.Add(new Label { AutoSize = true, Text = "User: " + settings.Username });
-            panel.Controls.Add(Link("VisualBee Homepage", HOMEPAGE_URL));
+            panel.Controls.Add(Link("VelleTec Homepage", HOMEPAGE_URL));
             panel.Controls.Add(Link("Support Center", SUPPORT_URL));
             Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             panel.Controls.Add(ok);

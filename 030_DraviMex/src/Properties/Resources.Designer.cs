@@ -119,7 +119,7 @@ namespace DraviMex.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to About VisualBee.
+        ///   Looks up a localized string similar to About VelleTec.
         /// </summary>
         internal static string ToolTipRibbonAbout {
             get {
@@ -173,7 +173,7 @@ namespace DraviMex.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Learn more about VisualBee.
+        ///   Looks up a localized string similar to Learn more about VelleTec.
         /// </summary>
         internal static string ToolTipRibbonLearnMore {
             get {
@@ -209,7 +209,7 @@ namespace DraviMex.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Tell a friend about VisualBee.
+        ///   Looks up a localized string similar to Tell a friend about VelleTec.
         /// </summary>
         internal static string ToolTipRibbonTellFriend {
             get {

@@ -96,6 +96,20 @@ namespace DraviMex.Tests
         }
 
         [Fact]
+        public void PaidUserSeesTheSubscriptionRow()
+        {
+            _settings.Username = "paid@example.com";
+            _settings.Password = "paid";
+            AccountPanel panel;
+            using (Open(out panel))
+            {
+                Assert.Equal("Pro", Find<Label>(panel, "labelAccountTypeInfo").Text);
+                Assert.Equal("(Recurring)", Find<Label>(panel, "labelRecurring").Text);
+                Assert.True(Find<Label>(panel, "labelSubEnd").Visible);
+            }
+        }
+
+        [Fact]
         public void WellFormedVoucherIsRefusedByTheServerAndSaidSo()
         {
             AccountPanel panel;

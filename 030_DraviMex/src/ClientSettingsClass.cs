@@ -8,12 +8,12 @@ namespace DraviMex
     public class ClientSettingsClass
     {
 
-        private const String DIR = @"\VisualBeeClient\";
-        private const String LOG_DIR = @"\VisualBeeClient\Log\";
-        private const String TEMP_DIR = @"\VisualBeeClient\Temp\";
-        private const String LOCALDB_DIR = @"\VisualBeeClient\LocalDB\";
-        private const String SW_UPDATE_TEMP_DIR = @"\VisualBeeClient\SwUpdate\";
-        private const String DOMAIN_DIR = @"\VisualBeeClient\Domain\";
+        private static readonly String DIR = @"\VisualBeeClient\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        private static readonly String LOG_DIR = @"\VisualBeeClient\Log\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        private static readonly String TEMP_DIR = @"\VisualBeeClient\Temp\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        private static readonly String LOCALDB_DIR = @"\VisualBeeClient\LocalDB\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        private static readonly String SW_UPDATE_TEMP_DIR = @"\VisualBeeClient\SwUpdate\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        private static readonly String DOMAIN_DIR = @"\VisualBeeClient\Domain\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
 
         private const String COM_SERVICE_URI = @"http://www.services.example/LanbeTor/ComService.rem";
         private const String SOFTWARE_UPDATE_SERVICE_URI = @"http://www.services.example/LanbeTor/SwUpdateService.rem";
@@ -60,10 +60,10 @@ namespace DraviMex
             }
             else
             {
-                _settings.GuideDirectory = _settings.InstallDirectory + @"\GuideFiles\";
-                _settings.WordNetDirectory = _settings.InstallDirectory + @"\Dic-Eng\";
+                _settings.GuideDirectory = _settings.InstallDirectory + @"\GuideFiles\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                _settings.WordNetDirectory = _settings.InstallDirectory + @"\Dic-Eng\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
                 // WordNet and HunPos share the same Dic-Eng folder when installed.
-                _settings.HunPosDirectory = _settings.InstallDirectory + @"\Dic-Eng\";
+                _settings.HunPosDirectory = _settings.InstallDirectory + @"\Dic-Eng\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
             }
 
             String filename = ClientUtilities.MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "Filename");

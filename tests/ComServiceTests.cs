@@ -24,10 +24,10 @@ namespace DraviMex.Tests
             Directory.CreateDirectory(Path.Combine(DataDir, "domains", "1"));
             File.WriteAllText(Path.Combine(DataDir, "domains", "1", "scheme1.xml"), "<scheme/>");
             File.WriteAllText(Path.Combine(DataDir, "domains", "1", "layouts.xml"), "<layouts/>");
-            // The server reads its users once at start: the seed plus a paying user, written before it starts.
+            // The server reads its users once at start: the seed plus a paying user with a private library, written before it starts.
             File.WriteAllText(Path.Combine(DataDir, "users.xml"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "users.xml")).Replace("</ArrayOfServerUser>",
                 "<ServerUser><UserId>4</UserId><Username>paid@example.com</Username><Password>paid</Password><DomainID>1</DomainID><DomainName>public</DomainName>"
-                + "<PaymentProfile>" + UserPaymentProfiles.RecurringPREMIUM + "</PaymentProfile><SecurityFlags>3</SecurityFlags></ServerUser></ArrayOfServerUser>"));
+                + "<PaymentProfile>" + UserPaymentProfiles.RecurringPREMIUM + "</PaymentProfile><SecurityFlags>" + UserSecurityFlags.PREMIUM + "</SecurityFlags></ServerUser></ArrayOfServerUser>"));
             int port = FreePort(), filePort = FreePort();
             ComUri = "http://127.0.0.1:" + port + "/ComService.rem";
             FileUri = "http://127.0.0.1:" + filePort;

@@ -49,13 +49,21 @@ namespace DraviMex.Tests
             }
         }
 
-        private Settings MakeSettings(string user, string password, string name)
+        /// <summary>
+        /// The program's own settings and folders (ClientSettingsClass) under a new temporary home, for a user of the
+        /// server. Mono keeps the HOME the process started with and takes the local application data folder from
+        /// XDG_DATA_HOME where it is set (else HOME/.local/share), so that variable points into the temporary home.
+        /// </summary>
+        internal static Settings ProgramSettings(ServerFixture server, string user, string password)
         {
-            string dir = Path.Combine(_dir, name) + Path.DirectorySeparatorChar;
-            foreach (string d in new[] { "Log", "Temp", "DB" })
-                Directory.CreateDirectory(dir + d);
-            return new Settings { Username = user, Password = password, ComServiceURI = _server.ComUri, LogDirectory = dir + "Log" + Path.DirectorySeparatorChar,
-                TempDirectory = dir + "Temp" + Path.DirectorySeparatorChar, LocalDBDirectory = dir + "DB" + Path.DirectorySeparatorChar, DomainDirectory = dir };
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "home_" + Guid.NewGuid().ToString("N"), ".local", "share"));
+            ClientSettingsClass program = new ClientSettingsClass();
+            program.ReadSettings();
+            Assert.True(program.CreateDirectories());
+            program._settings.Username = user;
+            program._settings.Password = password;
+            program._settings.ComServiceURI = server.ComUri;
+            return program._settings;
         }
 
         /// <summary>Opens a pane as the ribbon does, for a signed-in session, and waits until it shows thumbnails or a message.</summary>
@@ -76,6 +84,12 @@ namespace DraviMex.Tests
         private static Control Find(Control parent, string name)
         {
             return parent.Controls.Find(name, true).Single();
+        }
+
+        private static void Search(VBLibraryGUI gui, string text)
+        {
+            ((TextBox)Find(gui, "textBoxSearch")).Text = text;
+            ((Button)Find(gui, "buttonSearch")).PerformClick();
         }
 
         private static singlePicControl[] Slots(VBLibraryGUI gui)
@@ -137,16 +151,15 @@ namespace DraviMex.Tests
         public void MyImagesListsTheUsersImagesSearchPutsTheMatchFirstAndInsertAddsAPicture()
         {
             bool ok;
-            ClientComService com = _server.Login("premium@example.com", "premium", out ok);
+            ClientComService com = _server.Login("paid@example.com", "paid", out ok);
             AddImage(com, MakePng("harbor.png", 40, 20), "harbor");
             AddImage(com, MakePng("mountain.png", 20, 40), "mountain");
             PowerPoint.Application app = OneSlideDeck();
-            VBLibraryGUI gui = OpenPane(com, MakeSettings("premium@example.com", "premium", "list"), VBLibrary.LIBRARY_TYPE.MY_LIBRARY, app);
+            VBLibraryGUI gui = OpenPane(com, ProgramSettings(_server, "paid@example.com", "paid"), VBLibrary.LIBRARY_TYPE.MY_LIBRARY, app);
 
             Pump(() => Thumbs(gui).Contains(new Size(100, 50)) && Thumbs(gui).Contains(new Size(50, 100)));
 
-            ((TextBox)Find(gui, "textBoxSearch")).Text = "mountain";
-            ((Button)Find(gui, "buttonSearch")).PerformClick();
+            Search(gui, "mountain");
             Pump(() => Thumbs(gui).Length > 0 && Thumbs(gui)[0] == new Size(50, 100));
             Assert.Single(Thumbs(gui));
 
@@ -160,7 +173,7 @@ namespace DraviMex.Tests
         public void AnImageSavedThroughEditBasicIsListedAfterTheNextRead()
         {
             bool ok;
-            ClientComService com = _server.Login("premium@example.com", "premium", out ok);
+            ClientComService com = _server.Login("paid@example.com", "paid", out ok);
             EditBasic dlg = new EditBasic(com, new Database(com, "", ""), LibraryDB.TypeOfLibrary.MY_LIBRARY);
             dlg.setAddImage(MakePng("tower.png", 10, 40));
             dlg.Show();
@@ -171,9 +184,8 @@ namespace DraviMex.Tests
             Assert.Equal(new[] { "tower", "old town" }, added.Keywords.Select(k => k.Word));
             Assert.Equal(com.GetUserId(), added.UserID);
 
-            VBLibraryGUI gui = OpenPane(com, MakeSettings("premium@example.com", "premium", "add"), VBLibrary.LIBRARY_TYPE.MY_LIBRARY, OneSlideDeck());
-            ((TextBox)Find(gui, "textBoxSearch")).Text = "tower";
-            ((Button)Find(gui, "buttonSearch")).PerformClick();
+            VBLibraryGUI gui = OpenPane(com, ProgramSettings(_server, "paid@example.com", "paid"), VBLibrary.LIBRARY_TYPE.MY_LIBRARY, OneSlideDeck());
+            Search(gui, "tower");
             Pump(() => Thumbs(gui).Length == 1 && Thumbs(gui)[0] == new Size(25, 100));
         }
 
@@ -181,12 +193,11 @@ namespace DraviMex.Tests
         public void DeletingAnImageRemovesItFromThePaneAndTheLibrary()
         {
             bool ok;
-            ClientComService com = _server.Login("premium@example.com", "premium", out ok);
+            ClientComService com = _server.Login("paid@example.com", "paid", out ok);
             AddImage(com, MakePng("lighthouse.png", 40, 30), "lighthouse");
-            Settings settings = MakeSettings("premium@example.com", "premium", "delete");
+            Settings settings = ProgramSettings(_server, "paid@example.com", "paid");
             VBLibraryGUI gui = OpenPane(com, settings, VBLibrary.LIBRARY_TYPE.MY_LIBRARY, OneSlideDeck());
-            ((TextBox)Find(gui, "textBoxSearch")).Text = "lighthouse";
-            ((Button)Find(gui, "buttonSearch")).PerformClick();
+            Search(gui, "lighthouse");
             Pump(() => Thumbs(gui).Length == 1 && Thumbs(gui)[0] == new Size(100, 75));
 
             // The delete asks "Delete?" first: a timer answers Yes.
@@ -217,7 +228,7 @@ namespace DraviMex.Tests
             bool ok;
             ClientComService com = _server.Login("[track9]", "", out ok);
             Assert.True(ok);
-            VBLibraryGUI gui = OpenPane(com, MakeSettings("[track9]", "", "guest"), VBLibrary.LIBRARY_TYPE.IMAGE_GALLERY, OneSlideDeck());
+            VBLibraryGUI gui = OpenPane(com, ProgramSettings(_server, "[track9]", ""), VBLibrary.LIBRARY_TYPE.IMAGE_GALLERY, OneSlideDeck());
             Assert.True(Find(gui, "buttonRegister").Visible);
             Assert.DoesNotContain(Slots(gui), s => s.Visible);
         }

@@ -27,10 +27,8 @@ namespace DraviMex.Tests
         public MyLogoFormTests(ServerFixture server)
         {
             _server = server;
-            _settings = new Settings { ComServiceURI = server.ComUri, ClientSN = 7, TrackId = "", VersionMajor = 2,
-                LogDirectory = _root, TempDirectory = _root + "tmp/", LocalDBDirectory = _root + "db/" };
-            Directory.CreateDirectory(_settings.TempDirectory);
-            Directory.CreateDirectory(_settings.LocalDBDirectory);
+            _settings = LibraryPaneTests.ProgramSettings(server, null, null);
+            Directory.CreateDirectory(_root);
         }
 
         public void Dispose()
@@ -90,7 +88,7 @@ namespace DraviMex.Tests
             Database database = new Database(com, _settings.LocalDBDirectory, _settings.TempDirectory);
             string png = _root + "logo.png";
             using (Bitmap bitmap = new Bitmap(40, 20)) bitmap.Save(png, ImageFormat.Png);
-            using (MyLogoForm form = Open("premium@example.com", "premium", com, database))
+            using (MyLogoForm form = Open("paid@example.com", "paid", com, database))
             {
                 Assert.Equal(0, database.getLogoImageID());
                 Assert.Empty(Run(form, "SelectImageFile", png));
@@ -101,6 +99,9 @@ namespace DraviMex.Tests
             Assert.NotEqual(0, logoID);
             if (database.ReadDatabase()) WaitFor(() => database.GetStatus() != Database.DBStatus.Reading);
             Assert.Equal(logoID, database.getLogoImageID());
+            // Opened again, the form shows the current logo.
+            using (MyLogoForm form = Open("paid@example.com", "paid", com, database))
+                WaitFor(() => Get<PictureBox>(form, "pictureBoxImage").Image.Size == new Size(40, 20));
         }
 
         [Fact]
@@ -109,7 +110,7 @@ namespace DraviMex.Tests
             ClientComService com = new ClientComService();
             string text = _root + "notes.png";
             File.WriteAllText(text, "no image");
-            using (MyLogoForm form = Open("premium@example.com", "premium", com, new Database(com, _settings.LocalDBDirectory, _settings.TempDirectory)))
+            using (MyLogoForm form = Open("paid@example.com", "paid", com, new Database(com, _settings.LocalDBDirectory, _settings.TempDirectory)))
             {
                 Assert.Equal(new[] { "Unsupported image type (.png, .jpeg, .jpg)." }, Run(form, "SelectImageFile", text));
                 Assert.False(Get<Button>(form, "buttonSave").Enabled);

@@ -232,5 +232,20 @@ namespace DraviMex.Tests
             Assert.True(Find(gui, "buttonRegister").Visible);
             Assert.DoesNotContain(Slots(gui), s => s.Visible);
         }
+
+        [Fact]
+        public void NextReachesThePageWithTheLastItem()
+        {
+            bool ok;
+            ClientComService com = _server.Login("paid@example.com", "paid", out ok);
+            for (int i = 0; i < 21; i++)
+                AddImage(com, MakePng("page" + i + ".png", 10, 10), "page");
+            VBLibraryGUI gui = OpenPane(com, ProgramSettings(_server, "paid@example.com", "paid"), VBLibrary.LIBRARY_TYPE.MY_LIBRARY, OneSlideDeck());
+            Search(gui, "page");
+            ((Button)Find(gui, "buttonNext")).PerformClick();
+            // Whole rows: the page starts at item 4 and ends with the last, item 20.
+            Assert.Equal(Enumerable.Range(4, 17), Slots(gui).Where(s => s.Visible).Select(s => s.GlobalIndex));
+            Pump(() => Thumbs(gui).All(t => t == new Size(100, 100)));
+        }
     }
 }

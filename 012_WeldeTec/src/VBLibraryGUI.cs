@@ -332,7 +332,8 @@ namespace WeldeTec
 
         public void setMaxItems(int maxItems)
         {
-            scrollBar.Maximum = Math.Max(0, maxItems - 1);
+            // Rounded up to whole rows, so that the top slot's row can reach the last row.
+            scrollBar.Maximum = Math.Max(0, (maxItems + COLUMNS - 1) / COLUMNS * COLUMNS - 1);
             scrollBar.Enabled = maxItems > _pics.Length;
         }
 

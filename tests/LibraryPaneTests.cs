@@ -247,5 +247,18 @@ namespace DraviMex.Tests
             Assert.Equal(Enumerable.Range(4, 17), Slots(gui).Where(s => s.Visible).Select(s => s.GlobalIndex));
             Pump(() => Thumbs(gui).All(t => t == new Size(100, 100)));
         }
+
+        [Fact]
+        public void ASlideGallerySlideIsInsertedAfterTheCurrentSlide()
+        {
+            bool ok;
+            ClientComService com = _server.Login("demo@example.com", "demo", out ok);
+            PowerPoint.Application app = OneSlideDeck();
+            VBLibraryGUI gui = OpenPane(com, ProgramSettings(_server, "demo@example.com", "demo"), VBLibrary.LIBRARY_TYPE.SLIDE_GALLERY, app);
+            Slots(gui)[0].ContextMenuStrip.Items["menuInsert"].PerformClick();
+            PowerPoint.Slides slides = app.ActivePresentation.Slides;
+            Pump(() => slides.Count == 2);
+            Assert.Equal("Agenda", slides[2].Shapes[1].TextFrame.TextRange.Text);
+        }
     }
 }

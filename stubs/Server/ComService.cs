@@ -149,6 +149,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// Zips the given server files (entries keep their times) and answers the zip's server path.
+        /// Each entry takes the name its file is stored under, whatever case it was asked in.
         /// </summary>
         public ComResponse CreateZipFile(int token, string[] files)
         {
@@ -158,7 +159,7 @@ namespace ServerStandIn
                 Directory.CreateDirectory(_store.FullPath("zips"));
                 using (ZipArchive zip = ZipFile.Open(_store.FullPath(zipPath), ZipArchiveMode.Create))
                     foreach (string file in files)
-                        zip.CreateEntryFromFile(_store.FullPath(file), Path.GetFileName(file));
+                        zip.CreateEntryFromFile(_store.FullPath(file), Path.GetFileName(_store.FullPath(file)));
                 return Answer(Responses.CreateZipFileSuccess, zipPath);
             }
             catch (Exception ex)

@@ -260,5 +260,32 @@ namespace DraviMex.Tests
             Pump(() => slides.Count == 2);
             Assert.Equal("Agenda", slides[2].Shapes[1].TextFrame.TextRange.Text);
         }
+
+        [Fact]
+        public void AnImageAddedToAPrivateLibraryThatOpenedEmptyIsShown()
+        {
+            // A server of its own: the paying user's library is empty there.
+            using (ServerFixture server = new ServerFixture())
+            {
+                bool ok;
+                ClientComService com = server.Login("paid@example.com", "paid", out ok);
+                VBLibraryGUI gui = OpenPane(com, ProgramSettings(server, "paid@example.com", "paid"), VBLibrary.LIBRARY_TYPE.MY_LIBRARY, OneSlideDeck());
+                Assert.Empty(Thumbs(gui));
+                // The add dialog is modal: a timer types the keywords and saves once.
+                System.Windows.Forms.Timer save = new System.Windows.Forms.Timer { Interval = 200 };
+                save.Tick += (s, e) =>
+                {
+                    foreach (EditBasic dlg in System.Windows.Forms.Application.OpenForms.OfType<EditBasic>().Where(d => d.Visible))
+                    {
+                        save.Stop();
+                        ((TextBox)Find(dlg, "textBoxKeywords")).Text = "kite";
+                        ((Button)Find(dlg, "buttonSave")).PerformClick();
+                    }
+                };
+                save.Start();
+                _panes.Last().AddImage(MakePng("kite.png", 20, 40));
+                Pump(() => Thumbs(gui).SequenceEqual(new[] { new Size(50, 100) }));
+            }
+        }
     }
 }

@@ -74,10 +74,11 @@ namespace WeldeTec
 
         public void downloadNow(List<PicIndex> picList)
         {
-            // Does nothing until startDownload has created the worker thread.
+            // Starts the worker thread when startDownload has not created it yet (a library that
+            // opened empty).
             if (_downloadThread == null)
             {
-                return;
+                startDownload();
             }
 
             _continueDownload = false;            

@@ -203,6 +203,8 @@ namespace DraviMex.Tests
                 .GetField("_libType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane.Control));
             Click(ribbon, "buttonIconGallery");
             Assert.Contains(_boxes, b => b.Contains("To open the Icon Gallery, please close the Image Gallery first."));
+            Click(ribbon, "buttonSlideGallery");
+            Assert.Contains(_boxes, b => b.Contains("To open the Slide Gallery, please close the Image Gallery first."));
             Assert.Single(_addIn.CustomTaskPanes);
         }
 

@@ -162,8 +162,8 @@ namespace DraviMex
                 default:
                     return;
             }
-            // Only one library pane is allowed at a time, whichever gallery it shows. Note that
-            // _libType was already overwritten above, even when the open is refused.
+            // Only one library pane is allowed at a time, whichever gallery it shows. A refused
+            // open puts back the type of the pane that stays open.
             if (_libraryUserPane == null || !_libraryUserPane.Visible)
             {
                 ClientSettingsClass clientSetting = new ClientSettingsClass();
@@ -217,6 +217,7 @@ namespace DraviMex
                     case VBLibrary.LIBRARY_TYPE.SLIDE_GALLERY: closeLib = "the Slide Gallery"; break;
                     case VBLibrary.LIBRARY_TYPE.MY_LIBRARY: closeLib = "My Images"; break;
                 }
+                _libType = tempLibType;
                 MessageBox.Show("To open " + openLib + ", please close " + closeLib + " first.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }

@@ -69,6 +69,8 @@ namespace N_Designer
         case N_EngineGlobals.Buttons.removeOrder:
         case N_EngineGlobals.Buttons.changeBalance:
         case N_EngineGlobals.Buttons.chooseLayout:
+        case N_EngineGlobals.Buttons.CHOOSE_THEME:
+        case N_EngineGlobals.Buttons.CHOOSE_TRANSITION:
           // These buttons keep the current design's images, layout, picture state and copy mode.
           // The new object holds the same list references, so it does not copy the image list.
           N_Design.DeC_SlideDesignMatch tempDesign = slide._designInfo._currentDesign;

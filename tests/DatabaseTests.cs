@@ -53,7 +53,7 @@ namespace DraviMex.Tests
             Database db = Read(Login("demo@example.com", "demo"), NewDir("LocalDB"), NewDir("Temp"));
             Assert.Equal("Plain", db._schemesList.Single()._title);
             Assert.Contains(1, db._schemesLayoutStyle[1]);
-            Assert.Equal(4, db._layoutsList.Count);
+            Assert.Equal(5, db._layoutsList.Count);
             Assert.True(db._layoutsList.Find(l => l.LayoutID == 1).isTitleSlide());
             Assert.Equal(PictureState.IMAGES, db._layoutsList.Find(l => l.LayoutID == 3).ImageType);
             Assert.Equal(BulletSignType.UNNUMBERED, ((N_Design.DeTa_TextBox)db._layoutsList.Find(l => l.LayoutID == 2).Objects[1])._bulletSignType);
@@ -77,7 +77,7 @@ namespace DraviMex.Tests
             Database again = new Database(com, localDB, temp);
             Assert.False(again.ReadDatabase());
             Assert.Equal(Database.DBStatus.OK, again.GetStatus());
-            Assert.Equal(4, again._layoutsList.Count);
+            Assert.Equal(5, again._layoutsList.Count);
             Assert.Equal(written, File.GetLastWriteTimeUtc(localDB + "Layouts.xml"));
             Assert.Empty(Directory.GetFiles(temp));
         }

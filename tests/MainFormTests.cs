@@ -280,6 +280,56 @@ namespace DraviMex.Tests
         }
 
         [Fact]
+        public void PreviewTransitionGoesToEverySlideAndKeepsTheSlidesRedesignForUndo()
+        {
+            MainForm form = Open("demo@example.com", "demo", true, Deck());
+            try
+            {
+                UCpreview preview = Enhance(form);
+                preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { 3 });
+                string before = Looks(3);
+                Redesign(preview, "Redesign Slide"); // a text slide: the shipped library's second title-and-bullets layout
+                string redesigned = Looks(3);
+                Assert.NotEqual(before, redesigned);
+                Command(preview, "Transition").PerformClick();
+                Control transitions = (Control)typeof(UCpreview).GetField("panelTransitions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(preview);
+                Call(transitions.Controls.OfType<controlReplaceTransition>().ElementAt(2), "pictureBox_Click"); // Dissolve
+                WaitFor(() => preview._duringRedesign ? null : preview);
+                Assert.All(N_EngineGlobals.NewPresentation._newPres.Slides.Cast<Microsoft.Office.Interop.PowerPoint.Slide>(),
+                    s => Assert.Equal(Microsoft.Office.Interop.PowerPoint.PpEntryEffect.ppEffectDissolve, s.SlideShowTransition.EntryEffect));
+                Assert.Equal(redesigned, Looks(3));
+                Redesign(preview, "Undo");
+                Assert.Equal(before, Looks(3));
+                Assert.Empty(_boxes);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        [Fact]
+        public void PreviewOriginalSlidePutsBackTheOriginalSlidesShapes()
+        {
+            MainForm form = Open("demo@example.com", "demo", true, Deck());
+            try
+            {
+                UCpreview preview = Enhance(form);
+                preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { 2 });
+                Assert.Contains("/3,", Looks(2)); // the idea picture
+                Redesign(preview, "Original Slide");
+                Func<Microsoft.Office.Interop.PowerPoint.Slide, string> shapes = s => string.Join("|", s.Shapes.Cast<Microsoft.Office.Interop.PowerPoint.Shape>().Select(x => x.Type + "," + x.Left + "," + x.Width + "," + x.TextFrame.TextRange.Text));
+                Assert.Equal(shapes(form._origPresentation.Slides[2]), shapes(N_EngineGlobals.NewPresentation._newPres.Slides[2]));
+                Assert.True(Command(preview, "Undo").Enabled);
+                Assert.Empty(_boxes);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        [Fact]
         public void WrongPasswordOffersRepairRegistrationWhichClearsTheStoredUser()
         {
             MainForm form = Open("demo@example.com", "wrong");

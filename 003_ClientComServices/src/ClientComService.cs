@@ -304,9 +304,17 @@ namespace ClientComServices
       return resp != null && (bool)resp.Data;
     }
 
+    /// <summary>
+    /// Once registered, the session logs in again as the new user, who is then its user.
+    /// </summary>
     public bool RegisterUser(RegisterInfo info)
     {
-      return Call(() => _service.RegisterUser(Token, info), Responses.RegisterSuccess, Resources.ExceptionAtRegister) != null;
+      if (Call(() => _service.RegisterUser(Token, info), Responses.RegisterSuccess, Resources.ExceptionAtRegister) == null) return false;
+      _loginParams.Username = info.email;
+      _loginParams.Password = info.password;
+      ComResponse resp = Call(() => _service.Login(_loginParams), Responses.LoginSuccess, Resources.ExceptionLogin);
+      if (resp != null) _loginResponse = (LoginResponse)resp.Data;
+      return true;
     }
 
     public bool isPaymentDone()

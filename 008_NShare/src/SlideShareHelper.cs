@@ -77,6 +77,8 @@ namespace N_Share
             try
             {
                 _step = 1;
+                if (_comService.GetConnectionStatus() != ClientComService.Status.LoggedIn && !login())
+                    return "Cannot sign in to the server. " + _comService.GetErrMessage();
                 string dir = _comService.CreateUploadDir();
                 if (dir == null)
                     return "Cannot create an upload folder on the server. " + _comService.GetErrMessage();
@@ -100,6 +102,26 @@ namespace N_Share
             {
                 return ex.Message;
             }
+        }
+
+        /// <summary>
+        /// A share may come before any other window has signed the session in: it signs in as the
+        /// stored user and waits for the result.
+        /// </summary>
+        private bool login()
+        {
+            DraviMex.ClientSettingsClass clientSettings = new DraviMex.ClientSettingsClass();
+            clientSettings.ReadSettings();
+            ClientUtilities.Settings s = clientSettings._settings;
+            bool result = true;
+            ManualResetEvent done = new ManualResetEvent(false);
+            if (_comService.Start(s.ComServiceURI, s.Username, s.Password, s.ClientSN, s.TrackId, s.VersionMajor, s.VersionMinor, s.VersionBuild, s.VersionRevision,
+                                  ClientUtilities.PowerPointVersion.GetPowerpointVersion(DraviMex.Globals.DraviMex.Application), s.ProxyServer, s.ProxyPort))
+            {
+                _comService._loginDoneEvent += ok => { result = ok; done.Set(); };
+                done.WaitOne();
+            }
+            return result;
         }
 
         private void cancelUpload()

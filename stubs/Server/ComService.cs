@@ -1,8 +1,9 @@
 /*
  * Stand-in for the company's server: its IComService. Sign-in is plain: a registered user with
  * the right password logs in; an unregistered (incognito/public) name logs in as a guest so it
- * can register. Billing answers unpaid, vouchers and promotions are refused; statistics and log
- * calls are only written to the log.
+ * can register; a known address registers again (its password replaced). Billing answers unpaid,
+ * vouchers (activation codes too) and promotion upgrades are refused; the service messages held
+ * for a user are sent at login; statistics and log calls are only written to the log.
  */
 using System;
 using System.Collections.Generic;
@@ -65,7 +66,7 @@ namespace ServerStandIn
                 foreach (string file in Directory.GetFiles(domainDir))
                     files.Add(new DomainFileInfo { Filename = Path.GetFileName(file), Datetime = File.GetLastWriteTime(file) });
             LoginResponse response = new LoginResponse { _serversInfo = _servers, _userInfo = info, _domainFilesInfo = files.ToArray(),
-                _serviceMessages = new ServiceMessage[0], _pricingOptions = Billing.PricingOptions(_servers) };
+                _serviceMessages = ServiceMessages(info.Username), _pricingOptions = Billing.PricingOptions(_servers) };
             lock (_sessions)
             {
                 response._token = _random.Next(1, int.MaxValue);
@@ -73,6 +74,31 @@ namespace ServerStandIn
             }
             _store.Log("Login: " + name + " (CSN " + loginData.CSN + ", version " + loginData.VersionMajor + "." + loginData.VersionMinor + ")");
             return Answer(Responses.LoginSuccess, response);
+        }
+
+        /// <summary>
+        /// The messages held for the user in messages/<username>.txt, a line each: the MessageType's
+        /// name, a space, its data (ChangeCSN: the new CSN; ShowPromotion: Twitter or PremiumUpgrade;
+        /// else a text). The file goes once they are sent: IComService has no call that deletes one.
+        /// </summary>
+        private ServiceMessage[] ServiceMessages(string username)
+        {
+            List<ServiceMessage> messages = new List<ServiceMessage>();
+            string file = _store.FullPath("messages/" + username + ".txt");
+            if (!File.Exists(file)) return messages.ToArray();
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+                if (parts.Length < 2) continue;
+                ServiceMessage message = new ServiceMessage { Type = (MessageType)Enum.Parse(typeof(MessageType), parts[0]), Data = parts[1] };
+                if (message.Type == MessageType.ChangeCSN) message.Data = int.Parse(parts[1]);
+                if (message.Type == MessageType.ShowPromotion)
+                    message.Data = new ShowPromotion { PromotionType = (ShowPromotion.PromotionTypeEnum)Enum.Parse(typeof(ShowPromotion.PromotionTypeEnum), parts[1]) };
+                messages.Add(message);
+            }
+            File.Delete(file);
+            _store.Log("Service messages sent to " + username + ": " + messages.Count);
+            return messages.ToArray();
         }
 
         public ComResponse Logout(int token)
@@ -107,11 +133,20 @@ namespace ServerStandIn
             return Answer(Responses.isUsernameExistSuccess, _store.FindUser(username) != null);
         }
 
+        /// <summary>
+        /// A known address comes here once its mailed code is confirmed (also a sign-in on a new
+        /// computer): the client's new password replaces the old one.
+        /// </summary>
         public ComResponse RegisterUser(int token, RegisterInfo info)
         {
-            if (_store.FindUser(info.email) != null) return Answer(Responses.RegisterFail, "Username already exists.");
-            _store.AddUser(info.email, info.password);
-            _store.Log("Registered: " + info.email);
+            ServerUser user = _store.FindUser(info.email);
+            if (user == null) _store.AddUser(info.email, info.password);
+            else
+            {
+                user.Password = info.password;
+                _store.Save();
+            }
+            _store.Log((user == null ? "Registered: " : "Registered again: ") + info.email);
             return Answer(Responses.RegisterSuccess, null);
         }
 
@@ -139,11 +174,12 @@ namespace ServerStandIn
 
         public ComResponse isVoucherValid(int token, string voucher)
         {
-            return Answer(Responses.isVoucherValidSuccess, null); // no code is in use here; redeeming refuses it
+            return Answer(Responses.isVoucherValidFail, "Activation code refused.");
         }
 
         public ComResponse SetUserPromotion(int token, ShowPromotion.PromotionTypeEnum promotionType)
         {
+            _store.Log("Promotion upgrade refused: " + User(token) + " " + promotionType);
             return Answer(Responses.SetPremiumPromotionFail, "No promotion offered.");
         }
 

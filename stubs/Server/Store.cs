@@ -71,9 +71,15 @@ namespace ServerStandIn
                 foreach (ServerUser u in _users) user.UserId = Math.Max(user.UserId, u.UserId);
                 user.UserId++;
                 _users.Add(user);
-                using (FileStream stream = File.Create(_usersFile)) _serializer.Serialize(stream, _users);
+                Save();
                 return user;
             }
+        }
+
+        public void Save()
+        {
+            lock (_users)
+                using (FileStream stream = File.Create(_usersFile)) _serializer.Serialize(stream, _users);
         }
 
         public void Log(string msg)

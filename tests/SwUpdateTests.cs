@@ -38,15 +38,15 @@ namespace DraviMex.Tests
             return obj.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, null);
         }
 
-        /// <summary>Puts an update of the given type (zip holding DraviMex.dll = "new") into the server's data folder.</summary>
-        internal static void ServerHasUpdate(string dataDir, string type)
+        /// <summary>Puts an update of the given type bringing the given version (zip holding DraviMex.dll = "new") into the server's data folder.</summary>
+        internal static void ServerHasUpdate(string dataDir, string type, string brings = "9.0")
         {
             string dir = Path.Combine(dataDir, "swupdate");
             Directory.CreateDirectory(dir);
             File.Delete(Path.Combine(dir, "update.zip"));
             using (ZipArchive zip = ZipFile.Open(Path.Combine(dir, "update.zip"), ZipArchiveMode.Create))
             using (StreamWriter writer = new StreamWriter(zip.CreateEntry("DraviMex.dll").Open())) writer.Write("new");
-            File.WriteAllText(Path.Combine(dir, "update.xml"), "<SwUpdateResponse1><_type>" + type + "</_type>" +
+            File.WriteAllText(Path.Combine(dir, "update.xml"), "<SwUpdateResponse1><Version>" + brings + "</Version><_type>" + type + "</_type>" +
                 "<_messageBefore>Update now?</_messageBefore><_zipFileURI>swupdate/update.zip</_zipFileURI></SwUpdateResponse1>");
         }
 
@@ -78,6 +78,22 @@ namespace DraviMex.Tests
             Assert.True(File.Exists(Path.Combine(_download, "update.zip")));
             Assert.True((bool)Call(form, "CopyFiles"));
             Assert.Equal("new", File.ReadAllText(_install + "DraviMex.dll"));
+        }
+
+        [Fact]
+        public void UpdateIsOfferedOnlyToAnOlderVersion()
+        {
+            ClientSettingsClass program = new ClientSettingsClass();
+            program.ReadSettings();
+            program._settings.SoftwareUpdateURI = _server.ComUri.Replace("ComService.rem", "SwUpdateService.rem");
+            foreach (string brings in new[] { "9.0", "1.0" })
+            {
+                ServerHasUpdate(_server.DataDir, "FORCE_UPDATE", brings);
+                SoftwareUpdate update = new SoftwareUpdate(program._settings);
+                Assert.True((bool)Call(update, "OpenConnection"));
+                Assert.Equal(brings == "9.0", Call(update, "CheckSwUpdate") != null);
+            }
+            File.Delete(Path.Combine(_server.DataDir, "swupdate", "update.xml"));
         }
 
         [Fact]

@@ -1,13 +1,15 @@
 /*
  * Stand-in for the company's server: its ISwUpdateService (SwUpdateService.rem). It answers "no
  * update" unless the data folder holds swupdate/update.xml (an XML-serialized SwUpdateResponse1
- * giving _type, _messageBefore, _messageAfter and _zipFileURI, the zip's path in the data folder)
- * and that zip; then that answer with a token and the HTTP file server's URI. A promotion is sent
+ * giving _type, _messageBefore, _messageAfter and _zipFileURI, the zip's path in the data folder,
+ * plus a Version element, the version the update brings) and that zip, and the client's version is
+ * older; then that answer with a token and the HTTP file server's URI. A promotion is sent
  * only when swupdate/promotion.xml (an XML-serialized PromotionMsg) is there.
  */
 using System;
 using System.IO;
 using System.Threading;
+using System.Xml;
 using System.Xml.Serialization;
 using LanbeTor;
 
@@ -61,7 +63,8 @@ namespace ServerStandIn
         {
             string version = vMajor + "." + vMinor + "." + vBuild + "." + vRevision;
             SwUpdateResponse1 update = Read<SwUpdateResponse1>("update.xml");
-            if (update == null || update._zipFileURI == null || !File.Exists(_store.FullPath(update._zipFileURI)))
+            if (update == null || update._zipFileURI == null || !File.Exists(_store.FullPath(update._zipFileURI))
+                || new Version(version) >= new Version(Brings()))
             {
                 _store.Log("SwUpdate CSN " + csn + " " + version + " on " + machineName + ": no update");
                 return new SwUpdateResponse1 { _type = SwUpdateResponseTypes.NoUpdate };
@@ -70,6 +73,17 @@ namespace ServerStandIn
             update._httpFileServiceURI = _fileServerURI;
             _store.Log("SwUpdate CSN " + csn + " " + version + " on " + machineName + ": " + update._type + " " + update._zipFileURI);
             return update;
+        }
+
+        /// <summary>
+        /// The version the update brings: update.xml's Version element (none: 0.0).
+        /// </summary>
+        private string Brings()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(_store.FullPath("swupdate/update.xml"));
+            XmlElement brings = doc.DocumentElement["Version"];
+            return brings == null ? "0.0" : brings.InnerText;
         }
 
         public void LogFileUpdate(int token, string msg)

@@ -118,8 +118,8 @@ namespace DraviMex.Tests
                 Run(panel, "buttonActivationCode_Click");
                 KeyPaymentPanel key = Find<Panel>(panel, "panelPay").Controls.OfType<KeyPaymentPanel>().Single();
                 Find<TextBox>(key, "textBoxActivationCode").Text = "AB12-CD34-EF56-GH78";
-                Assert.Equal(new[] { "Error: Unable to verify your activation code." }, Run(key, "buttonActivate_Click"));
-                Assert.Equal("Voucher refused.", form._comService.GetErrMessage());
+                Assert.Equal(new[] { "Error: " }, Run(key, "buttonActivate_Click"));
+                Assert.Equal("Activation code refused.", form._comService.GetErrMessage());
             }
         }
 

@@ -35,6 +35,7 @@ namespace DraviMex.Tests
             return settings._settings.TempDirectory;
         }
         private readonly string _temp = Temp();
+        private bool _share;
         private AddIn _addIn;
         private PowerPoint.Application _app;
 
@@ -51,8 +52,13 @@ namespace DraviMex.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
+                    // Waits for My Account's panel and for an upload to end; the SlideShare form shares once, a promotion is taken up.
+                    if (box is TalneMex.AccountForm && box.Controls.Find("labelWelcomeUser", true).Length == 0 || box is N_Share.FormSlideSharePleaseWait
+                        || box is N_Share.FormSlideShare && box.Controls.Find("labelUploading", true).Single().Visible) continue;
+                    if (box is N_Share.FormSlideShare && _share && !(_share = false)) { box.BeginInvoke(new Action(() => Invoke(box, "ButtonShare_Click"))); continue; }
+                    if (box is N_Share.FormPromotion) Invoke(box, "buttonDonePosting_Click");
                     string text = string.Join(" ", box.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box)));
+                        .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box)).Concat(box.Controls.Find("labelWelcomeUser", true).Select(c => c.Text)));
                     // The share forms delete their thumbnail when they close: whether one is there is noted first.
                     _boxes.Add(box.GetType().Name + ": " + box.Text + ": " + text + (Directory.GetFiles(_temp, "publish_*.png").Any() ? " [thumbnail]" : ""));
                     box.Close();
@@ -98,6 +104,32 @@ namespace DraviMex.Tests
         {
             ((RibbonButton)ribbon.AllControls().Single(c => c.Name == control)).PerformClick();
             Application.DoEvents();
+        }
+
+        private static void Invoke(Control control, string handler)
+        {
+            control.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
+        }
+
+        private string ServerLog()
+        {
+            return File.ReadAllText(Path.Combine(_server.DataDir, "server.log"));
+        }
+
+        /// <summary>Fills the registration page of the enhance window the load opened with the address and presses Register.</summary>
+        private JalviRo.UCRegister Register(string email)
+        {
+            JalviRo.UCRegister register = WaitFor(() => Descendants(EnhanceWindow()).OfType<JalviRo.UCRegister>().FirstOrDefault());
+            foreach (string box in new[] { "textBoxFirstName", "textBoxEmail", "textBoxRemail" }) register.Controls.Find(box, true).Single().Text = email;
+            Invoke(register, "buttonRegister_Click");
+            return register;
+        }
+
+        /// <summary>A service message the server holds for the user (messages/USER.txt).</summary>
+        private void ServerHolds(string user, string message)
+        {
+            Directory.CreateDirectory(Path.Combine(_server.DataDir, "messages"));
+            File.WriteAllText(Path.Combine(_server.DataDir, "messages", user + ".txt"), message);
         }
 
         private static T WaitFor<T>(Func<T> find) where T : class
@@ -149,8 +181,9 @@ namespace DraviMex.Tests
             {
                 Start("demo@example.com", "demo");
                 string log = Path.Combine(_server.DataDir, "server.log");
-                // The update thread closes its connection once the progress dialog has closed itself.
-                WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains("SwUpdate CloseConnection") ? log : null);
+                // The update thread closes its connection once the progress dialog has closed itself (earlier loads closed theirs with no update).
+                WaitFor(() => File.Exists(log) && System.Text.RegularExpressions.Regex.IsMatch(File.ReadAllText(log), ": FORCE_UPDATE .*SwUpdate CloseConnection",
+                    System.Text.RegularExpressions.RegexOptions.Singleline) ? log : null);
                 Assert.Equal("new", File.ReadAllText(install + "DraviMex.dll"));
                 Assert.True(ClientSoftwareUpdate.SoftwareUpdate._isUpgradeInProcess); // until PowerPoint restarts
             }
@@ -224,6 +257,56 @@ namespace DraviMex.Tests
                 Assert.Contains(_boxes, b => b.StartsWith(form + ":"));
             Assert.Equal(3, Directory.GetFiles(_temp, "publish_*.pptx").Length);
             Assert.Contains(_boxes, b => b.StartsWith("FormFacebook:") && b.Contains("[thumbnail]"));
+        }
+
+        [Fact]
+        public void ShareRightAfterLoadUploadsAsTheStoredUser()
+        {
+            _share = true;
+            Click(Start("demo@example.com", "demo"), "buttonSlideShare");
+            Assert.Contains("Stat share: demo@example.com SlideShare", ServerLog());
+            Assert.DoesNotContain(_boxes, b => b.Contains("Upload Failed"));
+        }
+
+        [Fact]
+        public void AfterRegistrationMyAccountShowsTheNewUser()
+        {
+            OfficeRibbon ribbon = Start(null, null);
+            Register("ann@example.com");
+            Click(ribbon, "buttonAccount");
+            Assert.Contains(_boxes, b => b.StartsWith("AccountForm:") && b.EndsWith(" ann@example.com"));
+        }
+
+        [Fact]
+        public void AKnownAddressRegistersWithTheMailedCode()
+        {
+            Start(null, null);
+            JalviRo.UCRegister register = Register("admin@example.com");
+            register.Controls.Find("textBoxToken", true).Single().Text =
+                System.Text.RegularExpressions.Regex.Match(ServerLog(), "Mail to admin@example.com: your registration code is (\\d+)").Groups[1].Value;
+            Invoke(register, "buttonConfirmation_Click");
+            Assert.Equal("admin@example.com", EnhanceWindow()._comService.GetUsername());
+            bool ok;
+            _server.Login("admin@example.com", ClientUtilities.DataProtection.Unprotect((string)Registry.CurrentUser.OpenSubKey(KEY).GetValue("EP")), out ok);
+            Assert.True(ok);
+        }
+
+        [Fact]
+        public void ChangeCSNMessageSetsTheCSNTheSettingsRead()
+        {
+            ServerHolds("demo@example.com", "ChangeCSN 42");
+            Click(Start("demo@example.com", "demo"), "EnhanceButton");
+            WaitFor(() => { ClientSettingsClass settings = new ClientSettingsClass(); settings.ReadSettings(); return settings._settings.ClientSN == 42 ? settings : null; });
+        }
+
+        [Fact]
+        public void PromotionMessageShowsTheFormAndItsUpgradeIsRefused()
+        {
+            ServerHolds("demo@example.com", "ShowPromotion Twitter");
+            Click(Start("demo@example.com", "demo"), "EnhanceButton");
+            WaitFor(() => _boxes.FirstOrDefault(b => b.StartsWith("FormPromotion:")));
+            Assert.Contains("Promotion upgrade refused: demo@example.com Twitter", ServerLog());
+            Assert.Equal(LanbeTor.UserPaymentProfiles.FREE, EnhanceWindow()._comService.GetUserPaymentProfile());
         }
 
         [Fact]

@@ -245,6 +245,10 @@ namespace N_Engine
                 try
                 {
                     NewPresentation._newPres.SaveAs(dialog.FileName);
+                    // The share form shows the first slide's thumbnail and deletes it on exit. It goes to the
+                    // system's temp folder: the enhance window empties its own temp folder when it closes.
+                    NewPresentation._fbThumbFilename = Path.Combine(Path.GetTempPath(), "publish_" + new Random().Next(5000) + ".png");
+                    NewPresentation._newPres.Slides[1].Export(NewPresentation._fbThumbFilename, "PNG", 240, 180);
                     return dialog.FileName;
                 }
                 catch (Exception e)

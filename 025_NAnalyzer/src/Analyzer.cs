@@ -379,7 +379,7 @@ namespace N_Analyzer
                             {
                                 if (wpv._word == foundWord && wpv._pos == foundPOS)
                                 {
-                                    wpv._value++;
+                                    collocs.addOrInsert(wpv._word, wpv._pos, 1);
                                     foundIdenticalCollocation = true;
                                     break;
                                 }

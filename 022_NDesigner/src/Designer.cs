@@ -72,7 +72,7 @@ namespace N_Designer
             // designinfo is set by design() method or before
             _presentationDesigner._filesToDownload.Add(path);
             // A logo ID of 0 means there is no logo.
-            presentation._designInfo._logoPath = System.IO.Path.GetFileName(path);
+            presentation._designInfo._logoPath = System.IO.Path.GetFileName(path.Replace('\\', '/'));
         }
 
         public int getChoosenLayoutStyleID()

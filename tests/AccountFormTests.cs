@@ -18,6 +18,20 @@ namespace DraviMex.Tests
     [CollectionDefinition("Forms", DisableParallelization = true)]
     public class FormsCollection { }
 
+    /// <summary>The folders the program's own settings (ClientSettingsClass) name under a new temporary home, created as the ribbon does.</summary>
+    public static class TempHome
+    {
+        public static Settings Folders()
+        {
+            // Mono reads HOME once at start; LocalApplicationData, which the settings build on, follows XDG_DATA_HOME.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "home_" + Guid.NewGuid().ToString("N"), ".local", "share"));
+            ClientSettingsClass settings = new ClientSettingsClass();
+            settings.ReadSettings();
+            Assert.True(settings.CreateDirectories(false));
+            return settings._settings;
+        }
+    }
+
     /// <summary>The account form against the server stand-in, signed in as its free user; modal boxes are answered by a timer.</summary>
     [Collection("Forms")]
     public class AccountFormTests : IClassFixture<ServerFixture>, IDisposable
@@ -28,11 +42,10 @@ namespace DraviMex.Tests
         public AccountFormTests(ServerFixture server)
         {
             _server = server;
-            string root = Path.Combine(Path.GetTempPath(), "account_" + Guid.NewGuid().ToString("N")) + "/";
+            Settings home = TempHome.Folders();
             _settings = new Settings { RegistryPath = @"Software\VelleTecTest\" + Guid.NewGuid().ToString("N"), ComServiceURI = server.ComUri,
                 Username = "demo@example.com", Password = "demo", ClientSN = 7, TrackId = "", VersionMajor = 2,
-                LogDirectory = root, TempDirectory = root + "tmp/", LocalDBDirectory = root + "db/", DomainDirectory = root + "domain/", UserDirectory = root + "user/" };
-            foreach (string dir in new[] { _settings.TempDirectory, _settings.LocalDBDirectory, _settings.DomainDirectory, _settings.UserDirectory }) Directory.CreateDirectory(dir);
+                LogDirectory = home.LogDirectory, TempDirectory = home.TempDirectory, LocalDBDirectory = home.LocalDBDirectory, DomainDirectory = home.DomainDirectory, UserDirectory = home.UserDirectory };
         }
 
         public void Dispose()

@@ -146,6 +146,19 @@ namespace DraviMex.Tests
         }
 
         [Fact]
+        public void AWordFoundTwiceInAParagraphCountsTwo()
+        {
+            var paragraph = new Pr_Paragraph(1) { _pRuns = { new Pr_Run("A team helps another team") } };
+            var box = new Pr_TextBox(5, 30, 36, 648, 60);
+            box._text._pParagraphs.Add(paragraph);
+            var pres = new Pr_Presentation();
+            pres._pSlides.Add(new Pr_Slide { _slideIndex = 1, _pObjects = { box } });
+            N_ExtraGlobals.ExtraGlobals._stopEnhance = false;
+            new Analyzer(new N_Database.Database(null, _fx.Dir, _fx.Dir)).analyze(pres);
+            Assert.Equal(2, paragraph._analysisInfo._keywords._keywords.getValue("team", POS.NOUN));
+        }
+
+        [Fact]
         public void HunposTagsASentenceThroughTheTagger()
         {
             var hunpos = new HunposHelper();

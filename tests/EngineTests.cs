@@ -26,10 +26,10 @@ namespace DraviMex.Tests
         public EngineTests(ServerFixture server, DicEngFixture dic)
         {
             _com = server.Login("demo@example.com", "demo", out _);
-            string dir = Path.Combine(dic.Dir, Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(dir + "LocalDB");
-            EngineSettings.DomainDirectory = EngineSettings.TempDirectory = dir;
-            _db = new Database(_com, dir + "LocalDB/", dir);
+            ClientUtilities.Settings home = TempHome.Folders();
+            EngineSettings.DomainDirectory = home.DomainDirectory; // as MainForm sets them
+            EngineSettings.TempDirectory = home.TempDirectory;
+            _db = new Database(_com, home.LocalDBDirectory, home.TempDirectory);
             var read = new ManualResetEvent(false);
             Assert.True(_db.ReadDatabase());
             _db._dbDoneReadingEvent += () => read.Set();

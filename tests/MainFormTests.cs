@@ -28,11 +28,10 @@ namespace DraviMex.Tests
         public MainFormTests(ServerFixture server, DicEngFixture dic)
         {
             _server = server;
-            string root = Path.Combine(Path.GetTempPath(), "enhance_" + Guid.NewGuid().ToString("N")) + "/";
+            Settings home = TempHome.Folders();
             _settings = new Settings { RegistryPath = @"Software\VelleTecTest\" + Guid.NewGuid().ToString("N"), ComServiceURI = server.ComUri,
-                ClientSN = 7, TrackId = "", VersionMajor = 2, LogDirectory = root, TempDirectory = root + "tmp/", LocalDBDirectory = root + "db/",
-                DomainDirectory = root + "domain/", GuideDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/GuideFiles/")), WordNetDirectory = dic.Dir + @"\Dic-Eng\", HunPosDirectory = dic.Dir + @"\Dic-Eng\" };
-            foreach (string dir in new[] { _settings.TempDirectory, _settings.LocalDBDirectory, _settings.DomainDirectory }) Directory.CreateDirectory(dir);
+                ClientSN = 7, TrackId = "", VersionMajor = 2, LogDirectory = home.LogDirectory, TempDirectory = home.TempDirectory, LocalDBDirectory = home.LocalDBDirectory,
+                DomainDirectory = home.DomainDirectory, GuideDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/GuideFiles/")), WordNetDirectory = dic.Dir + @"\Dic-Eng\", HunPosDirectory = dic.Dir + @"\Dic-Eng\" };
             _boxCloser.Tick += delegate
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
@@ -161,7 +160,8 @@ namespace DraviMex.Tests
                 Assert.True(form.IsDisposed);
                 Assert.Equal(3, new Microsoft.Office.Interop.PowerPoint.Application().Presentations.Open(_saveAs).Slides.Count);
                 Form share = Application.OpenForms.OfType<N_Share.FormShare>().Single();
-                share.Close();
+                Call(share, "buttonExit_Click");
+                Assert.True(share.IsDisposed);
                 Assert.Empty(_boxes);
             }
             finally
@@ -201,6 +201,8 @@ namespace DraviMex.Tests
                 Assert.Equal(3, N_EngineGlobals.NewPresentation._newPres.Slides.Count);
                 Assert.NotSame(form._origPresentation, N_EngineGlobals.NewPresentation._newPres);
                 Assert.Equal(3, preview.Controls.OfType<FlowLayoutPanel>().Sum(p => p.Controls.OfType<PanelPreviewSlide>().Count()));
+                Assert.Contains("/3,", Looks(2)); // the library's idea picture
+                Assert.Contains("msoPicture", Looks(2));
             }
             finally
             {

@@ -201,8 +201,7 @@ namespace DraviMex.Tests
                 Assert.Equal(3, N_EngineGlobals.NewPresentation._newPres.Slides.Count);
                 Assert.NotSame(form._origPresentation, N_EngineGlobals.NewPresentation._newPres);
                 Assert.Equal(3, preview.Controls.OfType<FlowLayoutPanel>().Sum(p => p.Controls.OfType<PanelPreviewSlide>().Count()));
-                Assert.Contains("/3,", Looks(2)); // the library's idea picture
-                Assert.Contains("msoPicture", Looks(2));
+                Assert.Contains("/3,300,400:", Looks(2)); // the library's idea picture, its size read from the file in the temp folder
             }
             finally
             {

@@ -49,21 +49,14 @@ namespace DraviMex.Tests
             }
         }
 
-        /// <summary>
-        /// The program's own settings and folders (ClientSettingsClass) under a new temporary home, for a user of the
-        /// server. Mono keeps the HOME the process started with and takes the local application data folder from
-        /// XDG_DATA_HOME where it is set (else HOME/.local/share), so that variable points into the temporary home.
-        /// </summary>
+        /// <summary>The program's own settings and folders (TempHome), for a user of the server.</summary>
         internal static Settings ProgramSettings(ServerFixture server, string user, string password)
         {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "home_" + Guid.NewGuid().ToString("N"), ".local", "share"));
-            ClientSettingsClass program = new ClientSettingsClass();
-            program.ReadSettings();
-            Assert.True(program.CreateDirectories());
-            program._settings.Username = user;
-            program._settings.Password = password;
-            program._settings.ComServiceURI = server.ComUri;
-            return program._settings;
+            Settings settings = TempHome.Folders();
+            settings.Username = user;
+            settings.Password = password;
+            settings.ComServiceURI = server.ComUri;
+            return settings;
         }
 
         /// <summary>Opens a pane as the ribbon does, for a signed-in session, and waits until it shows thumbnails or a message.</summary>

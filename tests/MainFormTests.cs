@@ -201,7 +201,8 @@ namespace DraviMex.Tests
                 Assert.Equal(3, N_EngineGlobals.NewPresentation._newPres.Slides.Count);
                 Assert.NotSame(form._origPresentation, N_EngineGlobals.NewPresentation._newPres);
                 Assert.Equal(3, preview.Controls.OfType<FlowLayoutPanel>().Sum(p => p.Controls.OfType<PanelPreviewSlide>().Count()));
-                Assert.Contains("/3,300,400:", Looks(2)); // the library's idea picture, its size read from the file in the temp folder
+                // The library's idea picture (its size read from the file in the temp folder), put behind the layout's picture placeholder.
+                Assert.Equal("3/3,300,400:msoPicture,440,260|msoTextBox,40,640|msoTextBox,40,380|msoPlaceholder,440,260", Looks(2));
             }
             finally
             {

@@ -52,6 +52,8 @@ namespace ServerStandIn
             _libraryFile = Path.Combine(library, "library.xml");
             if (!File.Exists(_libraryFile))
                 CopyDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "library"), library);
+            if (!Directory.Exists(_store.FullPath("domains")))
+                CopyDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "domains"), _store.FullPath("domains"));
             _library.ReadXml(_libraryFile, XmlReadMode.IgnoreSchema);
             foreach (DataRow row in _library.Tables["Images"].Rows) MakeSizes(row);
             foreach (DataRow row in _library.Tables["Slides"].Rows) MakeSlideThumbnails(row);

@@ -412,7 +412,6 @@ namespace ClientComServices
     }
 
     public void UpdateEnhanceDoneStatistics() { Send(() => _service.UpdateClientStat_EnhanceDone(Token), Resources.ExceptionUpdateEnhanceDoneStat); }
-    public void UpdatePayStatistics(string amount) { Send(() => _service.UpdateClientStat_Pay(Token, amount), Resources.ExceptionUpdatePayStat); }
     public void UpdateSavePresStatistics(int numOfSlides) { Send(() => _service.UpdateClientStat_SavePresentation(Token, numOfSlides), Resources.ExceptionUpdateSavePresStat); }
     public void UpdateShareStatistics(ShareType type) { Send(() => _service.UpdateClientStat_Share(Token, type), Resources.ExceptionUpdateShareStat); }
   }

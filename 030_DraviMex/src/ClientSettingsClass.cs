@@ -85,8 +85,6 @@ namespace DraviMex
 
             // read CSN
             _settings.ClientSN = ClientUtilities.MyRegistry.ReadInt(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "CSN");
-            if (_settings.ClientSN == 0)
-                _settings.ClientSN = ClientUtilities.MyRegistry.ReadInt(MyRegistry.Root.CURRENT_USER, REGISTRY_PATH, "CSN");
 
             String appDataDir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);            
             _settings.LogDirectory = appDataDir + LOG_DIR;

@@ -161,11 +161,6 @@ namespace ClientUtilities
             }
         }
 
-        public static bool DeleteKey(Root root, string path, string value)
-        {
-            return DeleteValue(root, path, value);
-        }
-
         /// <summary>
         /// DeleteSubKey throws when the key still has subkeys or does not exist, so this returns
         /// false in both cases.

@@ -115,7 +115,7 @@ namespace ClientComServices
 
     public static void RegisterHTTPChannel()
     {
-      // Mono's HttpChannel client keeps each call's connection busy for good, so the default
+      // The HttpChannel client can keep each call's connection busy for good, so the default
       // limit of two connections per host would stop the third call.
       System.Net.ServicePointManager.DefaultConnectionLimit = int.MaxValue;
       try
@@ -124,7 +124,7 @@ namespace ClientComServices
         {
           if (channel.ChannelName == "http") return;
         }
-        // Priority 2 puts it before the SOAP client channel Mono registers by itself when the software update's
+        // Priority 2 puts it before the SOAP client channel the runtime registers by itself when the software update's
         // check at ribbon load reaches the server first (that channel cannot carry the login answer's lists).
         HttpChannel httpChannel = new HttpChannel(new Hashtable { { "priority", 2 } }, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider());
         ChannelServices.RegisterChannel(httpChannel, false);

@@ -91,7 +91,7 @@ namespace ClientComServices
         {
           prop["proxyName"] = _proxyServer;
           prop["proxyPort"] = _proxyPort;
-        } } catch (NotSupportedException) { } // read-only under Mono
+        } } catch (NotSupportedException) { } // the channel's properties can be read-only
         _service = obj as IDBService;
         string msg;
         if (_service.Create(Token, out msg))

@@ -187,7 +187,7 @@ namespace ClientComServices
                 {
                     property["proxyName"] = proxyServer;
                     property["proxyPort"] = proxyPort;
-                } } catch (NotSupportedException) { } // read-only under Mono
+                } } catch (NotSupportedException) { } // the channel's properties can be read-only
 
                 // If the cast gives null, Create throws a null reference exception, and the catch
                 // below reports it.

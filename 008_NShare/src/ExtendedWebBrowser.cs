@@ -1,7 +1,7 @@
 /*
  * The WebBrowser the share forms and the search pane use. Navigate and Url raise Navigating first
- * (a cancelled navigation doesn't go ahead) and keep the address, because Mono's WebBrowser has no
- * engine here: it shows no page, raises no events and answers no Url.
+ * (a cancelled navigation doesn't go ahead) and keep the address, so the forms see each navigation
+ * and its address even from a browser that shows no page, raises no events and answers no Url.
  */
 using System;
 using System.Windows.Forms;

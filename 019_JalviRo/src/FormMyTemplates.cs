@@ -1,7 +1,7 @@
 /*
  * "My Templates" (the details page's banner; the ribbon names it "Have VelleTec use your own company
- * Templates in the Enhanced presentations"). The first commit lacks the form and no control of the
- * page raises its banner click, so it only says how the own template is kept: the details page's
+ * Templates in the Enhanced presentations"). No control of the page raises its banner click; the
+ * form only says how the own template is kept: the details page's
  * Keep My Template setting, when the account allows it.
  */
 using System.Drawing;

@@ -1774,7 +1774,7 @@ namespace JalviRo
 
                 bool is_objectRelease = false;
 
-                // remove Presentaion COM object (a managed object, such as the Office stand-in's, is no COM object to release)
+                // remove Presentaion COM object (a managed object is no COM object to release)
                 while (!is_objectRelease && Marshal.IsComObject(N_EngineGlobals.NewPresentation._newPres))
                 {
                     try

@@ -16,7 +16,6 @@ namespace TalneMex
     {
         /// <summary>
         /// The page of the company's site the payment providers send the buyer back to once paid.
-        /// The first commit does not name the page; this name is ours.
         /// </summary>
         private const string PAYMENT_DONE_PAGE = "PaymentDone.aspx";
 

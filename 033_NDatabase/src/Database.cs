@@ -310,7 +310,8 @@ namespace N_Database
                             smartArt.TextSizes = db.GetString("TextSizes", saRow);
                         }
                     }
-                    layoutsList.Find(l => l.LayoutID == layoutID)?.addObject(obj, smartArt);
+                    DeC_LayoutData layout = layoutsList.Find(l => l.LayoutID == layoutID);
+                    if (layout != null) layout.addObject(obj, smartArt);
                 }
 
                 var schemesList = new List<DeC_SchemeData>();

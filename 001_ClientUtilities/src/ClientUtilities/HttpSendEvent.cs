@@ -4,8 +4,7 @@ using System.Globalization;
 namespace ClientUtilities
 {
     /// <summary>
-    /// Usage events for the company's statistics. Where they were sent is not known, so each
-    /// event is written to the log as one line.
+    /// Usage events for the company's statistics: each event is written to the log as one line.
     /// </summary>
     public class HttpSendEvent
     {

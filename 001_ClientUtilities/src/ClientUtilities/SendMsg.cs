@@ -3,7 +3,7 @@ using System;
 namespace ClientUtilities
 {
     /// <summary>
-    /// Messages for the company. Where they were sent is not known, so each is written to the log.
+    /// Messages for the company: each is written to the log.
     /// </summary>
     public class SendMsg
     {

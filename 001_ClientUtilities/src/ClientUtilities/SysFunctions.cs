@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace ClientUtilities
 {
     /// <summary>
-    /// Window and installer helpers. There is no user32 or msi here, so each does the WinForms
-    /// equivalent on this program's own windows, or gives a harmless answer where none exists.
+    /// Window and installer helpers: each does the WinForms equivalent on this program's own
+    /// windows, or gives a harmless answer where none exists.
     /// </summary>
     public static class SysFunctions
     {

@@ -54,7 +54,7 @@ namespace PowerPointHost
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            _addIn.Load(_app);
+            Guard(() => _addIn.Load(_app));
             foreach (OfficeRibbon ribbon in _addIn.Ribbons)
                 foreach (RibbonTab tab in ribbon.Tabs)
                     foreach (RibbonGroup group in tab.Groups)
@@ -70,10 +70,17 @@ namespace PowerPointHost
             {
                 RibbonButton c = control;
                 Button b = new Button { Text = c.Label.Trim() == "" ? c.Name : c.Label.Trim(), AutoSize = true, Tag = c };
-                b.Click += (s, e) => { c.PerformClick(); Refresh2(); };
+                b.Click += (s, e) => { Guard(c.PerformClick); Refresh2(); };
                 buttons.Controls.Add(b);
             }
             return new GroupBox { Text = tab.Label + " / " + group.Label, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Tag = group, Controls = { buttons } };
+        }
+
+        // As PowerPoint does, what the add-in throws from a callback is reported (here on stderr) and the host stays up.
+        private static void Guard(Action callback)
+        {
+            try { callback(); }
+            catch (Exception ex) { Console.Error.WriteLine("Add-in exception: " + ex); }
         }
 
         private static System.Collections.Generic.IEnumerable<RibbonControl> Walk(RibbonControl c)
@@ -82,14 +89,17 @@ namespace PowerPointHost
             return new[] { c }.Concat(items == null ? Enumerable.Empty<RibbonControl>() : items.SelectMany(Walk));
         }
 
-        // The ribbon's visible groups and enabled buttons, the active presentation's slides.
+        // The ribbon's visible groups, visible and enabled buttons, the active presentation's slides.
         private void Refresh2()
         {
             foreach (GroupBox g in _ribbon.Controls)
             {
                 g.Visible = ((RibbonGroup)g.Tag).Visible;
                 foreach (Button b in g.Controls[0].Controls)
+                {
+                    b.Visible = ((RibbonButton)b.Tag).Visible;
                     b.Enabled = ((RibbonButton)b.Tag).Enabled;
+                }
             }
             PowerPoint.Presentation p = _app.ActivePresentation;
             Text = "PowerPoint stand-in - " + (p == null ? "no presentation" : p.Name);

@@ -18,6 +18,11 @@ namespace PowerPointHost
         static void Main(string[] args)
         {
             Application.EnableVisualStyles();
+            // Mono's MessageBox leaves its form, never disposed, owned by the form it opened from (ShowDialog sets an
+            // owner too). Mono's Form.Dispose, run by the finalizer of such a form, lays the owner out on the finalizer
+            // thread and can end the process (e.g. a failed share's message box, then My Account's collection).
+            // So a form's ownership is undone on the UI thread when it closes.
+            Application.Idle += (s, e) => { foreach (Form f in Application.OpenForms) { f.FormClosed -= Disown; f.FormClosed += Disown; } };
             PowerPoint.Application app = new PowerPoint.Application();
             if (args.Length > 0)
                 app.Presentations.Open(args[0]);
@@ -25,6 +30,13 @@ namespace PowerPointHost
             HostForm form = new HostForm(app, addIn);
             Application.Run(form);
             addIn.Unload();
+        }
+
+        private static void Disown(object sender, FormClosedEventArgs e)
+        {
+            foreach (Form owned in ((Form)sender).OwnedForms)
+                owned.Owner = null;
+            ((Form)sender).Owner = null;
         }
     }
 

@@ -18,6 +18,11 @@ namespace PowerPointHost
         static void Main(string[] args)
         {
             Application.EnableVisualStyles();
+            // Mono's MessageBox leaves its form, never disposed, owned by the form it opened from (ShowDialog sets an
+            // owner too). Mono's Form.Dispose, run by the finalizer of such a form, lays the owner out on the finalizer
+            // thread and can end the process (e.g. a failed share's message box, then My Account's collection).
+            // So a form's ownership is undone on the UI thread when it closes.
+            Application.Idle += (s, e) => { foreach (Form f in Application.OpenForms) { f.FormClosed -= Disown; f.FormClosed += Disown; } };
             PowerPoint.Application app = new PowerPoint.Application();
             if (args.Length > 0)
                 app.Presentations.Open(args[0]);
@@ -25,6 +30,13 @@ namespace PowerPointHost
             HostForm form = new HostForm(app, addIn);
             Application.Run(form);
             addIn.Unload();
+        }
+
+        private static void Disown(object sender, FormClosedEventArgs e)
+        {
+            foreach (Form owned in ((Form)sender).OwnedForms)
+                owned.Owner = null;
+            ((Form)sender).Owner = null;
         }
     }
 
@@ -54,7 +66,7 @@ namespace PowerPointHost
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            _addIn.Load(_app);
+            Guard(() => _addIn.Load(_app));
             foreach (OfficeRibbon ribbon in _addIn.Ribbons)
                 foreach (RibbonTab tab in ribbon.Tabs)
                     foreach (RibbonGroup group in tab.Groups)
@@ -70,10 +82,17 @@ namespace PowerPointHost
             {
                 RibbonButton c = control;
                 Button b = new Button { Text = c.Label.Trim() == "" ? c.Name : c.Label.Trim(), AutoSize = true, Tag = c };
-                b.Click += (s, e) => { c.PerformClick(); Refresh2(); };
+                b.Click += (s, e) => { Guard(c.PerformClick); Refresh2(); };
                 buttons.Controls.Add(b);
             }
             return new GroupBox { Text = tab.Label + " / " + group.Label, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Tag = group, Controls = { buttons } };
+        }
+
+        // As PowerPoint does, what the add-in throws from a callback is reported (here on stderr) and the host stays up.
+        private static void Guard(Action callback)
+        {
+            try { callback(); }
+            catch (Exception ex) { Console.Error.WriteLine("Add-in exception: " + ex); }
         }
 
         private static System.Collections.Generic.IEnumerable<RibbonControl> Walk(RibbonControl c)
@@ -82,14 +101,17 @@ namespace PowerPointHost
             return new[] { c }.Concat(items == null ? Enumerable.Empty<RibbonControl>() : items.SelectMany(Walk));
         }
 
-        // The ribbon's visible groups and enabled buttons, the active presentation's slides.
+        // The ribbon's visible groups, visible and enabled buttons, the active presentation's slides.
         private void Refresh2()
         {
             foreach (GroupBox g in _ribbon.Controls)
             {
                 g.Visible = ((RibbonGroup)g.Tag).Visible;
                 foreach (Button b in g.Controls[0].Controls)
+                {
+                    b.Visible = ((RibbonButton)b.Tag).Visible;
                     b.Enabled = ((RibbonButton)b.Tag).Enabled;
+                }
             }
             PowerPoint.Presentation p = _app.ActivePresentation;
             Text = "PowerPoint stand-in - " + (p == null ? "no presentation" : p.Name);

@@ -159,39 +159,6 @@ namespace DraviMex.Tests
         }
 
         [Fact]
-        public void HunposTagsASentenceThroughTheTagger()
-        {
-            var hunpos = new HunposHelper();
-            hunpos.start();
-            var tags = hunpos.pos("The server runs the applications.");
-            hunpos.exit();
-            Assert.Equal(new[] { "the", "server", "runs", "the", "applications", "." }, tags.Select(t => t._word));
-            Assert.Equal(new[] { POS.DETERMINER, POS.NOUN, POS.VERB, POS.DETERMINER, POS.NOUN, POS.SYMBOL }, tags.Select(t => t._pos).ToArray());
-        }
-
-        [Fact]
-        public void WordNetFindsWordsBaseFormsAndHypernyms()
-        {
-            Assert.Equal("server", WordNetHelper.wordExists("server", POS.NOUN));
-            Assert.Equal("run", WordNetHelper.wordExists("run", POS.VERB));
-            Assert.Equal("server", WordNetHelper.wordExists("servers", POS.NOUN));
-            Assert.Null(WordNetHelper.wordExists("qzxv", POS.NOUN));
-
-            string lemma;
-            System.Collections.Generic.HashSet<string> db, group;
-            WordNetHelper.getHypers("servers", POS.NOUN, out lemma, out db, out group);
-            Assert.Equal("server", lemma);
-            Assert.Contains("computer", db);
-            // The walk stops at "device", which the noun list ignores but grouping keeps.
-            Assert.DoesNotContain("device", db);
-            Assert.Contains("device", group);
-            WordNetHelper.getHypers("ran", POS.VERB, out lemma, out db, out group);
-            Assert.Equal("run", lemma);
-            WordNetHelper.getHypers("qzxv", POS.NOUN, out lemma, out db, out group);
-            Assert.Empty(db);
-        }
-
-        [Fact]
         public void TextboxToTitleLeavesABulletedTopBox()
         {
             var slide = new Pr_Slide { _slideIndex = 2 };

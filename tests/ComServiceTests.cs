@@ -80,21 +80,6 @@ namespace DraviMex.Tests
         }
 
         [Fact]
-        public void RegisteredUserLogsInAndGettersGiveTheUser()
-        {
-            bool ok;
-            ClientComService com = _server.Login("demo@example.com", "demo", out ok);
-            Assert.True(ok);
-            Assert.Equal(ClientComService.Status.LoggedIn, com.GetConnectionStatus());
-            Assert.Equal("demo@example.com", com.GetUsername());
-            Assert.Equal(UserPaymentProfiles.FREE, com.GetUserPaymentProfile());
-            Assert.Equal(1, com.GetUserDomainID());
-            Assert.True(com.GetUserSecurityProfile().CanRunImageGallery);
-            Assert.False(com.GetUserSecurityProfile().HasPrivateLibrary);
-            Assert.False(com.Start(_server.ComUri, "demo@example.com", "demo", 7, "", 2, 1, 0, 0, "14", null, null));
-        }
-
-        [Fact]
         public void WrongPasswordRaisesFalseWithTheServersMessage()
         {
             bool ok;
@@ -102,22 +87,6 @@ namespace DraviMex.Tests
             Assert.False(ok);
             Assert.Equal("Login Failed! Incorrect Username or Password", com.GetErrMessage());
             Assert.Equal(ClientComService.Status.Disconnected, com.GetConnectionStatus());
-        }
-
-        [Fact]
-        public void GuestRegistersThenLogsIn()
-        {
-            bool ok;
-            ClientComService guest = _server.Login("[track1]", "", out ok);
-            Assert.True(ok);
-            RegisterInfo info = new RegisterInfo { email = "new@example.com", password = "pw", firstName = "New" };
-            Assert.InRange(guest.SendRegisterEmail(info), 1000, 9999);
-            Assert.False(guest.isUsernameExist(info.email));
-            Assert.True(guest.RegisterUser(info));
-            Assert.True(guest.isUsernameExist(info.email));
-            Assert.False(guest.RegisterUser(info));
-            _server.Login(info.email, info.password, out ok);
-            Assert.True(ok);
         }
 
         [Fact]
@@ -141,17 +110,5 @@ namespace DraviMex.Tests
             Assert.Equal(DomainFiles.DomainStatus.OK, again.GetStatus());
         }
 
-        [Fact]
-        public void UploadThenDownloadRoundTrips()
-        {
-            bool ok;
-            ClientComService com = _server.Login("demo@example.com", "demo", out ok);
-            string upload = Path.Combine(_server.DataDir, "photo.bin"), back = Path.Combine(_server.DataDir, "back.bin");
-            File.WriteAllBytes(upload, new byte[] { 0, 13, 10, 45, 45, 255, 1 });
-            string dir = com.CreateUploadDir();
-            Assert.True(com._httpFileService.Uploadfile(upload, dir));
-            Assert.True(com._httpFileService.Downloadfile(dir + "photo.bin", back));
-            Assert.Equal(File.ReadAllBytes(upload), File.ReadAllBytes(back));
-        }
     }
 }

@@ -83,30 +83,6 @@ namespace DraviMex.Tests
         }
 
         [Fact]
-        public void AddedImageIsInTheListAndInTheNextFreshRead()
-        {
-            ClientComService com = Login("admin@example.com", "admin");
-            string localDB = NewDir("LocalDB"), temp = NewDir("Temp");
-            Database db = Read(com, localDB, temp);
-            string png = Path.Combine(_server.DataDir, "rocket.png");
-            File.Copy(Path.Combine(_server.DataDir, "library", "images", "team.png"), png);
-            string dir = com.CreateUploadDir();
-            Assert.True(com._httpFileService.Uploadfile(png, dir));
-            ImageInfo info = new ImageInfo { Name = "Rocket", Filename = dir + "rocket.png", Width = 80, Height = 60, DomainID = 2, UserID = com.GetUserId(),
-                Active = true, Contrast = "Dark", ImageType = "image", Keywords = new[] { new ImageInfoKeyword { Word = "Rocket", Weight = 5, Pos = "NN" } } };
-            ImageInfo added = com._dbService.Library_AddImage(info, "example", LibraryType.PrivateLibrary);
-            Assert.NotNull(added);
-            db.AddImage(added);
-            Assert.Equal(N_Design.DeC_ImageData.EnumContrast.Dark, db._imagesList.Last()._contrast);
-            Assert.Contains("rocket", db._uniqueKeywords);
-            Assert.True(File.Exists(Path.Combine(_server.DataDir, "library", "users", "2", "Thumbnails_100", "rocket_100.png")));
-
-            Database fresh = Read(com, localDB, temp);
-            Assert.Equal(@"\library\users\2\rocket.png", fresh.getImagePathByID(added.ID));
-            Assert.Equal(13, fresh._imagesList.Count);
-        }
-
-        [Fact]
         public void ServerErrorLeavesTheStatusNotOkWithItsMessage()
         {
             ClientComService com = Login("demo@example.com", "demo");

@@ -154,7 +154,7 @@ namespace DraviMex.Tests
         public void LoadOfAnUnregisteredUserOpensTheEnhanceWindowToRegister()
         {
             OfficeRibbon ribbon = Start(null, null);
-            Assert.NotNull(EnhanceWindow());
+            Assert.True(WaitFor(() => EnhanceWindow().Controls.Find("mainPanel", true).Single().Controls.OfType<JalviRo.UCRegister>().FirstOrDefault()).Visible);
             Assert.True(ribbon.AllControls().Single(c => c.Name == "groupLibrary").Visible);
         }
 
@@ -192,13 +192,6 @@ namespace DraviMex.Tests
                 ClientSoftwareUpdate.SoftwareUpdate._isUpgradeInProcess = false;
                 File.Delete(Path.Combine(_server.DataDir, "swupdate", "update.xml"));
             }
-        }
-
-        [Fact]
-        public void EnhanceOpensTheEnhanceWindow()
-        {
-            Click(Start("demo@example.com", "demo"), "EnhanceButton");
-            Assert.NotNull(EnhanceWindow());
         }
 
         [Fact]

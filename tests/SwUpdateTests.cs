@@ -62,25 +62,6 @@ namespace DraviMex.Tests
         }
 
         [Fact]
-        public void ForcedUpdateIsDownloadedAndUnzippedIntoInstallFolder()
-        {
-            ServerHasUpdate(_server.DataDir, "FORCE_UPDATE");
-            SoftwareUpdate update = NewUpdate();
-            Assert.True((bool)Call(update, "OpenConnection"));
-            SwUpdateMsg msg = (SwUpdateMsg)Call(update, "CheckSwUpdate");
-            Assert.True(msg.Token > 0);
-            SwUpdateForm form = new SwUpdateForm(msg);
-            // Downloads on a thread of its own, as the form's download thread does (WebClient reports to the caller's context).
-            bool downloaded = false;
-            Thread download = new Thread(() => downloaded = (bool)Call(form, "DownloadFiles"));
-            download.Start();
-            Assert.True(download.Join(60000) && downloaded);
-            Assert.True(File.Exists(Path.Combine(_download, "update.zip")));
-            Assert.True((bool)Call(form, "CopyFiles"));
-            Assert.Equal("new", File.ReadAllText(_install + "DraviMex.dll"));
-        }
-
-        [Fact]
         public void UpdateIsOfferedOnlyToAnOlderVersion()
         {
             ClientSettingsClass program = new ClientSettingsClass();

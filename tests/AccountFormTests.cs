@@ -83,7 +83,9 @@ namespace DraviMex.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
-                    boxes.Add(box.Text + ": " + string.Join(" ", box.Controls.Find("labelMain", true).Select(c => c.Text)));
+                    // A MessageForm shows its text in labelMain; Mono's message box keeps it in msgbox_text.
+                    FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    boxes.Add(box.Text + ": " + (text != null ? text.GetValue(box) : string.Join(" ", box.Controls.Find("labelMain", true).Select(c => c.Text))));
                     box.Close();
                 }
             };
@@ -131,7 +133,7 @@ namespace DraviMex.Tests
                 Run(panel, "buttonActivationCode_Click");
                 KeyPaymentPanel key = Find<Panel>(panel, "panelPay").Controls.OfType<KeyPaymentPanel>().Single();
                 Find<TextBox>(key, "textBoxActivationCode").Text = "AB12-CD34-EF56-GH78";
-                Assert.Equal(new[] { "Error: " }, Run(key, "buttonActivate_Click"));
+                Assert.Equal(new[] { "Error: This activation code already existed!." }, Run(key, "buttonActivate_Click"));
                 Assert.Equal("Activation code refused.", form._comService.GetErrMessage());
             }
         }
@@ -145,7 +147,7 @@ namespace DraviMex.Tests
                 Run(panel, "buttonActivationCode_Click");
                 KeyPaymentPanel key = Find<Panel>(panel, "panelPay").Controls.OfType<KeyPaymentPanel>().Single();
                 Find<TextBox>(key, "textBoxActivationCode").Text = "AB12-CD34";
-                Assert.Equal(new[] { "Error: " }, Run(key, "buttonActivate_Click"));
+                Assert.Equal(new[] { "Error: invalid activation code!." }, Run(key, "buttonActivate_Click"));
                 Assert.Equal("", form._comService.GetErrMessage());
             }
         }

@@ -177,7 +177,7 @@ namespace DraviMex.Tests
             try
             {
                 UCpreview preview = Enhance(form);
-                preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { 2 });
+                SelectSlide(preview, 2);
                 Assert.Contains("/3,", Looks(2)); // the idea picture (id 3)
                 _search = "clock";
                 Redesign(preview, "Choose Pictures");
@@ -245,6 +245,11 @@ namespace DraviMex.Tests
             return preview.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Text == text);
         }
 
+        private static void SelectSlide(UCpreview preview, int slide)
+        {
+            preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { slide });
+        }
+
         private static void Redesign(UCpreview preview, string command)
         {
             Assert.True(Command(preview, command).Enabled);
@@ -266,7 +271,7 @@ namespace DraviMex.Tests
             try
             {
                 UCpreview preview = Enhance(form);
-                preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { 2 });
+                SelectSlide(preview, 2);
                 string[] before = { Looks(1), Looks(2), Looks(3) };
                 Redesign(preview, "Redesign Slide");
                 Assert.NotEqual(before[1], Looks(2));
@@ -288,7 +293,7 @@ namespace DraviMex.Tests
             try
             {
                 UCpreview preview = Enhance(form);
-                preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { 3 });
+                SelectSlide(preview, 3);
                 string before = Looks(3);
                 Redesign(preview, "Redesign Slide"); // a text slide: the shipped library's second title-and-bullets layout
                 string redesigned = Looks(3);
@@ -317,7 +322,7 @@ namespace DraviMex.Tests
             try
             {
                 UCpreview preview = Enhance(form);
-                preview.GetType().GetMethod("slideSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { 2 });
+                SelectSlide(preview, 2);
                 Assert.Contains("/3,", Looks(2)); // the idea picture
                 Redesign(preview, "Original Slide");
                 Func<Microsoft.Office.Interop.PowerPoint.Slide, string> shapes = s => string.Join("|", s.Shapes.Cast<Microsoft.Office.Interop.PowerPoint.Shape>().Select(x => x.Type + "," + x.Left + "," + x.Width + "," + x.TextFrame.TextRange.Text));

@@ -8,12 +8,20 @@ namespace DraviMex
     public class ClientSettingsClass
     {
 
-        private static readonly String DIR = @"\VisualBeeClient\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
-        private static readonly String LOG_DIR = @"\VisualBeeClient\Log\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
-        private static readonly String TEMP_DIR = @"\VisualBeeClient\Temp\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
-        private static readonly String LOCALDB_DIR = @"\VisualBeeClient\LocalDB\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
-        private static readonly String SW_UPDATE_TEMP_DIR = @"\VisualBeeClient\SwUpdate\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
-        private static readonly String DOMAIN_DIR = @"\VisualBeeClient\Domain\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        /// <summary>
+        /// The folder names below are written with backslashes; this gives them the platform's separator.
+        /// </summary>
+        private static String Native(String path)
+        {
+            return path.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        }
+
+        private static readonly String DIR = Native(@"\VisualBeeClient\");
+        private static readonly String LOG_DIR = Native(@"\VisualBeeClient\Log\");
+        private static readonly String TEMP_DIR = Native(@"\VisualBeeClient\Temp\");
+        private static readonly String LOCALDB_DIR = Native(@"\VisualBeeClient\LocalDB\");
+        private static readonly String SW_UPDATE_TEMP_DIR = Native(@"\VisualBeeClient\SwUpdate\");
+        private static readonly String DOMAIN_DIR = Native(@"\VisualBeeClient\Domain\");
 
         private const String COM_SERVICE_URI = @"http://www.services.example/LanbeTor/ComService.rem";
         private const String SOFTWARE_UPDATE_SERVICE_URI = @"http://www.services.example/LanbeTor/SwUpdateService.rem";
@@ -60,10 +68,10 @@ namespace DraviMex
             }
             else
             {
-                _settings.GuideDirectory = _settings.InstallDirectory + @"\GuideFiles\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
-                _settings.WordNetDirectory = _settings.InstallDirectory + @"\Dic-Eng\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                _settings.GuideDirectory = _settings.InstallDirectory + Native(@"\GuideFiles\");
+                _settings.WordNetDirectory = _settings.InstallDirectory + Native(@"\Dic-Eng\");
                 // WordNet and HunPos share the same Dic-Eng folder when installed.
-                _settings.HunPosDirectory = _settings.InstallDirectory + @"\Dic-Eng\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                _settings.HunPosDirectory = _settings.InstallDirectory + Native(@"\Dic-Eng\");
             }
 
             String filename = ClientUtilities.MyRegistry.ReadStr(MyRegistry.Root.LOCAL_MACHINE, REGISTRY_PATH, "Filename");

@@ -40,9 +40,12 @@ namespace DraviMex.Tests
                     {
                         // Search the library; once its thumbnails are there, pick the first and press OK.
                         List<ControlReplacePicture> found = Find<FlowLayoutPanel>(box, "flowPanelThumbs").Controls.OfType<ControlReplacePicture>().ToList();
-                        if (Find<TextBox>(box, "textboxSearch").Text != _search)
+                        TextBox search = Find<TextBox>(box, "textboxSearch");
+                        if (search.Text != _search)
                         {
-                            Find<TextBox>(box, "textboxSearch").Text = _search;
+                            // As a user can, search only once the first download has enabled the box.
+                            if (!search.Enabled) continue;
+                            search.Text = _search;
                             box.GetType().GetMethod("performSearch", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, null);
                         }
                         else if (found.Count > 0)

@@ -34,9 +34,21 @@ namespace ServerStandIn
 
         private T Read<T>(string name) where T : class
         {
+            XmlDocument doc;
+            return Read<T>(name, out doc);
+        }
+
+        /// <summary>
+        /// The file read once: its object, and the document for what the serializer leaves out.
+        /// </summary>
+        private T Read<T>(string name, out XmlDocument doc) where T : class
+        {
+            doc = null;
             string file = _store.FullPath("swupdate/" + name);
             if (!File.Exists(file)) return null;
-            using (FileStream stream = File.OpenRead(file)) return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
+            doc = new XmlDocument();
+            doc.Load(file);
+            return (T)new XmlSerializer(typeof(T)).Deserialize(new XmlNodeReader(doc));
         }
 
         public bool OpenConnection()
@@ -62,9 +74,10 @@ namespace ServerStandIn
         public SwUpdateResponse1 CheckUpdates_v2(int csn, int vMajor, int vMinor, int vBuild, int vRevision, string machineName)
         {
             string version = vMajor + "." + vMinor + "." + vBuild + "." + vRevision;
-            SwUpdateResponse1 update = Read<SwUpdateResponse1>("update.xml");
+            XmlDocument doc;
+            SwUpdateResponse1 update = Read<SwUpdateResponse1>("update.xml", out doc);
             if (update == null || update._zipFileURI == null || !File.Exists(_store.FullPath(update._zipFileURI))
-                || new Version(version) >= new Version(Brings()))
+                || new Version(version) >= new Version(Brings(doc)))
             {
                 _store.Log("SwUpdate CSN " + csn + " " + version + " on " + machineName + ": no update");
                 return new SwUpdateResponse1 { _type = SwUpdateResponseTypes.NoUpdate };
@@ -78,10 +91,8 @@ namespace ServerStandIn
         /// <summary>
         /// The version the update brings: update.xml's Version element (none: 0.0).
         /// </summary>
-        private string Brings()
+        private static string Brings(XmlDocument doc)
         {
-            XmlDocument doc = new XmlDocument();
-            doc.Load(_store.FullPath("swupdate/update.xml"));
             XmlElement brings = doc.DocumentElement["Version"];
             return brings == null ? "0.0" : brings.InnerText;
         }

@@ -152,9 +152,12 @@ namespace DraviMex.Tests
 
             Pump(() => Thumbs(gui).Contains(new Size(100, 50)) && Thumbs(gui).Contains(new Size(50, 100)));
 
+            Search(gui, "zebra");
+            Pump(() => Find(gui, "panelMessage").Visible);
             Search(gui, "mountain");
             Pump(() => Thumbs(gui).Length > 0 && Thumbs(gui)[0] == new Size(50, 100));
             Assert.Single(Thumbs(gui));
+            Assert.False(Find(gui, "panelMessage").Visible);
 
             Slots(gui)[0].ContextMenuStrip.Items["menuInsert"].PerformClick();
             PowerPoint.Shapes shapes = app.ActivePresentation.Slides[1].Shapes;

@@ -163,6 +163,7 @@ namespace DraviMex.Tests
                 Assert.True(form.IsDisposed);
                 Assert.Equal(3, new Microsoft.Office.Interop.PowerPoint.Application().Presentations.Open(_saveAs).Slides.Count);
                 Form share = Application.OpenForms.OfType<N_Share.FormShare>().Single();
+                Assert.Equal("Cloud Servers", typeof(N_Share.FormShare).GetField("_title", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(share));
                 Call(share, "buttonExit_Click");
                 Assert.True(share.IsDisposed);
                 Assert.Empty(_boxes);

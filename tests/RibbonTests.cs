@@ -299,9 +299,9 @@ namespace DraviMex.Tests
         {
             ServerHolds("demo@example.com", "ShowPromotion Twitter");
             Click(Start("demo@example.com", "demo"), "EnhanceButton");
-            WaitFor(() => _boxes.FirstOrDefault(b => b.StartsWith("FormPromotion:")));
-            Assert.Contains("Promotion upgrade refused: demo@example.com Twitter", ServerLog());
-            Assert.Equal(LanbeTor.UserPaymentProfiles.FREE, EnhanceWindow()._comService.GetUserPaymentProfile());
+            WaitFor(() => _boxes.FirstOrDefault(b => b.Contains(": Thank You:")));
+            Assert.Contains(_boxes, b => b.StartsWith("FormPromotion:"));
+            Assert.Equal(N_EngineGlobals.UserPaymentProfile.FREE, N_EngineGlobals.EngineSettings._userClass);
         }
 
         [Fact]

@@ -215,10 +215,12 @@ namespace WeldeTec
 
         /// <summary>
         /// The first num slots get the items of picIndices (a cached picture at once, else the
-        /// loading image); the other slots are hidden.
+        /// loading image); the other slots are hidden. Items to show take the place of a message.
         /// </summary>
         public void setNumIcons(int num, List<PicIndex> picIndices, List<VBLibrary.Imager> imageCache)
         {
+            if (num > 0)
+                removeMessage();
             for (int i = num; i < _pics.Length; i++)
                 _pics[i].clear();
             foreach (PicIndex picIndex in picIndices)

@@ -36,6 +36,7 @@ namespace N_Engine
         private Pr_Presentation _presentation;
         private Designer _designer;
         private string _origPresentationName;
+        private string _title; // the saved presentation's, read by the share hub once the window has let the model go
         private Thread _thread;
 
         public bool _isDuringEnhance = false;
@@ -249,6 +250,7 @@ namespace N_Engine
                     // system's temp folder: the enhance window empties its own temp folder when it closes.
                     NewPresentation._fbThumbFilename = Path.Combine(Path.GetTempPath(), "publish_" + new Random().Next(5000) + ".png");
                     NewPresentation._newPres.Slides[1].Export(NewPresentation._fbThumbFilename, "PNG", 240, 180);
+                    _title = getPresentationTitle();
                     return dialog.FileName;
                 }
                 catch (Exception e)
@@ -265,10 +267,12 @@ namespace N_Engine
         }
 
         /// <summary>
-        /// The first title found in the slides, else the original's file name.
+        /// The first title found in the slides (after the save, the one found then), else the original's file name.
         /// </summary>
         public string getPresentationTitle()
         {
+            if (_presentation == null && _title != null)
+                return _title;
             if (_presentation != null)
             {
                 foreach (Pr_Slide slide in _presentation._pSlides)

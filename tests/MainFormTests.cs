@@ -206,6 +206,7 @@ namespace DraviMex.Tests
                 Assert.Equal(3, preview.Controls.OfType<FlowLayoutPanel>().Sum(p => p.Controls.OfType<PanelPreviewSlide>().Count()));
                 // The library's idea picture (its size read from the file in the temp folder), put behind the layout's picture placeholder.
                 Assert.Equal("3/3,300,400:msoPicture,440,260|msoTextBox,40,640|msoTextBox,40,380|msoPlaceholder,440,260", Looks(2));
+                Assert.NotEqual(Microsoft.Office.Core.MsoShapeType.msoPicture, N_EngineGlobals.NewPresentation._newPres.Slides[2].Shapes[4].PlaceholderFormat.ContainedType); // and no blank picture over it
             }
             finally
             {

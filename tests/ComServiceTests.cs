@@ -49,10 +49,10 @@ namespace DraviMex.Tests
             return port;
         }
 
-        /// <summary>Starts a session and waits for its login result, subscribing after Start as the forms do.</summary>
-        public ClientComService Login(string username, string password, out bool result)
+        /// <summary>Starts a session (a new one, or com signing in again) and waits for its login result, subscribing after Start as the forms do.</summary>
+        public ClientComService Login(string username, string password, out bool result, ClientComService com = null)
         {
-            ClientComService com = new ClientComService();
+            com = com ?? new ClientComService();
             Assert.True(com.Start(ComUri, username, password, 7, "", 2, 1, 0, 0, "14", null, null));
             bool? answer = null;
             ManualResetEvent done = new ManualResetEvent(false);

@@ -216,6 +216,23 @@ namespace DraviMex.Tests
         }
 
         [Fact]
+        public void APaneClosedAfterAFailedLoginLeavesTheNextSignInToTheNewPane()
+        {
+            // As the ribbon does: one session; the first pane's login fails, the pane closes, My Account signs in.
+            ClientComService com = new ClientComService();
+            Settings settings = ProgramSettings(_server, "demo@example.com", "wrong");
+            Label closed = (Label)Find(OpenPane(com, settings, VBLibrary.LIBRARY_TYPE.SLIDE_GALLERY, OneSlideDeck()), "labelMessage");
+            string failed = closed.Text;
+            _panes.Last().closing();
+            bool ok;
+            _server.Login("demo@example.com", "demo", out ok, com);
+            VBLibraryGUI gui = OpenPane(com, settings, VBLibrary.LIBRARY_TYPE.SLIDE_GALLERY, OneSlideDeck());
+            Assert.Contains(Slots(gui), s => s.Visible);
+            // The closed pane read nothing: it still shows its failed login.
+            Assert.Equal(failed, closed.Text);
+        }
+
+        [Fact]
         public void AGuestWithoutTheGalleryPrivilegeIsAskedToRegisterInsteadOfThumbnails()
         {
             bool ok;

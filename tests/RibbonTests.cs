@@ -276,13 +276,16 @@ namespace DraviMex.Tests
         public void AKnownAddressRegistersWithTheMailedCode()
         {
             Start(null, null);
-            JalviRo.UCRegister register = Register("admin@example.com");
+            JalviRo.UCRegister register = Register("paid@example.com");
             register.Controls.Find("textBoxToken", true).Single().Text =
-                System.Text.RegularExpressions.Regex.Match(ServerLog(), "Mail to admin@example.com: your registration code is (\\d+)").Groups[1].Value;
+                System.Text.RegularExpressions.Regex.Match(ServerLog(), "Mail to paid@example.com: your registration code is (\\d+)").Groups[1].Value;
             Invoke(register, "buttonConfirmation_Click");
-            Assert.Equal("admin@example.com", EnhanceWindow()._comService.GetUsername());
+            ClientComServices.ClientComService com = EnhanceWindow()._comService;
+            Assert.Equal("paid@example.com", com.GetUsername());
+            // The DB service is the new user's (user 4 of the server fixture, with a private library), not the guest's.
+            Assert.Equal(new[] { 4 }, typeof(ClientComServices.ClientDBService).GetField("_userIDforUsersImages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(com._dbService));
             bool ok;
-            _server.Login("admin@example.com", ClientUtilities.DataProtection.Unprotect((string)Registry.CurrentUser.OpenSubKey(KEY).GetValue("EP")), out ok);
+            _server.Login("paid@example.com", ClientUtilities.DataProtection.Unprotect((string)Registry.CurrentUser.OpenSubKey(KEY).GetValue("EP")), out ok);
             Assert.True(ok);
         }
 

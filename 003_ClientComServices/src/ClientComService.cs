@@ -41,7 +41,8 @@ namespace ClientComServices
 
     /// <summary>
     /// Callers subscribe right after Start returns, so a login result reached before that is
-    /// handed to each new subscriber as it subscribes.
+    /// handed to each new subscriber as it subscribes. None unsubscribes: Start drops the earlier
+    /// subscribers, so a login's result goes only to those who subscribed after the Start that began it.
     /// </summary>
     public event LoginDoneDelegate _loginDoneEvent
     {
@@ -91,7 +92,7 @@ namespace ClientComServices
                       int vBuild, int vRev, string pptVersion, string proxyServer, string proxyPort)
     {
       if (_status == Status.LoggedIn) return false;
-      lock (_lock) { _loginResult = null; }
+      lock (_lock) { _loginResult = null; _loginDone = null; }
       _status = Status.Connecting;
       _proxyServer = proxyServer;
       _proxyPort = proxyPort;
@@ -163,9 +164,7 @@ namespace ClientComServices
           ComResponse resp = _service.Login(_loginParams);
           if (resp.Response == Responses.LoginSuccess)
           {
-            _loginResponse = (LoginResponse)resp.Data;
-            if (_loginResponse._serviceMessages != null) _serviceMessages.AddRange(_loginResponse._serviceMessages);
-            OpenServices();
+            OpenServices(resp);
             success = true;
           }
           else
@@ -186,10 +185,14 @@ namespace ClientComServices
     }
 
     /// <summary>
-    /// A DB service that can't be opened is logged; its own status then fails each DB call.
+    /// A successful login's answer becomes the session's: its service messages are kept and the DB and
+    /// file services it names are opened for its user. A DB service that can't be opened is logged; its
+    /// own status then fails each DB call.
     /// </summary>
-    private void OpenServices()
+    private void OpenServices(ComResponse resp)
     {
+      _loginResponse = (LoginResponse)resp.Data;
+      if (_loginResponse._serviceMessages != null) _serviceMessages.AddRange(_loginResponse._serviceMessages);
       ServersInfo servers = _loginResponse._serversInfo;
       UserInfo user = _loginResponse._userInfo;
       int[] domains = new int[] { user.DomainID };
@@ -305,7 +308,8 @@ namespace ClientComServices
     }
 
     /// <summary>
-    /// Once registered, the session logs in again as the new user, who is then its user.
+    /// Once registered, the session logs in again as the new user, who is then its user, with that
+    /// login's service messages and services.
     /// </summary>
     public bool RegisterUser(RegisterInfo info)
     {
@@ -313,7 +317,7 @@ namespace ClientComServices
       _loginParams.Username = info.email;
       _loginParams.Password = info.password;
       ComResponse resp = Call(() => _service.Login(_loginParams), Responses.LoginSuccess, Resources.ExceptionLogin);
-      if (resp != null) _loginResponse = (LoginResponse)resp.Data;
+      if (resp != null) OpenServices(resp);
       return true;
     }
 

@@ -24,6 +24,7 @@ namespace ClientUtilities
         
         private static bool isOpen = false;
         private static StreamWriter _fileWriter = null;
+        private static readonly object _writeLock = new object();
 
         //Returns true if file was opned for writing, false otherwise.
         public const String LogFilename = "DraviMexLogFile.txt";
@@ -124,12 +125,15 @@ namespace ClientUtilities
                 String str = caller.PadRight(16) + time.PadRight(16) + logType.PadRight(6) + " " + msg;
                 try
                 {
-                    if (isOpen)
+                    lock (_writeLock)
                     {
-                        _fileWriter.WriteLine(str);
-                        // Flushing every line keeps the file complete if the process dies, at the
-                        // cost of one disk write per entry.
-                        _fileWriter.Flush();
+                        if (isOpen)
+                        {
+                            _fileWriter.WriteLine(str);
+                            // Flushing every line keeps the file complete if the process dies, at the
+                            // cost of one disk write per entry.
+                            _fileWriter.Flush();
+                        }
                     }
                 }
                 catch

@@ -49,7 +49,7 @@ namespace N_Domain {
             if (serverFilesInfo == null || localFilesInfo == null) {
                 _errMsg = Resources.ErrorDomainFilesList;
 
-                ClientUtilities.Log.WriteLine(Log.MsgType.Error, _errMsg);
+                ClientUtilities.Log.WriteLine(Log.MsgType.ERROR, _errMsg);
                 _domainStatus = DomainStatus.Error;
                 return false;
             }
@@ -130,7 +130,7 @@ namespace N_Domain {
                 if(domainZipFilePath == null) {
                     _errMsg = Resources.ErrorDomainCreatingZip + " " + _comService._httpFileService.GetErrorMsg();
 
-                    ClientUtilities.Log.WriteLine(Log.MsgType.Error, _errMsg);
+                    ClientUtilities.Log.WriteLine(Log.MsgType.ERROR, _errMsg);
                     _comService.ResetConnection();
                     _domainStatus = DomainStatus.Error;
                     // The done event is raised on the worker thread, once for each finished
@@ -148,25 +148,25 @@ namespace N_Domain {
                     if(zip.ZipExtract(destinationPath, _domainDirectory)) {
                         _domainStatus = DomainStatus.OK;
                         String info = "Load domain files success";
-                        ClientUtilities.Log.WriteLine(Log.MsgType.Info, info);
+                        ClientUtilities.Log.WriteLine(Log.MsgType.INFO, info);
                         _comService.LogFileUpdate(info);
                         sendEventDomain("SuccessDownloadDomainFiles");
                         _domainDoneEvent();
                     } else {
                         _errMsg = Resources.ErrorDomainExtractingZip;
-                        ClientUtilities.Log.WriteLine(Log.MsgType.Error, _errMsg);
+                        ClientUtilities.Log.WriteLine(Log.MsgType.ERROR, _errMsg);
                         _domainStatus = DomainStatus.Error;
                         _domainDoneEvent();
                     }
                 } else {
                     _errMsg = Resources.ErrorDomainDownloadZip + " Error=" + _comService._httpFileService.GetErrorMsg();
-                    ClientUtilities.Log.WriteLine(Log.MsgType.Error, _errMsg);
+                    ClientUtilities.Log.WriteLine(Log.MsgType.ERROR, _errMsg);
                     _domainStatus = DomainStatus.Error;
                     _domainDoneEvent();
                 }
             } catch(ThreadInterruptedException) {
                 _errMsg = "DownloadDomainFiles Thread Interrupted";
-                ClientUtilities.Log.WriteLine(Log.MsgType.Info, _errMsg);
+                ClientUtilities.Log.WriteLine(Log.MsgType.INFO, _errMsg);
                 _domainStatus = DomainStatus.Error;
             }
         }
@@ -190,7 +190,7 @@ namespace N_Domain {
                 // reports as a list error.
                 fileList = Directory.GetFiles(domainPath);
             } catch(Exception e) {
-                Log.WriteLine(Log.MsgType.Error, "Exception at GetDomainFiles. Error=" + e.Message);
+                Log.WriteLine(Log.MsgType.ERROR, "Exception at GetDomainFiles. Error=" + e.Message);
                 return null;
             }
 
@@ -209,7 +209,7 @@ namespace N_Domain {
                     // is.
                     fileStatus.Datetime = File.GetLastWriteTime(file);
                 } catch(Exception e) {
-                    Log.WriteLine(Log.MsgType.Error, "Exception at GetDomainFiles (2). Error=" + e.Message);
+                    Log.WriteLine(Log.MsgType.ERROR, "Exception at GetDomainFiles (2). Error=" + e.Message);
                     check = false;
                 }
 
@@ -229,7 +229,7 @@ namespace N_Domain {
                 HttpSendEvent si = new HttpSendEvent();
                 si.SendEvent(eventType, 0, _comService.GetUserId(), _comService.GetUsername(), "", "", 0f, Environment.MachineName);
             } catch(Exception e) {
-                Log.WriteLine(Log.MsgType.Error, "Exception at sendEventDomain. Error=" + e.Message);
+                Log.WriteLine(Log.MsgType.ERROR, "Exception at sendEventDomain. Error=" + e.Message);
             }
         }
 

@@ -44,7 +44,7 @@ namespace ClientComServices
         return true; // Success
       }
       _connectionStatus = Status.DISCONNECT;        
-      _errMsg = "Connection to DB services NOT established at OpenConnection";
+      _errMsg = "Connection to DB services NOT established at OpenConnection. " + _errMsg;
       Log.WriteLine(Log.MsgType.TYPE_ERROR, _errMsg);
       return false;
     }

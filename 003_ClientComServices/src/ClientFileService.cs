@@ -409,10 +409,12 @@ namespace ClientComServices
             // are flattened. For example, "a\b\c.txt" into "D:\out" becomes "D:\out\c.txt".
             string localFilename = thread._localDir + "\\" + Path.GetFileName(filename);
             FileStream fileStream = null;
+            Boolean slotTaken = false;
             try
             {
                 // Each exit below releases the slot exactly once.
                 _waitForThread.WaitOne();    // block max to MAX_THREADS
+                slotTaken = true;
                 // An abort that comes while the thread waits counts as success, so the caller does
                 // not record a failure, and no done event is raised.
                 if (_abortAllThreads)
@@ -438,6 +440,7 @@ namespace ClientComServices
                 fileStream = OpenFileLocaly(localFilename, WRITE, out err);
                 if (fileStream == null)
                 {
+                    CloseFileAtServer(filename);
                     thread._result = false;
                     thread._errMessage = err;
                     if (_downloadDoneEvent != null)
@@ -469,8 +472,9 @@ namespace ClientComServices
                         break;
                     }
                     byteRead = ReadBlock(out buffer, filename, out err);
-                    if (_downloadBlockEvent != null)
-                        _downloadBlockEvent();
+                    Action blockEvent = _downloadBlockEvent;
+                    if (blockEvent != null)
+                        blockEvent();
 
                 }
                 // The local stream is closed before the outcome is decided, so the partial file
@@ -521,7 +525,8 @@ namespace ClientComServices
                 Log.WriteLine(Log.MsgType.Error, thread._errMessage);
                 if (_downloadDoneEvent != null)
                     _downloadDoneEvent(localFilename, thread._errMessage);
-                _waitForThread.Release();    // release Semaphore;
+                if (slotTaken)
+                    _waitForThread.Release();    // release Semaphore;
             }
         }
 
@@ -920,6 +925,7 @@ namespace ClientComServices
                 fileStream = OpenFileLocaly(localFilename, READ, out err);
                 if (fileStream == null)
                 {
+                    CloseFileAtServer(filename);
                     thread._result = false;
                     thread._errMessage = err;
                     if (_uploadDoneEvent != null)

@@ -11,6 +11,7 @@ namespace ClientComServices
     private string _url;
     private string _errorMessage;
     private AutoResetEvent _waitDownloadComplete;
+    private WebClient _downloadClient;
     public Action<int> _downloadProgress;
     private AutoResetEvent _waitUploadComplete;
     public Action<int> _uploadProgress;
@@ -44,6 +45,12 @@ namespace ClientComServices
     {
       _errorMessage = Resources.DownloadAborted;
       ClearDownloadProgressEvent();
+      WebClient client = _downloadClient;
+      _downloadClient = null;
+      if (client != null)
+      {
+        client.CancelAsync();
+      }
       if (_waitDownloadComplete != null)
       {
         _waitDownloadComplete.Set();
@@ -69,6 +76,7 @@ namespace ClientComServices
         client.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(DownloadFileCompleted);
         client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(DownloadProgressChanged);
         _waitDownloadComplete = new AutoResetEvent(false);
+        _downloadClient = client;
         client.DownloadFileAsync(new Uri(_url + "/" + serverFilename), localFilename);
         _waitDownloadComplete.WaitOne();
         return (_errorMessage == "");
@@ -83,6 +91,10 @@ namespace ClientComServices
 
     private void DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
     {
+      if (sender != _downloadClient)
+      {
+        return;
+      }
       if (e.Error != null)
       {
         _errorMessage = e.Error.Message;
@@ -110,7 +122,7 @@ namespace ClientComServices
         client.UploadFileCompleted += new UploadFileCompletedEventHandler(UploadFileCompleted);
         client.UploadProgressChanged += new UploadProgressChangedEventHandler(UploadProgressChanged);
         _waitUploadComplete = new AutoResetEvent(false);
-        client.UploadFileAsync(new Uri(_url + "/FileUpload.aspx?path=" + pathOnServer), localFilename);
+        client.UploadFileAsync(new Uri(_url + "/FileUpload.aspx?path=" + Uri.EscapeDataString(pathOnServer)), localFilename);
         _waitUploadComplete.WaitOne();
         return (_errorMessage == "");
       }

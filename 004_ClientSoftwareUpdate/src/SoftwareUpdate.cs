@@ -242,6 +242,7 @@ namespace ClientSoftwareUpdate
             if (form.StartDownloadFilesThread())
             {
                 DialogResult dr = form.ShowDialog();
+                form.Dispose();
                 if (dr == DialogResult.OK)
                 {
                     return true;
@@ -326,6 +327,7 @@ namespace ClientSoftwareUpdate
             {
                 _webForm = new WebBrowserForm(url, "Promotion", null, true, false, true, width, height);
                 _webForm.ShowDialog();
+                _webForm.Dispose();
             }
             catch (Exception ex)
             {

@@ -13,6 +13,7 @@ namespace ClientSoftwareUpdate
         HTTPFileService _fileService = null;
         SwUpdateMsg _msg;
         string _errMessage;
+        volatile bool _cancelled = false;
 
 
         public SwUpdateForm(SwUpdateMsg msg)
@@ -76,6 +77,7 @@ namespace ClientSoftwareUpdate
             if (dlgResult == DialogResult.Yes)
             {
                 this.DialogResult = System.Windows.Forms.DialogResult.No;
+                _cancelled = true;
 
                 Log.WriteLine(Log.MsgType.NORMAL, "Update cancel by user!");
                 Close();
@@ -114,7 +116,7 @@ namespace ClientSoftwareUpdate
             bool bStatus;
 
             //Download zip file to temp directory
-            if (DownloadFiles())
+            if (DownloadFiles() && !_cancelled)
             {
                 //Copy files to install directory
                 if (CopyFiles())
@@ -141,7 +143,7 @@ namespace ClientSoftwareUpdate
                 //Log event to server
                 sendEventSwUpdateForm("SwUpdateSuccess", "");
             }
-            else
+            else if (!_cancelled)
             {
                 string fullMsg = global::ClientSoftwareUpdate.Properties.Resources.UpdateFailed + "\n " + _errMessage;
 

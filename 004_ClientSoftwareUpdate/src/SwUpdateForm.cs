@@ -17,6 +17,8 @@ namespace ClientSoftwareUpdate
         private HTTPFileService _fileService = null;
         private SwUpdateMsg _msg = null;
         private String _errMessage = null;
+        private readonly object _cancelLock = new object();
+        private volatile Boolean _isCancelled = false;
         
         protected override void Dispose(bool disposing)
         {
@@ -144,8 +146,12 @@ namespace ClientSoftwareUpdate
 
         private void SwUpdateForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (_fileService != null)
-                _fileService.AbortDownload();
+            lock (_cancelLock)
+            {
+                _isCancelled = true;
+                if (_fileService != null)
+                    _fileService.AbortDownload();
+            }
         }
 
         public void CloseForm()
@@ -194,7 +200,8 @@ namespace ClientSoftwareUpdate
             {
                 String formatedErrorMessage = ClientSoftwareUpdate.Properties.Resources.UpdateFailed + "\n " + _errMessage;
                 Log.WriteLine(Log.MsgType.ERROR, formatedErrorMessage);      
-                MessageBox.Show(formatedErrorMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (!_isCancelled)
+                    MessageBox.Show(formatedErrorMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.DialogResult = DialogResult.No;
             }
 
@@ -204,7 +211,12 @@ namespace ClientSoftwareUpdate
 
         private Boolean DownloadFiles()
         {
-            _fileService = new HTTPFileService(_msg.FileServiceURI);   
+            lock (_cancelLock)
+            {
+                if (_isCancelled)
+                    return false;
+                _fileService = new HTTPFileService(_msg.FileServiceURI);   
+            }
             _fileService._downloadProgress += UpdateDownloadFiles;
 
             String zipFilename = _msg.TempDir + "\\" +

@@ -282,7 +282,7 @@ namespace N_Presentation
             int words = 0;
             foreach (Pr_Paragraph p in _pParagraphs)
             {
-                string[] splitted = p.getText().Split(' ');
+                string[] splitted = p.getText().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 words += splitted.Length;
             }
 

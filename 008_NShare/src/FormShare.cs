@@ -201,6 +201,7 @@ namespace N_Share
             // the same true flag.
             FormFacebook fbForm = new FormFacebook(_presFilename, _title, true, _picFilename, _comService);
             fbForm.ShowDialog();
+            fbForm.Dispose();
         }
 
         private void buttonShareTwitter_Click(object sender, EventArgs e)
@@ -208,6 +209,7 @@ namespace N_Share
             this.TopMost = false;
             FormTwitter twFm = new FormTwitter(_presFilename, _title, true, _comService);
             twFm.ShowDialog();
+            twFm.Dispose();
         }
 
         private void buttonShareSlideshare_Click(object sender, EventArgs e)
@@ -217,6 +219,7 @@ namespace N_Share
             // meanwhile.
             FormSlideShare form = new FormSlideShare(_presFilename, _title, true, _comService);
             form.ShowDialog();
+            form.Dispose();
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace N_Share
         /// </summary>
         private bool _enhanced;
         /// <summary>
-        /// May be null; only the statistics update checks for that.
+        /// May be null; the statistics update and the message logging check for that.
         /// </summary>
         private readonly ClientComService _comService;
 
@@ -331,7 +331,7 @@ namespace N_Share
 
                 // The post text carries the suffixed title, and resultUri is the link returned by
                 // the upload.
-                Uri url = new Uri("http://twitter.com/intent/tweet?original_referer=http://velletec.com/&text=Check out this presentation: " + title + "&url=" + resultUri + "&via=VelleTec");
+                Uri url = new Uri("http://twitter.com/intent/tweet?original_referer=http://velletec.com/&text=Check out this presentation: " + HttpUtility.UrlEncode(title) + "&url=" + HttpUtility.UrlEncode(resultUri) + "&via=VelleTec");
                 labelNote.Visible = true;
                 webBrowser.Navigate(url);
 
@@ -362,12 +362,13 @@ namespace N_Share
         }
 
         /// <summary>
-        /// Logs the message pair through the com service first, then shows it in a modal message
+        /// Logs the message pair through the com service first, when present, then shows it in a modal message
         /// form that is disposed once dismissed.
         /// </summary>
         public void ShowMessageBox(string mainMessage, string detailMessage)
         {
-            _comService.LogUpdate(mainMessage, detailMessage);
+            if (_comService != null)
+                _comService.LogUpdate(mainMessage, detailMessage);
 
             N_MessageForm.MessageForm msg = new N_MessageForm.MessageForm(_comService, _presFilename);
             msg.Message(mainMessage, detailMessage);

@@ -182,7 +182,7 @@ namespace N_SmartArtLib
             foreach (XElement c in deleters1)
             {
                string deleteId = (string)c.Attribute("modelId");
-               IEnumerable<XElement> cxns = _cxnLst.Where(_c => (string)_c.Attribute("srcId") == deleteId && !deleters.Contains(_c) && !deleters1.Contains(_c) && !deleters2.Contains(_c));
+               IEnumerable<XElement> cxns = _cxnLst.Where(_c => (string)_c.Attribute("srcId") == deleteId && !deleters.Contains(_c) && !deleters1.Contains(_c) && !deleters2.Contains(_c)).ToList();
                deleters2.AddRange(cxns);
                IEnumerable<string> destPtIds = cxns.Select(cx => (string)cx.Attribute("destId"));
                IEnumerable<XElement> pts = _ptLst.Where(p => destPtIds.Contains((string)p.Attribute("modelId")) && !deleters.Contains(p) && !deleters1.Contains(p) && !deleters2.Contains(p));
@@ -292,7 +292,7 @@ namespace N_SmartArtLib
          prCxn.Attribute("srcId").Value = Convert.ToString(newId);
          prCxn.Attribute("modelId").Value = Convert.ToString(_modelIdCounter++);
 
-         string presOrd = _cxnLst.Where(c => (string)c.Attribute("destId") == presModelId).Select(c => c.Attribute("destOrd").Value).Max();
+         string presOrd = _cxnLst.Where(c => (string)c.Attribute("destId") == presModelId).Select(c => c.Attribute("destOrd").Value).OrderBy(v => Convert.ToUInt32(v)).LastOrDefault();
          // Places the new text after every item already shown in that shape.
          prCxn.Attribute("destOrd").Value = Convert.ToString(Convert.ToUInt32(presOrd) + 1);
 
@@ -301,7 +301,7 @@ namespace N_SmartArtLib
          XAttribute cxModelId = new XAttribute("modelId", _modelIdCounter++);
          XAttribute srcId = new XAttribute("srcId", fatherModelId);
          XAttribute destId = new XAttribute("destId", newId);
-         string maxOrd = _cxnLst.Where(c => (string)c.Attribute("srcId") == fatherModelId && c.Attribute("type") == null).Select(c => c.Attribute("srcOrd").Value).Max();
+         string maxOrd = _cxnLst.Where(c => (string)c.Attribute("srcId") == fatherModelId && c.Attribute("type") == null).Select(c => c.Attribute("srcOrd").Value).OrderBy(v => Convert.ToUInt32(v)).LastOrDefault();
          // Appends after the parent's existing children, so the new node becomes its last son.
          // getLastSonId relies on this ordering when it picks the highest srcOrd.
          XAttribute srcOrd = new XAttribute("srcOrd", Convert.ToUInt32(maxOrd) + 1);
@@ -371,7 +371,7 @@ namespace N_SmartArtLib
                      // AddFirst is used because pPr must precede the runs in a paragraph.
                      textLine.AddFirst(pPr);
                   }
-                  else pPr.Add(rtl);
+                  else pPr.SetAttributeValue("rtl", "1");
                }
                else if (pPr == null)
                {
@@ -382,7 +382,7 @@ namespace N_SmartArtLib
                {
                   XAttribute type = new XAttribute("type", "arabicPeriod");
                   // Written as startAt in buAutoNum with type arabicPeriod.
-                  XAttribute startAt = new XAttribute("startAt", bulletStartAt);
+                  XAttribute startAt = bulletStartAt == null ? null : new XAttribute("startAt", bulletStartAt);
                   XElement buAutoNum = new XElement(_a + "buAutoNum", type, startAt);
                   pPr.Add(buAutoNum);
                }
@@ -438,7 +438,7 @@ namespace N_SmartArtLib
             if (signType == BulletSignType.NUMBERED)
             {
                XAttribute type = new XAttribute("type", "arabicPeriod");
-               XAttribute startAt = new XAttribute("startAt", bulletStartAt);
+               XAttribute startAt = bulletStartAt == null ? null : new XAttribute("startAt", bulletStartAt);
                XElement buAutoNum = new XElement(_a + "buAutoNum", type, startAt);
                pPr.Add(buAutoNum);
             }
@@ -455,7 +455,7 @@ namespace N_SmartArtLib
          prCxn.Attribute("srcId").Value = Convert.ToString(newId);
          prCxn.Attribute("modelId").Value = Convert.ToString(_modelIdCounter++);
 
-         string presOrd = _cxnLst.Where(c => (string)c.Attribute("destId") == presModelId).Select(c => c.Attribute("destOrd").Value).Max();
+         string presOrd = _cxnLst.Where(c => (string)c.Attribute("destId") == presModelId).Select(c => c.Attribute("destOrd").Value).OrderBy(v => Convert.ToUInt32(v)).LastOrDefault();
          prCxn.Attribute("destOrd").Value = Convert.ToString(Convert.ToUInt32(presOrd) + 1);
 
          _smartArtX.Elements(_dgm + "cxnLst").First().Add(prCxn);
@@ -463,7 +463,7 @@ namespace N_SmartArtLib
          XAttribute cxModelId = new XAttribute("modelId", _modelIdCounter++);
          XAttribute srcId = new XAttribute("srcId", fatherModelId);
          XAttribute destId = new XAttribute("destId", newId);
-         string maxOrd = _cxnLst.Where(c => (string)c.Attribute("srcId") == fatherModelId && c.Attribute("type") == null).Select(c => c.Attribute("srcOrd").Value).Max();
+         string maxOrd = _cxnLst.Where(c => (string)c.Attribute("srcId") == fatherModelId && c.Attribute("type") == null).Select(c => c.Attribute("srcOrd").Value).OrderBy(v => Convert.ToUInt32(v)).LastOrDefault();
          XAttribute srcOrd = new XAttribute("srcOrd", Convert.ToUInt32(maxOrd) + 1);
          XAttribute destOrd = new XAttribute("destOrd", "0");
          XAttribute parTransId = new XAttribute("parTransId", _modelIdCounter++);
@@ -547,6 +547,8 @@ namespace N_SmartArtLib
       /// </summary>
       private void replaceNodeText(XElement bulletNode, List<Pr_Run> runs, Pr_Run formatChanges)
       {
+         bulletNode.Elements(_a + "r").Skip(1).Remove();
+         bulletNode.Elements(_a + "br").Remove();
          XElement runNode = bulletNode.Element(_a + "r");
 
          if (runs.Count() == 0)
@@ -705,6 +707,7 @@ namespace N_SmartArtLib
                try
                {
                   createAnotherOne = false;
+                  adress = run._mouseClickAction._hyperLink._address.Replace(" ", "%20");
                   // The 2 ms pause makes successive ids differ in their DateTime.Ticks part.
                   System.Threading.Thread.Sleep(2);
                   id = "rId" + DateTime.Now.Ticks + rnd.Next(10000);
@@ -716,7 +719,7 @@ namespace N_SmartArtLib
                      // slideindex=3, the title Intro, and the address suffix "#3. Intro".
                      if (parts.Length > 2)
                      {
-                        action = "ppaction://hlinkpres?slideindex=" + parts[1] + "&amp;slidetitle=" + parts[2];
+                        action = "ppaction://hlinkpres?slideindex=" + parts[1] + "&slidetitle=" + parts[2];
                         adress += "#" + parts[1] + ". " + parts[2];
                      }
                      else adress += "#" + run._mouseClickAction._hyperLink._subAddress;
@@ -860,13 +863,13 @@ namespace N_SmartArtLib
 
       /// <summary>
       /// Descends through parent-child links. At each level it returns the child whose srcOrd
-      /// equals nodeNum if there is one. Otherwise it takes the child with the highest srcOrd above
-      /// 0 and recurses. It returns null when no such child exists at the final level.
+      /// equals nodeNum if there is one. Otherwise it takes the child with the highest srcOrd
+      /// and recurses. It returns null when no such child exists at the final level.
       /// </summary>
       private string getFatherId(string currentId, int bulletLevel, int nodeNum)
       {
          IEnumerable<XElement> cxns = _cxnLst.Where(c => (string)c.Attribute("srcId") == currentId && c.Attribute("type") == null);
-         int maxOrd = 0;
+         int maxOrd = -1;
          string maxId = null;
          foreach (XElement cxn in cxns)
          {
@@ -927,6 +930,8 @@ namespace N_SmartArtLib
             {
                if (imagePart.Uri == uri)
                {
+                  try
+                  {
                   if (SApicHeight != -1)
                   {
                      float wRatio = image._width / SApicWidth;
@@ -955,6 +960,8 @@ namespace N_SmartArtLib
                   }
                   else InjectImage(imagePart, image._filename);
                   inserted = true;
+                  }
+                  catch (Exception) { }
                   break;
                }
             }
@@ -993,6 +1000,7 @@ namespace N_SmartArtLib
          catch (Exception)
          {
             Log.WriteLine(Log.MsgType.ERROR, "ERROR - not Fed into SA stream!!");
+            throw;
          }
       }
 

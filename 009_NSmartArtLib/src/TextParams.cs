@@ -31,7 +31,7 @@ namespace N_SmartArtLib
             this._bold = false;
         }
 
-        public string ToString()
+        public override string ToString()
         {
             // A null language appears as empty text after "Language:".
             return "Language:" + this._language + ", " +

@@ -156,9 +156,12 @@ namespace WeldeTec
             }
             catch (Exception ex)
             {
-                // On this path _uploadDone is never invoked, so the caller gets no completion
-                // signal.
+                // Report the failure so the caller still gets a completion signal.
                 Log.WriteError("Exception at UploadImage thread.", ex);
+                _errMsg = Resources.UploadFilesError + " " + ex.Message;
+                // The callback itself may have thrown (a closed form); a second throw is only logged.
+                try { _uploadDone.Invoke(null); }
+                catch (Exception cbEx) { Log.WriteError("Exception at UploadImage callback.", cbEx); }
             }
         }
 

@@ -27,6 +27,7 @@ namespace WeldeTec
         public static HashSet<string> _onDisk;        
         private HashSet<string> _allDownload;
         private Thread _downloadThread;
+        private readonly object _queueLock = new object();
         private string _cacheDirectory;
         private List<string> _currentDownloads; // these filenames currently being processed by the download thread
 
@@ -93,7 +94,10 @@ namespace WeldeTec
             // that are not in picList are dropped.
             _currentDownloads = new List<string>();                         
 
-            _downloadNow = new List<PicIndex>();
+            lock (_queueLock)
+            {
+                _downloadNow = new List<PicIndex>();
+            }
             string picFilename;          
             
             // Cached pictures are reported first. The second loop queues the rest and sends each
@@ -125,7 +129,10 @@ namespace WeldeTec
                     }
                     if (!alreadyAdded)
                     {                        
-                        _downloadNow.Add(picIndex);
+                        lock (_queueLock)
+                        {
+                            _downloadNow.Add(picIndex);
+                        }
                         _picDownloadLoading(picIndex._displayIndex);
                     }
                 }
@@ -146,7 +153,10 @@ namespace WeldeTec
             {
                 if (!_onDisk.Contains(Path.GetFileName(picIndex._picFilename.ToLower())))
                 {
-                    _downloadNow.Insert(0, picIndex);
+                    lock (_queueLock)
+                    {
+                        _downloadNow.Insert(0, picIndex);
+                    }
                 }
                 else
                 {
@@ -190,16 +200,20 @@ namespace WeldeTec
                         if (_downloadNow.Count > 0)
                         {
                             // Ten queued pictures are fetched as batches of 4, 4 and 2.
-                            int numToGet = Math.Min(_downloadNow.Count, 4);                        
+                            int numToGet;
                             List<PicIndex> toDown = new List<PicIndex>();
                             List<string> filesNeeded = new List<string>();
                             List<PicIndex> picsNeeded = new List<PicIndex>();
-                            for (int x = 0; x < numToGet; x++)
+                            lock (_queueLock)
                             {
-                                toDown.Add(_downloadNow[x]);  // _downloadNow gets more items added while downloading in separate threads
-                                filesNeeded.Add(_downloadNow[x]._picFilename.ToLower());
-                                picsNeeded.Add(_downloadNow[x]); // 032709, _downloadNow changes...because of this variable shifting items
-                                _currentDownloads.Add(_downloadNow[x]._picFilename.ToLower());
+                                numToGet = Math.Min(_downloadNow.Count, 4);
+                                for (int x = 0; x < numToGet; x++)
+                                {
+                                    toDown.Add(_downloadNow[x]);  // _downloadNow gets more items added while downloading in separate threads
+                                    filesNeeded.Add(_downloadNow[x]._picFilename.ToLower());
+                                    picsNeeded.Add(_downloadNow[x]); // 032709, _downloadNow changes...because of this variable shifting items
+                                    _currentDownloads.Add(_downloadNow[x]._picFilename.ToLower());
+                                }
                             }
                             
                             performDownload(toDown);                            
@@ -210,7 +224,10 @@ namespace WeldeTec
                             for (int x = 0; x < numToGet; x++)
                             {
                                 _allDownload.Remove(filesNeeded[x]);                                
-                                _downloadNow.Remove(picsNeeded[x]);
+                                lock (_queueLock)
+                                {
+                                    _downloadNow.Remove(picsNeeded[x]);
+                                }
                             }
                             // Cleared after every batch, so it only ever lists the batch in
                             // flight.
@@ -258,18 +275,21 @@ namespace WeldeTec
                     existsNow = false;
                     // A global index missing from the queue means it was already reported through
                     // finishedInserts, or the queue was replaced or cleared.
-                    foreach (PicIndex temp in _downloadNow)
+                    lock (_queueLock)
                     {
-                        if (temp._globalIndex == picIndex._globalIndex)
+                        foreach (PicIndex temp in _downloadNow)
                         {
-                            existsNow = true;
-                            break;
+                            if (temp._globalIndex == picIndex._globalIndex)
+                            {
+                                existsNow = true;
+                                break;
+                            }
                         }
                     }
                     if (!existsNow)
                     {
                         placed = true;
-                        break; // no need to try to place it
+                        continue; // no need to try to place it
                     }
                     _picDownloadDone(picIndex._displayIndex, Path.GetFileName(picIndex._picFilename), picIndex._globalIndex, finishedInserts(picIndex._globalIndex),
                             picIndex._isLogo, picIndex._source, picIndex._priceType);
@@ -347,22 +367,25 @@ namespace WeldeTec
             // removed and the call returns false because 7 remains.
             bool fin = true;
             PicIndex toDelete = null;
-            foreach (PicIndex p in _downloadNow)
+            lock (_queueLock)
             {
-                if (p._globalIndex == current)
+                foreach (PicIndex p in _downloadNow)
                 {
-                    // The entry is removed after the loop, because removing it inside foreach
-                    // would throw InvalidOperationException.
-                    toDelete = p;  // why toDelete? because it's a reference...
+                    if (p._globalIndex == current)
+                    {
+                        // The entry is removed after the loop, because removing it inside foreach
+                        // would throw InvalidOperationException.
+                        toDelete = p;  // why toDelete? because it's a reference...
+                    }
+                    else if (p._displayIndex == -1)
+                    {
+                        fin = false;
+                    }
                 }
-                else if (p._displayIndex == -1)
-                {                    
-                    fin = false;                    
+                if (toDelete != null)
+                {
+                    _downloadNow.Remove(toDelete);
                 }
-            }
-            if (toDelete != null)
-            {
-                _downloadNow.Remove(toDelete);
             }
             return fin;
         }
@@ -379,7 +402,10 @@ namespace WeldeTec
             _continueDownload = false;
             // _onDisk is kept, so files already cached are not requested again after a restart.
             _allDownload.Clear();
-            _downloadNow.Clear();
+            lock (_queueLock)
+            {
+                _downloadNow.Clear();
+            }
             
             if (_downloadThread != null && _downloadThread.IsAlive)
             {

@@ -634,7 +634,9 @@ namespace WeldeTec
 
                 // The color image was downloaded, now insert it to the placeholder
 
-                Size size = Image.FromFile(filename).Size;
+                Size size;
+                using (Image img = Image.FromFile(filename))
+                    size = img.Size;
 
                 Microsoft.Office.Interop.PowerPoint.Shape shape = slideShape;
                 DeTa_Picture pdiPic = new DeTa_Picture(-1, shape.Top, shape.Left, shape.Width, shape.Height, SpecialType.NONE);
@@ -1140,8 +1142,8 @@ namespace WeldeTec
                 int numTopPic = _vbLibraryGUI.getNumTopPic();
                 int numControls = _vbLibraryGUI.getNumControls();
                 // Pictures for a page that has been scrolled away are dropped. For example, with
-                // the top at 40 and 20 controls, global indices 40 to 60 pass this check.
-                if (globalPicIndex < numTopPic || globalPicIndex > numTopPic + numControls) return;
+                // the top at 40 and 20 controls, global indices 40 to 59 pass this check.
+                if (globalPicIndex < numTopPic || globalPicIndex >= numTopPic + numControls) return;
                 vectorIndex = globalPicIndex - numTopPic;
 
                 try

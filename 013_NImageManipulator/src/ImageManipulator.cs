@@ -74,10 +74,12 @@ namespace N_ImageManipulator
                     }
                     // From here on the rasterised PNG replaces the WMF, so the thumbnail is drawn
                     // from a bitmap.
+                    image.Dispose();
                     image = Image.FromFile(tempPicPng);
                 }
 
                 resultImage.Image = createThumbnail(image, resultImage.Width, resultImage.Height);
+                image.Dispose();
             }
             else
             {
@@ -91,7 +93,11 @@ namespace N_ImageManipulator
                 }
                 else
                 {
-                    resultImage.Image = resizePicture(image, resultImage.Width);
+                    // resizePicture fits a square, so it gets the longer side of the fit into the box.
+                    float fitW, fitH;
+                    computeImageSizeReduce(width, height, image.Width, image.Height, out fitW, out fitH);
+                    resultImage.Image = resizePicture(image, (int)Math.Round(Math.Max(fitW, fitH)));
+                    image.Dispose();
                 }
             }
 
@@ -109,7 +115,11 @@ namespace N_ImageManipulator
                     }
                 }
 
-                try { resultImage.Image.Save(outFilename); }
+                try
+                {
+                    if (ext == ".jpeg" || ext == ".jpg") { resultImage.Image.Save(outFilename, ImageFormat.Jpeg); }
+                    else { resultImage.Image.Save(outFilename); }
+                }
                 catch (Exception ex)
                 {
                     Log.WriteLine(Log.MsgType.Error, "Failed to save jpeg/jpg image into:" + outFilename + ". Error:" + ex);
@@ -225,8 +235,8 @@ namespace N_ImageManipulator
 
             if (sourceWidth < width && sourceHeight < height)
             {
-                sourceX = (destWidth - sourceWidth) / 2;
-                sourceY = (destHeight - sourceHeight) / 2;
+                sourceX = (width - sourceWidth) / 2;
+                sourceY = (height - sourceHeight) / 2;
                 destWidth = sourceWidth;
                 destHeight = sourceHeight;
             }
@@ -593,12 +603,14 @@ namespace N_ImageManipulator
             }
 
             Image croppedImage = cropImage(image, new Rectangle(offsetX, offsetY, width, height));
+            image.Dispose();
             try { croppedImage.Save(newFilename); }
             catch (Exception ex)
             {
                 Log.WriteLine(Log.MsgType.Error, "Failed to save cropped image to:" + newFilename + ". Error:" + ex);
                 throw;
             }
+            finally { croppedImage.Dispose(); }
 
             return newFilename;
         }
@@ -608,6 +620,7 @@ namespace N_ImageManipulator
             // Copying to a Bitmap first lets Clone work whatever the concrete Image type is.
             Bitmap bmpImage = new Bitmap(img);
             Bitmap bmpCrop = bmpImage.Clone(cropArea, bmpImage.PixelFormat);
+            bmpImage.Dispose();
             return bmpCrop;
         }
 

@@ -44,16 +44,18 @@ namespace SybeLix
       if (isTextDefault() || this.textBoxSearch.Text == "")
         return;
 
-      // Only spaces become '+', so "sales deck" is sent as "sales+deck".
+      // Spaces become '+', so "sales deck" is sent as "sales+deck"; the query also escapes the
+      // other special characters.
       string searchTxt = this.textBoxSearch.Text.Replace(' ', '+');
+      string queryTxt = Uri.EscapeDataString(this.textBoxSearch.Text).Replace("%20", "+");
 
       if (this.searchState == SearchStates.PRESENTATIONS)
       {
-        this.browser.Url = new Uri("http://search.conduit.com/Results.aspx?ctid=CTID_PLACEHOLDER&searchsource=46&q=filetype%3Appt+" + searchTxt);
+        this.browser.Url = new Uri("http://search.conduit.com/Results.aspx?ctid=CTID_PLACEHOLDER&searchsource=46&q=filetype%3Appt+" + queryTxt);
         this.labelClinkLinkToOpen.Visible = true;
       }
       else
-        this.browser.Url = new Uri("http://search.conduit.com/Results.aspx?ctid=CTID_PLACEHOLDER&searchsource=46&q=" + searchTxt);
+        this.browser.Url = new Uri("http://search.conduit.com/Results.aspx?ctid=CTID_PLACEHOLDER&searchsource=46&q=" + queryTxt);
 
       sendEventSearch(_csn, searchTxt);
     }

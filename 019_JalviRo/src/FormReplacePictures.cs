@@ -221,7 +221,8 @@ namespace JalviRo
                         }
                         try
                         {
-                            imageListOriginal.Images.Add(new Bitmap(Image.FromFile(path)));
+                            using (Image loaded = Image.FromFile(path))
+                                imageListOriginal.Images.Add(new Bitmap(loaded));
                         }
                         catch
                         {
@@ -699,6 +700,7 @@ namespace JalviRo
                 buttonSuggestedPics.Enabled = true;
                 labelNoImages.Text = global::JalviRo.Properties.Resources.NoImagesFound1 + "\n" + global::JalviRo.Properties.Resources.NoImagesFound2;
                 flowPanelThumbs.Controls.Clear();
+                _imagesSearch = null;
                 // When there are no results, the pager shows "0 of 0" and both page buttons are
                 // disabled.
                 _page = _maxPage = 0;
@@ -719,8 +721,11 @@ namespace JalviRo
 
         private void textboxSearch_Enter(object sender, EventArgs e)
         {
-            textboxSearch.Text = "";
-            textboxSearch.ForeColor = Color.Black;
+            if (textboxSearch.Text == global::JalviRo.Properties.Resources.SearchInstructions)
+            {
+                textboxSearch.Text = "";
+                textboxSearch.ForeColor = Color.Black;
+            }
         }
 
         private void buttonAllPics_Click(object sender, EventArgs e)

@@ -283,9 +283,9 @@ namespace JalviRo
             if (newname != null)
             {
                 Log.WriteLine("PREVIEW: Save Presentation"); this.sendEvent("SavePresentation", "", this._engine.getNumberOfSlides()); this.closeForm();
-                // closeForm runs first. The presentation closed afterwards is the hidden shadow
-                // copy, and only when one was made, so the user's open presentation is not closed
-                // here.
+                // closeForm runs first, and closeAll closes the hidden shadow copy there, before
+                // the temp files are deleted. Only the shadow copy is ever closed, and only when
+                // one was made, so the user's open presentation is not closed here.
                 if (this._origPresentation != null && this._isOriginalShadowCopy) { this._origPresentation.Close(); }
             }
         }
@@ -670,9 +670,12 @@ namespace JalviRo
         public void closeAll(FormClosingEventArgs e)
         {
             this._comService.LogFileUpdate("Closing VelleTec - " + e.CloseReason); this.killSelectedSlidesPanel(); this.pictureBoxLogo.Image = null; if (this._previewPanel != null) { this._previewPanel.releaseImages(); }
-            // Order: panels and images first, then the engine is stopped, freed and nulled. Only
-            // after that is every file in TempDirectory deleted, the shadow copy among them.
-            if (this._detailsAndProcessPanel != null) { this._detailsAndProcessPanel.releaseImages(); } this._isStopEnhance = true; this._engine.stop(); this._engine.freeMemory(); this._engine.nullPresentation(); FileUtil.DeleteAllFiles(this._settings.TempDirectory);
+            // Order: panels and images first, then the engine is stopped, freed and nulled, and the
+            // hidden shadow copy is closed. Only after that is every file in TempDirectory
+            // deleted, the shadow copy among them.
+            if (this._detailsAndProcessPanel != null) { this._detailsAndProcessPanel.releaseImages(); } this._isStopEnhance = true; this._engine.stop(); this._engine.freeMemory(); this._engine.nullPresentation();
+            if (this._origPresentation != null && this._isOriginalShadowCopy) { this._origPresentation.Close(); this._origPresentation = null; }
+            FileUtil.DeleteAllFiles(this._settings.TempDirectory);
             if (this._domainFiles != null) { this._domainFiles.EndThread(); }
             string text = "***** Presentation Enhance Closed *****"; Log.WriteLine(text); this._comService.LogFileUpdate(text); this.Dispose();
         }

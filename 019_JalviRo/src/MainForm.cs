@@ -188,9 +188,9 @@ namespace JalviRo
 
             _loginPanel = null;
             _detailsAndProcessPanel = null;
-            // Parses the Application.Version string with the current culture; for example "14.0"
-            // becomes 14.0 where the decimal separator is a dot.
-            N_EngineGlobals.EngineSettings._pptVersion = Convert.ToDouble(_application.Version);
+            // Parses the Application.Version string with the invariant culture; for example "14.0"
+            // becomes 14.0 whatever the user's decimal separator.
+            N_EngineGlobals.EngineSettings._pptVersion = Convert.ToDouble(_application.Version, System.Globalization.CultureInfo.InvariantCulture);
 
             _previewPanel = new UCpreview(this);
             _registrationPanel = null;
@@ -1294,6 +1294,8 @@ namespace JalviRo
         private void setCheckboxes(bool keepImage, bool keepTemplate, bool internalUse)
         {
             _detailsAndProcessPanel.clearCheckboxes();
+            N_EngineGlobals.GUIparams._maintainImages = false;
+            N_EngineGlobals.GUIparams._maintainTheme = false;
 
             // Keeping images is not offered as a choice: when allowed, it is set to true directly.
             if (keepImage)
@@ -1490,6 +1492,19 @@ namespace JalviRo
             _engine.freeMemory();
             _engine.nullPresentation();            
             
+            if (_origPresentation != null && _isOriginalShadowCopy)
+            {
+                try
+                {
+                    _origPresentation.Close();
+                }
+                catch (Exception ex)
+                {
+                    Log.WriteLine(Log.MsgType.ERROR, "Cannot close the copy of the original presentation. Error:" + ex);
+                }
+                _origPresentation = null;
+            }
+
             // Deletes every file in the temp folder, including the temporary copy of the original.
             FileUtil.DeleteAllFiles(_settings.TempDirectory);
 
@@ -1880,9 +1895,9 @@ namespace JalviRo
                             bool found = false;                    
                             Log.WriteLine(Log.MsgType.ERROR, "VBA NOT INSTALLED!! Convincing user to install.");
                             // One of three instruction texts is shown, chosen by OS version: major
-                            // 6 with major revision 0, major 5, or anything else. The last is
+                            // 6 with minor version 0, major 5, or anything else. The last is
                             // shown only when neither of the first two matched.
-                            if (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.MajorRevision == 0) // ver = VISTA
+                            if (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor == 0) // ver = VISTA
                             {         
                                 MessageBox.Show(new Form() { TopMost = true }, "You must install 'Visual Basic for Applications (VBA)' for VelleTec to Work properly!\n\r" +
                                     "\n\r" +

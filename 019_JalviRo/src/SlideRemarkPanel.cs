@@ -34,18 +34,21 @@ namespace JalviRo
             // May be null or empty, in which case the click handler logs and then does nothing.
             this._link = link;
 
-            // Types not listed keep the previous icon. Visible is only set to false here, and
+            // Types not listed keep the previous icon. Listed types set Visible here, and
             // other types leave it unchanged.
             switch (type)
             {
                 case MESSAGE_TYPE.REMARK:
                     iconPicture.Image = Resources.advisor_attention2;
+                    iconPicture.Visible = true;
                     break;
                 case MESSAGE_TYPE.INFO:
                     iconPicture.Image = Resources.advisor_info2;
+                    iconPicture.Visible = true;
                     break;
                 case MESSAGE_TYPE.COPY_SLIDE:      // Copy slide from other presentation
                     iconPicture.Image = Resources.advisor_copy2;
+                    iconPicture.Visible = true;
                     break;
                 case MESSAGE_TYPE.NEW_AND_REPEAT:
                     iconPicture.Image = Resources.advisor_attention;

@@ -39,6 +39,8 @@ namespace JalviRo
         private readonly string _domainDirectory;
 
         private List<List<ThemeImage>> _themeData;
+        // The current category's styles that the filter lets through, in the zoom panel's order.
+        private List<ThemeImage> _themesShown;
         private int _percent;
         private string _message;
         private Image _prevThemeImage;
@@ -256,7 +258,7 @@ namespace JalviRo
             if (_themeData == null || _themeData.Count < _moodIndex)
                 return;
 
-            List<ThemeImage> themesPerMood = _themeData[_moodIndex - 1];
+            List<ThemeImage> themesPerMood = _themesShown = _themeData[_moodIndex - 1].FindAll(ti => filter == Filters.NONE || (int)ti._priceType == (int)filter);
 
             int newIndex = -1;
             // `_isStopEnhance` is checked on every pass because `DoEvents` below can let a stop
@@ -266,8 +268,8 @@ namespace JalviRo
                 if (_mainForm._isStopEnhance) return;
                 newIndex++;
                 // `newIndex` is the position in `themesPerMood`. The zoom panel hands it back to
-                // `themeSelected` and `executeTheme`, which index `_themeData[_moodIndex - 1]`
-                // with it. Reordering or dropping items here would break that mapping.
+                // `themeSelected` and `executeTheme`, which index `_themesShown` with it.
+                // Reordering or dropping items here would break that mapping.
                 iconList.Add(new DesignControl(ti._thumbImage, ti._pictureName, ti._priceType, newIndex, false));
                 Application.DoEvents();
             }
@@ -308,7 +310,7 @@ namespace JalviRo
         private void executeTheme(int index)
         {
             if (!_mainForm.beforeEnhance()) return;
-            ThemeImage ti = _themeData[_moodIndex - 1][index];
+            ThemeImage ti = _themesShown[index];
             PriceTypeEnum priceType = ti._priceType;
             _mainForm.setUpgraded();
             disableControls();
@@ -370,7 +372,7 @@ namespace JalviRo
 
         private void themeSelected(int index)
         {
-            ThemeImage ti = _themeData[_moodIndex - 1][index];
+            ThemeImage ti = _themesShown[index];
 
             _prevThemeImage = pictureBoxTheme.Image;
             _prevThemeImage2 = pictureBoxTheme2.Image;

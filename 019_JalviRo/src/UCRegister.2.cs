@@ -91,7 +91,7 @@ namespace JalviRo
         {
             // confirm user's code
             int usercode = GetUserCode();
-            if (usercode != _code)
+            if (usercode != _code || (sender != null && _code == -1))
             {
                 System.Windows.Forms.MessageBox.Show(JalviRo.Properties.Resources.RegistrationWrongCode, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 _mainForm._comService.LogFileUpdate("Error entering confirmation code. UserCode=" + usercode.ToString());

@@ -72,6 +72,8 @@ namespace JalviRo
                 if(!SendEmail())
                 {
                     _mainForm.ShowMessageBox(Resources.RegistrationErrorSendEmail, _mainForm._comService.GetErrMessage()); 
+                    panelConfirmation.Visible = false;
+                    panelForm.Enabled = true;
                     return;
                 }
             }

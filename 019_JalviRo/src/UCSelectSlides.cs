@@ -143,6 +143,12 @@ namespace JalviRo
         /// </summary>
         private void loadThumbnails()
         {
+            // Disposed once the message being handled ends: under Mono a tile's transparent
+            // background paints this panel, so the paint that rebuilds may run within a tile's.
+            foreach (var old in _slides)
+            {
+                BeginInvoke(new Action(old.Dispose));
+            }
             _slides = new List<SelectSlideControl>();
             panelOfSlides.SuspendLayout();
             panelOfSlides.Controls.Clear();
@@ -177,7 +183,7 @@ namespace JalviRo
             for (int i = 0; i < _slides.Count; i++)
             {
                 if (_slides[i].isSelected()) {
-                    // Indices are zero-based, so the slide number is the index plus one.
+                    // Zero-based: slide i + 1 is listed as i, as the designer reads it.
                     slides.Add(i);
                 }
             }
@@ -207,9 +213,11 @@ namespace JalviRo
                     Log.WriteLine(Log.MsgType.ERROR, str);
                     // The first failure stops the export, so later slides get no file;
                     // loadThumbnails still runs for every slide.
+                    s.Dispose();
                     return false;
                 }
             }
+            s.Dispose();
             return true;
         }
 

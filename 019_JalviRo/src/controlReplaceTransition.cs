@@ -60,9 +60,8 @@ namespace JalviRo
         private void pictureBox_MouseEnter(object sender, EventArgs e)
         {
             hoverOn();
-            // A new copy of the hover image is made on each entry; the stored hover image itself
-            // is never shown.
-            pictureBox.Image = (Image)_hoverImage.Clone();
+            // The stored hover image is shown directly on each entry.
+            pictureBox.Image = _hoverImage;
         }
 
         private void pictureBox_MouseLeave(object sender, EventArgs e)

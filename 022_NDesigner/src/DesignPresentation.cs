@@ -217,9 +217,9 @@ namespace N_Designer
             GUIparams._enableRedesignSlide[slide._slideIndex - 1] = numDesigns(slide, PictureState.DONTCARE) > 1;
             // A picture-state button is enabled if there are at least two designs of that state to
             // move between, or if there is one and the slide does not use that state now.
-            GUIparams._enableSingleImages[slide._slideIndex - 1] = numDesigns(slide, PictureState.SIDE) > 1 || numDesigns(slide, PictureState.SIDE) > 0 && slide._designInfo._currentDesign._pictureState != PictureState.SIDE;
-            GUIparams._enableMultipleImages[slide._slideIndex - 1] = numDesigns(slide, PictureState.MANY) > 1 || numDesigns(slide, PictureState.MANY) > 0 && slide._designInfo._currentDesign._pictureState != PictureState.MANY;
-            GUIparams._enableNoImages[slide._slideIndex - 1] = numDesigns(slide, PictureState.NONE) > 1 || numDesigns(slide, PictureState.NONE) > 0 && slide._designInfo._currentDesign._pictureState != PictureState.NONE;
+            GUIparams._enableSingleImages[slide._slideIndex - 1] = numDesigns(slide, PictureState.SIDE) > 1 || numDesigns(slide, PictureState.SIDE) > 0 && (slide._designInfo._currentDesign == null || slide._designInfo._currentDesign._pictureState != PictureState.SIDE);
+            GUIparams._enableMultipleImages[slide._slideIndex - 1] = numDesigns(slide, PictureState.MANY) > 1 || numDesigns(slide, PictureState.MANY) > 0 && (slide._designInfo._currentDesign == null || slide._designInfo._currentDesign._pictureState != PictureState.MANY);
+            GUIparams._enableNoImages[slide._slideIndex - 1] = numDesigns(slide, PictureState.NONE) > 1 || numDesigns(slide, PictureState.NONE) > 0 && (slide._designInfo._currentDesign == null || slide._designInfo._currentDesign._pictureState != PictureState.NONE);
         }
 
         private void setRedesignLayoutButton(Pr_Slide slide)

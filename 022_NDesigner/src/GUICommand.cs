@@ -705,9 +705,11 @@ namespace N_Designer
         try
         {
           // a low quality picture may have been enhanced, therefore we retrieve the real size properties of the image
-          System.Drawing.Image img = System.Drawing.Image.FromFile(filename);
-          scoredImage._imageData._size._width = img.Width;
-          scoredImage._imageData._size._height = img.Height;
+          using (System.Drawing.Image img = System.Drawing.Image.FromFile(filename))
+          {
+            scoredImage._imageData._size._width = img.Width;
+            scoredImage._imageData._size._height = img.Height;
+          }
         }
         catch (System.Exception)
         {

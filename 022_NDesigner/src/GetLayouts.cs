@@ -217,6 +217,11 @@ namespace N_Designer
                     // Records which slide object each placeholder receives under the best
                     // assignment, so the clone made by the caller carries the pairing.
                     LayoutObjects[maxL.P[j] - 1].MatchSlideObjectID = SlideObjects[j].ID;
+                    DeTa_SmartArt lSmartArt = LayoutObjects[maxL.P[j] - 1] as DeTa_SmartArt;
+                    if (lSmartArt != null && SlideObjects[j]._type == ObjectType.TEXTBOX && lSmartArt.PictureType == DeTa_SmartArt.SmartArtPicType.BULLET)
+                    {
+                        this._bulletImagesTextBoxID = SlideObjects[j].ID;
+                    }
                 }
                 return maxScore;
             }
@@ -326,12 +331,8 @@ namespace N_Designer
                     sub4 += 100;
                 }
 
-                // This records the last slide text box paired with a bullet-picture SmartArt while
-                // permutations are being tried. The value is not tied to the winning assignment.
-                if (lSmartArt.PictureType == DeTa_SmartArt.SmartArtPicType.BULLET)
-                {
-                    this._bulletImagesTextBoxID = sTextBox.ID;
-                }
+                // The text box paired with a bullet-picture SmartArt is recorded by isQualifiedLayout
+                // from the winning assignment only.
                 
                 
 
@@ -367,8 +368,8 @@ namespace N_Designer
 
                 // Since gallery is  a layout for image, the more closer the size of gallery layout to the slide gallery object
                 // the higher the score should be to prioritize finding a closer matched design
-                float diffWidth= (float)Math.Truncate(layoutObject._width - slideObject.Width);
-                float diffHeight = (float)Math.Truncate(layoutObject._height - slideObject.Height);
+                float diffWidth= (float)Math.Abs(Math.Truncate(layoutObject._width - slideObject.Width));
+                float diffHeight = (float)Math.Abs(Math.Truncate(layoutObject._height - slideObject.Height));
                 float diffWidthScore = (diffWidth == 0) ? 0.5F : 0.5F / diffWidth;
                 float diffHeightScore = (diffHeight == 0) ? 0.5F : 0.5F / diffHeight;
                 return (diffWidthScore + diffHeightScore) * 10;

@@ -46,8 +46,8 @@ namespace N_Designer
                     // instead of an empty list.
                     int index = PickRandomNum(possibleSchemes.Count);
                     _pickedSchemeData = possibleSchemes[index];
-                    // Runs only on the mood path. It renames the shared scheme's theme file, so
-                    // picking the same scheme again appends "-internal" again.
+                    // Runs only on the mood path. It renames the shared scheme's theme file, adding
+                    // "-internal" only when the name does not already end with it.
                     CheckInternalUse();
 
                     // this is a 1:M connection
@@ -130,9 +130,11 @@ namespace N_Designer
         // generates a theme based on scheme information - and random layout style choosen in the process
         public DeC_theme SetSchemeInfo(string bodyFontName, string headerFontName, bool isBackgroundLight, int mood)
         {
-            // Pick's result is ignored. If no scheme matches the mood, _pickedSchemeData may be
-            // null and the next line throws.
+            // Pick's result is ignored. If no scheme was ever picked, this throws as Designer does
+            // when its random pick finds none.
             Pick(mood, 0);
+            if (_pickedSchemeData == null)
+                throw new Exception("Could not locate Scheme for presentation!");
             // This writes into the DeC_SchemeData held in the database's list, not a copy, so
             // later picks of this scheme see these fonts and the cleared theme file.
             _pickedSchemeData._bodyFontName = bodyFontName;
@@ -148,12 +150,12 @@ namespace N_Designer
         #endregion
         #region pickSchemeAssist
 
+        private static readonly Random _random = new Random();
+
         private int PickRandomNum(int max)
         {
-            // A new Random per call is seeded from the clock. Calls close together can return the
-            // same index. max must be greater than 0, or Next throws.
-            Random rand = new Random();
-            int index = rand.Next(max);
+            // One shared Random serves all calls. max must be greater than 0, or Next throws.
+            int index = _random.Next(max);
             return index;
         }
 
@@ -184,7 +186,7 @@ namespace N_Designer
         // add string -internal to theme name if wanting to save theme in internal use (for that isBackground has to change ) dirty hack
         private void CheckInternalUse()
         {
-            if (GUIparams._internalUse)
+            if (GUIparams._internalUse && !Path.GetFileNameWithoutExtension(_pickedSchemeData._themeFilename).EndsWith("-internal"))
                 _pickedSchemeData._themeFilename = Path.GetFileNameWithoutExtension(_pickedSchemeData._themeFilename)
                                           + "-internal" + Path.GetExtension(_pickedSchemeData._themeFilename);
         }

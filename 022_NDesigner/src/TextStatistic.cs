@@ -128,7 +128,7 @@ namespace N_Designer {
             int count = 0;
 
             //loop through the decrement of font size, at most 10 times
-            while (decreaseFont && count < 10)
+            while (decreaseFont && count < 10 && size > 0)
             {
                 //reset the font size
                 FontStyle sty;
@@ -146,12 +146,12 @@ namespace N_Designer {
                 // The width is truncated to whole pixels and used as the wrap width. Only height
                 // is compared, because the text is allowed to wrap onto more lines horizontally.
                 SizeF stringSize = _textBoxGraphics.MeasureString(currentText, drawFont, (int)width);
+                drawFont.Dispose();
                 if (stringSize.Height > height)
                 {
                     // The reduction is in points, not pixels, so each step removes 1/72 inch of
-                    // glyph size whatever the DPI. If size reaches zero or below, the Font
-                    // constructor throws inside the try block, and the catch then builds a Verdana
-                    // font with the same invalid size.
+                    // glyph size whatever the DPI. If size reaches zero or below, the loop stops
+                    // before another font is built.
                     size -= 1;
                     count++;
                     //re-measure
@@ -160,6 +160,10 @@ namespace N_Designer {
                 {
                     decreaseFont = false;
                 }
+            }
+            if (decreaseFont)
+            {
+                return 0f;
             }
             // Converts the shrunk point size back to the caller's unit. At 96 DPI, 10 points
             // becomes 10 * 96 / 72 = 13.33. The ratio checks in CheckTitle and CheckTextBox
@@ -199,6 +203,7 @@ namespace N_Designer {
                 SizeF stringSize = _textBoxGraphics.MeasureString(temp2, drawFont, (int)width);
                 textHeight += stringSize.Height;
             }
+            drawFont.Dispose();
             return textHeight;
         }
 

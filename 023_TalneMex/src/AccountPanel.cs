@@ -46,6 +46,10 @@ namespace TalneMex
         /// </summary>
         private String _username;
         /// <summary>
+        /// Set by SaveUsernameAndPassword: true only when both registry writes succeeded.
+        /// </summary>
+        private bool _credentialsSaved;
+        /// <summary>
         /// Host callback that closes the form: Yes asks for registration, None is used after save,
         /// cache clear or payment.
         /// </summary>
@@ -359,6 +363,8 @@ namespace TalneMex
         private void buttonSave_Click(object sender, EventArgs e)
         {
             SaveUsernameAndPassword();
+            if (!_credentialsSaved)
+                return;
             SaveProxySettings();
 
             MessageBox.Show(Properties.Resources.SaveSettings,
@@ -376,6 +382,7 @@ namespace TalneMex
             String password = textBoxPassword.Text;
             bool res1, res2;
             String passProtected;
+            _credentialsSaved = false;
 
             if (CheckValidUsername(username) == false)
             {
@@ -401,6 +408,7 @@ namespace TalneMex
             res2 = MyRegistry.WriteStr(MyRegistry.Root.HKEY_CURRENT_USER, _settings.RegistryPath, "EP", passProtected);
             if ((res1 == true) && (res2 == true))
             {
+                _credentialsSaved = true;
                 // A changed username only takes effect after both writes succeed; the cache for
                 // the old user is deleted and the service is ended. An unchanged username keeps
                 // both.
@@ -534,6 +542,7 @@ namespace TalneMex
             SendLogForm sendLogForm = new SendLogForm(_comService, null);
             sendLogForm.Send();
             sendLogForm.ShowDialog();
+            sendLogForm.Dispose();
         }
 
         /// <summary>
@@ -542,6 +551,11 @@ namespace TalneMex
         /// </summary>
         private void labelActivationCode_Click(object sender, EventArgs e)
         {
+            ReleaseImages();
+            while (panelPay.Controls.Count > 0)
+                panelPay.Controls[0].Dispose();
+            _payPanel = null;
+            _payByKeyPanel = null;
             panelPay.Controls.Clear();
             if (_paymentPanelOn)
             {

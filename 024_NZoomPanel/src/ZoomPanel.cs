@@ -42,7 +42,7 @@ namespace N_ZoomPanel
         private void mouseWheel(object sender, MouseEventArgs e)
         {
             // Setting Value outside 0..Maximum throws, so the sum is clamped first.
-            int scroll = designsContainer.VerticalScroll.Value + e.Delta;
+            int scroll = designsContainer.VerticalScroll.Value - e.Delta;
             if (scroll < 0)
             {
                 scroll = 0;
@@ -304,9 +304,9 @@ namespace N_ZoomPanel
             int width = item.Width + fpanel.Margin.Horizontal;                  //change margin in the Horizontal
             int height = item.Height + fpanel.Margin.Vertical;                                   // change margin in the Height
 
-            // With rows 200 high and a scroll of 450, the top row is 2+1 = 3. With columns 190
-            // wide in 795, that gives 3*4+1 = 13.
-            int topRow = (fpanel.VerticalScroll.Value / height) + ((top > item.Height / 2) ? 1 : 0);
+            // With rows 200 high and a scroll of 450, the top row is 2+0 = 2. With columns 190
+            // wide in 795, that gives 2*4+1 = 9.
+            int topRow = (fpanel.VerticalScroll.Value / height) + (((top % height) > item.Height / 2) ? 1 : 0);
 
 
             int topIndex = (topRow * (fpanel.Width / width)) + 1;
@@ -347,6 +347,7 @@ namespace N_ZoomPanel
             _hoverVisible = false;
             // A rebuild loses the selection; only the top item index is carried over.
             _selectedIndex = -1;
+            _zoomPanel.Dispose();
             _zoomPanel = new FlowLayoutPanel();
             _prevPanelNum = -1;
             designsContainer.Controls.Clear();

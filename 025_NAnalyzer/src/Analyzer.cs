@@ -38,6 +38,8 @@ namespace N_Analyzer
             // computeAllPOS needs it.
             _hunpos = new HunposHelper();
             _hunpos.start();
+            try
+            {
        
             // Passing false keeps titles, center titles and subtitles, so their paragraphs get POS
             // tags and keywords too. The add*Information steps read those keywords later.
@@ -139,8 +141,11 @@ namespace N_Analyzer
             // presentation is still passed for lookups.
             foreach (var slide in presentation._pSlides)
                 slide._analysisInfo._hyperHistogram = Statister.hyperHistogram(slide._analysisInfo._keywordHistogram, presentation);
-            
-            _hunpos.exit();
+            }
+            finally
+            {
+                _hunpos.exit();
+            }
         }
 
         private void resetAnalysisInfo(Pr_Presentation presentation)
@@ -740,6 +745,7 @@ namespace N_Analyzer
                     {
                         pattern += s + "~";
                     }
+                    pattern += "|";
                 }
 
                 if (seenLemmasList.ContainsKey(pattern))

@@ -214,7 +214,7 @@ namespace N_Builder
 			{
 				imageFilename = filename;
 			}
-			else
+			else if (EngineSettings.TempDirectory != null)
 			{
 				//Search for sized copies in the temp directory
 				var existingImages = System.IO.Directory.GetFiles(EngineSettings.TempDirectory, ImageManipulator.getImageNameNoSize(lPicture._picture._filename) + "_*");

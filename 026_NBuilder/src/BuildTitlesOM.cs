@@ -97,6 +97,7 @@ namespace N_Builder
         /// </summary>
         private static void copyRunsToParagraph(Pr_Paragraph paragraph, PRES.Shape slideObj, Pr_Run formatChanges)
         {
+            string origText = slideObj.TextFrame.TextRange.Text;
             try
             {
                 copyRunsToParagraph(paragraph, slideObj.TextFrame2.TextRange, slideObj, formatChanges);
@@ -104,6 +105,7 @@ namespace N_Builder
             catch (Exception ex)
             {
                ClientUtilities.Log.WriteLine(ClientUtilities.Log.MsgType.Force, "Had an error in copyRuns using textrange2, Trying TextRange. Error:" + ex);
+               slideObj.TextFrame.TextRange.Text = origText;
                copyRunsToParagraph(paragraph, slideObj.TextFrame.TextRange, slideObj, formatChanges);
             }
         }
@@ -210,13 +212,19 @@ namespace N_Builder
                 // character can be given the symbol typeface through NameOther.
                 if (origRun._symbolFont != null)
                 {
+                    OF.TextRange2 symbolStart = null;
                     foreach (char s in origRun._text)
                     {
-                        newTextRange.InsertAfter(s + "");
+                        newTextRange = newTextRange.InsertAfter(s + "");
+                        if (symbolStart == null)
+                        {
+                            symbolStart = newTextRange;
+                        }
                         // Characters[-1, -1] covers the whole range, so its Count is the index of
                         // the character just appended.
                         newTextRange.Characters[newTextRange.Characters[-1, -1].Count, 1].Font.NameOther = origRun._symbolFont._typeFace;
                     }
+                    newTextRange = shape2003.TextFrame2.TextRange.Characters[symbolStart.Start, newTextRange.Start + newTextRange.Length - symbolStart.Start];
                 }
                 else
                 {
@@ -291,8 +299,8 @@ namespace N_Builder
                 float origSize = font.Size;
                 font.Size = 172.76f;
 
-                // Runs(i + 1, 1) is 1-based. Address and SubAddress are set in separate try
-                // blocks, so one can succeed when the other fails.
+                // The link is set on the characters of the run just inserted. Address and
+                // SubAddress are set in separate try blocks, so one can succeed when the other fails.
                 if (origRun._mouseClickAction != null &&  origRun._mouseClickAction._actionType != PRES.PpActionType.ppActionNone)
                 {
                     Pr_Action action = origRun._mouseClickAction;
@@ -300,7 +308,7 @@ namespace N_Builder
                     {
                         try
                         {
-                            shape2003.TextFrame.TextRange.Runs(i + 1, 1).ActionSettings[PRES.PpMouseActivation.ppMouseClick]
+                            shape2003.TextFrame.TextRange.Characters(newTextRange.Start, newTextRange.Length).ActionSettings[PRES.PpMouseActivation.ppMouseClick]
                                 .Hyperlink.Address = action._hyperLink._address;
                         }
                         catch
@@ -310,7 +318,7 @@ namespace N_Builder
 
                         try
                         {
-                            shape2003.TextFrame.TextRange.Runs(i + 1, 1).ActionSettings[PRES.PpMouseActivation.ppMouseClick]
+                            shape2003.TextFrame.TextRange.Characters(newTextRange.Start, newTextRange.Length).ActionSettings[PRES.PpMouseActivation.ppMouseClick]
                                 .Hyperlink.SubAddress = action._hyperLink._subAddress;
                         }
                         catch

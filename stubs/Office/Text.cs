@@ -324,6 +324,8 @@ namespace Microsoft.Office.Core
         public TextRange2 Item(object Index) { return W(X.Item(Convert.ToInt32(Index))); }
         public int Count { get { return X.Count; } }
         public string Text { get { return X.Text; } set { X.Text = value; } }
+        public int Start { get { return X.S + 1; } }
+        public int Length { get { return X.L; } }
         public TextRange2 get_Paragraphs(int Start = -1, int Length = -1) { return W(X.Sub(2, Start, Length)); }
         public TextRange2 get_Runs(int Start = -1, int Length = -1) { return W(X.Sub(3, Start, Length)); }
         public TextRange2 get_Characters(int Start = -1, int Length = -1) { return W(X.Sub(1, Start, Length)); }

@@ -62,6 +62,7 @@ namespace N_Builder
             }
 
             //apply OnScreen Theme
+            bool themeApplied = true;
             if (GUIparams._newTheme != null)
             {
                 if (ExtraGlobals._stopEnhance)
@@ -105,6 +106,9 @@ namespace N_Builder
                 catch (Exception)
                 {
                     Log.WriteLine(Log.MsgType.ERROR, "Cannot load changed theme:" + GUIparams._newTheme._filename);
+                    _errorMsg = "Cannot load changed theme:" + GUIparams._newTheme._filename;
+                    themeApplied = false;
+                    GUIparams._newTheme = null;
 
                 }
             }
@@ -272,7 +276,10 @@ namespace N_Builder
                     }
                     buildUsingOM(slide, sliderPPT, tableStyle);
                     if (ExtraGlobals._stopEnhance)
+                    {
+                        abortBuilder();
                         return;
+                    }
 
                     // A layout flagged _copySlide pastes the original slide's shapes onto the
                     // layout, one shape at a time. The colour flag comes from the design, or from
@@ -296,7 +303,7 @@ namespace N_Builder
                         }
                     }
 
-                    if (slide._designInfo._currentDesign._retainColors)
+                    if (slide._designInfo._currentDesign != null && slide._designInfo._currentDesign._retainColors)
                     {
                         try
                         {
@@ -339,10 +346,10 @@ namespace N_Builder
 
             NewPresentation._newPres.PageSetup.FirstSlideNumber = presentation._firstSlideNumber;
 
-            // A theme chosen on screen wins. Otherwise the extracted theme's id is used, which
-            // requires _theme to be set.
-            int themeID = GUIparams._newTheme != null ? GUIparams._newTheme._id : presentation._designInfo._theme._themeID; //set tag last changed theme id  or use extracted theme id
-            setPresentationTags(themeID, presentation._designInfo._theme._styleID, presentation._designInfo._theme._isKeepTemplate, GUIparams._mood);
+            // A theme chosen on screen wins. Otherwise the extracted theme's id is used, or 0
+            // when there is no extracted theme.
+            int themeID = GUIparams._newTheme != null ? GUIparams._newTheme._id : (presentation._designInfo._theme != null ? presentation._designInfo._theme._themeID : 0); //set tag last changed theme id  or use extracted theme id
+            setPresentationTags(themeID, presentation._designInfo._theme != null ? presentation._designInfo._theme._styleID : 0, presentation._designInfo._theme == null || presentation._designInfo._theme._isKeepTemplate, GUIparams._mood);
 
             bool success = true;
             // Thumbnails are redone after any rebuild, and also when only the layouts button was
@@ -383,7 +390,7 @@ namespace N_Builder
                 return;
             }
 
-            if (success)
+            if (success && themeApplied)
                 _doneFunc(false, "");
             else _doneFunc(true, _errorMsg);
         }
@@ -457,8 +464,9 @@ namespace N_Builder
                 if (GUIparams._redesignSlideNum != -1)
                 {
                     // On a single-slide redesign with a new transition, one undo entry is popped
-                    // here too, with no check for an empty stack.
-                    presentation._pSlides[GUIparams._redesignSlideNum - 1]._designInfo._undoDesigns.Pop();
+                    // here too, if any exist.
+                    if (presentation._pSlides[GUIparams._redesignSlideNum - 1]._designInfo._undoDesigns.Count > 0)
+                        presentation._pSlides[GUIparams._redesignSlideNum - 1]._designInfo._undoDesigns.Pop();
                 }
 
                 try
@@ -549,11 +557,11 @@ namespace N_Builder
                                     else
                                     {
                                         // When the exact temp file is missing, the file name is
-                                        // cut at the first underscore in the whole path, and a
-                                        // file with the base name and the same extension is tried.
-                                        // An underscore anywhere in the temp directory path would
-                                        // also cut there.
-                                        string[] files = temp.Split('_');
+                                        // cut at its first underscore, and a file with the base
+                                        // name and the same extension is tried in the temp
+                                        // directory.
+                                        string[] files = Path.GetFileName(temp).Split('_');
+                                        files[0] = Path.Combine(Path.GetDirectoryName(temp), files[0]);
 
                                         if (File.Exists(files[0] + Path.GetExtension(temp)))
                                             imA = Image.FromFile(files[0] + Path.GetExtension(temp));
@@ -573,7 +581,7 @@ namespace N_Builder
                                             {
                                                 int n; try
                                                 {
-                                                    n = Convert.ToInt32((f.Split('_', '.'))[1]);
+                                                    n = Convert.ToInt32((Path.GetFileName(f).Split('_', '.'))[1]);
                                                 }
                                                 catch (Exception e)
                                                 {
@@ -594,9 +602,10 @@ namespace N_Builder
 
                                     // The loaded pixel size replaces the stored size, so the tag
                                     // records the actual temp file dimensions. The Image object is
-                                    // not disposed here.
+                                    // disposed once its size is read.
                                     float w = imA.Width;
                                     float h = imA.Height;
+                                    imA.Dispose();
                                     width = w;
                                     height = h;
                                 }
@@ -735,10 +744,12 @@ namespace N_Builder
                 catch (Exception e)
                 {
                     Log.WriteLine(Log.MsgType.ERROR, "Cannot CopySlide GetBitmap/IntegradeShapesPixels, trying compatibility mode. Error:" + e);
+                    if (BMP != null) BMP.Dispose();
                     BMP = CopySlide_Compatibility.getBitmapNoText(newSlide.SlideIndex, NewPresentation._newPres);
                     CopySlide_Compatibility.integrateShapesPixels(range, range, BMP, null, false, tableStyle);
 
                 }
+                if (BMP != null) BMP.Dispose();
             }
         }
 
@@ -1285,9 +1296,9 @@ namespace N_Builder
                 }
             }
             clearMem();
-            // The result is true whether or not the retries succeeded. Failure text is left only
-            // in _errorMsg.
-            return true;
+            // The result tells whether the export finally succeeded. Failure text is left in
+            // _errorMsg.
+            return done;
         }
 
 
@@ -1442,6 +1453,7 @@ namespace N_Builder
                         float new_h;
 
                         ImageManipulator.computeImageSizeReduce(width, height, image.Width, image.Height, out new_w, out new_h);
+                        image.Dispose();
 
                         float new_left;
                         float new_top;

@@ -134,12 +134,19 @@ namespace N_Builder
                     case MsoFillType.msoFillPicture:
 
                         //hide all shapes
+                        List<Shape> shownShapes = new List<Shape>();
                         if (origSlide.Shapes.Count > 0)
                         { 
                             // Shapes are hidden so the export below captures only the background
                             // picture, without slide content on top.
                             foreach (Shape sShape in origSlide.Shapes)
-                                sShape.Visible = MsoTriState.msoFalse;
+                            {
+                                if (sShape.Visible == MsoTriState.msoTrue)
+                                {
+                                    shownShapes.Add(sShape);
+                                    sShape.Visible = MsoTriState.msoFalse;
+                                }
+                            }
                         }
                         // DisplayMasterShapes is saved and turned off so master graphics are kept
                         // out of the exported image, then restored after the export.
@@ -154,9 +161,9 @@ namespace N_Builder
                         //un-hide all shapes
                         if (origSlide.Shapes.Count > 0)
                         {
-                            // Every shape is made visible again, including shapes that were hidden
-                            // before this method ran.
-                            foreach (Shape sShape in origSlide.Shapes)
+                            // Only shapes that were visible before this method ran are made
+                            // visible again.
+                            foreach (Shape sShape in shownShapes)
                                 sShape.Visible = MsoTriState.msoTrue;
                         }
                         break;
@@ -234,6 +241,7 @@ namespace N_Builder
             // Passing null as the index makes integrateShapesPixels pair destination and source
             // shapes by their position in each range.
             integrateShapesPixels(destShapes.Range(Type.Missing), srcShapes.Range(Type.Missing), bitmapNoText,null, keepColors, tableStyle);
+            bitmapNoText.Dispose();
         }
 
 
@@ -398,6 +406,8 @@ namespace N_Builder
             Shapes srcShapes = origSlide.Shapes;
             Shapes destShapes = destSlide.Shapes;
             integrateShapesPixels(destShapes.Range(Type.Missing), srcShapes.Range(Type.Missing), bitmap, origCopiedIndex, retainColors, tableStyle);
+            if (bitmap != null)
+                bitmap.Dispose();
 
 
             //fix animations
@@ -601,10 +611,9 @@ namespace N_Builder
             if (origShape.HasTextFrame == MsoTriState.msoTrue)
             {
 
-                // The loop stops at Count - 1, so the last run of the destination is not
-                // recolored. Runs are matched by index, so both shapes must split their text into
-                // runs the same way.
-                for (int runNum = 1; runNum < destShape.TextFrame.TextRange.Runs().Count; runNum++)
+                // Every run of the destination is recolored, including the last. Runs are matched
+                // by index, so both shapes must split their text into runs the same way.
+                for (int runNum = 1; runNum <= destShape.TextFrame.TextRange.Runs().Count; runNum++)
                 {
                     var origRun = origShape.TextFrame.TextRange.Runs(runNum, 1);
                     var destRun = destShape.TextFrame.TextRange.Runs(runNum, 1);
@@ -681,15 +690,15 @@ namespace N_Builder
 
             //push up all elements
             int moveUpCount = moveUp.Count;
-            // Each matched effect is cloned to position moveUpCount + n + 1. For example, with 3
-            // matches and an original sequence of 5, the clones are placed at 4, 5 and 6 as the
-            // sequence grows.
+            List<Effect> movedEffects = moveUp.Select(idx => destTimeLineSeq[idx + 1]).ToList();
+            // Each matched effect is cloned to position n + 1, so the clones lead the sequence in
+            // source order; the originals are then deleted through references taken beforehand.
             for (int moveUpNum = 0; moveUpNum < moveUpCount; moveUpNum++)
-                destTimeLineSeq.Clone(destTimeLineSeq[moveUp[moveUpNum] + 1], moveUpCount + moveUpNum + 1);
+                destTimeLineSeq.Clone(movedEffects[moveUpNum], moveUpNum + 1);
 
             //clean the pushed element
             for (int moveUpNum = 0; moveUpNum < moveUpCount; moveUpNum++)
-                destTimeLineSeq[1].Delete();
+                movedEffects[moveUpNum].Delete();
 
         }
 

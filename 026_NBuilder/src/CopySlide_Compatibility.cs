@@ -142,6 +142,8 @@ namespace N_Builder
                         }
                     case MsoFillType.msoFillPicture:
                         {
+                            List<MsoTriState> oldVisible = new List<MsoTriState>();
+                            int visIndex = 0;
                             if (origSlide.Shapes.Count > 0)
                             {
                                 // All shapes and master shapes are hidden so the exported PNG
@@ -149,6 +151,7 @@ namespace N_Builder
                                 // and the PNG becomes the picture fill of the new slide.
                                 foreach (Microsoft.Office.Interop.PowerPoint.Shape child in origSlide.Shapes)
                                 {
+                                    oldVisible.Add(child.Visible);
                                     child.Visible = MsoTriState.msoFalse;
                                 }
                             }
@@ -162,7 +165,7 @@ namespace N_Builder
                             {
                                 foreach (Microsoft.Office.Interop.PowerPoint.Shape child in origSlide.Shapes)
                                 {
-                                    child.Visible = MsoTriState.msoTrue;
+                                    child.Visible = oldVisible[visIndex++];
                                 }
                             }
                             break;
@@ -213,6 +216,7 @@ namespace N_Builder
             Microsoft.Office.Interop.PowerPoint.Shapes newSlideShapes = newSlideObj.Shapes;
 
             integrateShapesPixels(newSlideShapes.Range(Type.Missing), origSlideShapes.Range(Type.Missing), bitmap, null, keepColors, tableStyle);
+            bitmap.Dispose();
         }
 	/// <summary>
 	/// This pastes the source shapes one by one onto the existing slide at slideNum+1. It skips
@@ -362,6 +366,10 @@ namespace N_Builder
                 Microsoft.Office.Interop.PowerPoint.Shapes origSlideShapes = origSlide.Shapes;
                 Microsoft.Office.Interop.PowerPoint.Shapes newSlideShapes = newSlideObj.Shapes;
                 integrateShapesPixels(newSlideShapes.Range(Type.Missing), origSlideShapes.Range(Type.Missing), bitmap, copiedShapes, retainColors, tableStyle);
+                if (bitmap != null)
+                {
+                    bitmap.Dispose();
+                }
 
                 List<Microsoft.Office.Interop.PowerPoint.Shape> textShapes = new List<Microsoft.Office.Interop.PowerPoint.Shape>();
                 //collect the title and subtitle placeholders, their text is moved to the front later
@@ -506,7 +514,7 @@ namespace N_Builder
                             destFill.ForeColor.RGB = origFill.ForeColor.RGB;
                             destFill.ForeColor.TintAndShade = origFill.ForeColor.TintAndShade;
                         }
-                        if (destFill.BackColor.Type == MsoColorType.msoColorTypeScheme)
+                        if (origFill.BackColor.Type == MsoColorType.msoColorTypeScheme)
                         {
                             destFill.BackColor.RGB = origFill.BackColor.RGB;
                             destFill.BackColor.TintAndShade = origFill.BackColor.TintAndShade;
@@ -525,7 +533,7 @@ namespace N_Builder
             //Text area is always solid so TextRange of a shape has no Fill but ForeColor
             if (origShape.HasTextFrame == MsoTriState.msoTrue)
             {
-                for (int runI = 1; runI < destShape.TextFrame.TextRange.Runs(-1, -1).Count; runI++)
+                for (int runI = 1; runI <= destShape.TextFrame.TextRange.Runs(-1, -1).Count; runI++)
                 {
                     Microsoft.Office.Interop.PowerPoint.TextRange origRun = origShape.TextFrame.TextRange.Runs(runI, 1);
                     Microsoft.Office.Interop.PowerPoint.TextRange destRun = destShape.TextFrame.TextRange.Runs(runI, 1);

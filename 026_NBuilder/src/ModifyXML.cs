@@ -31,7 +31,10 @@ namespace N_Builder
         public void loadDocument(string inFilename, string outFilename)
         {
             File.Copy(inFilename, outFilename, true);
-            loadDocument(outFilename);
+            if (!loadDocument(outFilename))
+            {
+                throw new IOException("Cannot open presentation: " + outFilename);
+            }
 
         }
 
@@ -45,14 +48,22 @@ namespace N_Builder
             {
 	            return false;
             }
-            //GetSlideIdAndRelationshipId 
-            IEnumerable<DocumentFormat.OpenXml.Presentation.SlideId> slideIds = _presentationDocument.PresentationPart.Presentation.SlideIdList.Elements<SlideId>();
+            try
+            {
+                //GetSlideIdAndRelationshipId 
+                IEnumerable<DocumentFormat.OpenXml.Presentation.SlideId> slideIds = _presentationDocument.PresentationPart.Presentation.SlideIdList.Elements<SlideId>();
 
-            // Get the relationship id of 
-            // the first slide.
-            _slidePart = _presentationDocument.
-                PresentationPart.GetPartById(slideIds.ElementAt(0).RelationshipId) as 
-                SlidePart;
+                // Get the relationship id of 
+                // the first slide.
+                _slidePart = _presentationDocument.
+                    PresentationPart.GetPartById(slideIds.ElementAt(0).RelationshipId) as 
+                    SlidePart;
+            }
+            catch (Exception)
+            {
+                _presentationDocument.Close();
+                throw;
+            }
             return true;
 
         }
@@ -110,8 +121,14 @@ namespace N_Builder
             {
                 return false;
             }
-            setRightToLeft(presentationDocument, rtl, alignment);
-            presentationDocument.Close();
+            try
+            {
+                setRightToLeft(presentationDocument, rtl, alignment);
+            }
+            finally
+            {
+                presentationDocument.Close();
+            }
             return true;
             
         }
@@ -511,6 +528,7 @@ namespace N_Builder
                         {
                             Id = relID
                         };
+                        string linkAddress = address;
                         if (!string.IsNullOrEmpty(pRun._mouseClickAction._hyperLink._subAddress))
                         {
                             // A sub-address with at least three comma-separated parts is read as a
@@ -520,17 +538,17 @@ namespace N_Builder
                             if (splitted.Length > 2)
                             {
                                 hpClick.Action = "ppaction://hlinkpres?slideindex=" + splitted[1]+
-                                    "&amp;slidetitle=" + splitted[2];
-                                address += "#" + splitted[1] + ". " + splitted[2];  
+                                    "&slidetitle=" + splitted[2];
+                                linkAddress += "#" + splitted[1] + ". " + splitted[2];  
                             }
                             else
                             {
-                                address += "#" + pRun._mouseClickAction._hyperLink._subAddress;
+                                linkAddress += "#" + pRun._mouseClickAction._hyperLink._subAddress;
                             }
                         }
                         // Addresses with a colon are treated as absolute, others as relative. If
                         // this throws, hpClick is not appended and a new id is tried.
-                        _slidePart.AddHyperlinkRelationship(new Uri(address, ((address.Contains(":")) ? UriKind.Absolute : UriKind.Relative)), true, relID);
+                        _slidePart.AddHyperlinkRelationship(new Uri(linkAddress, ((linkAddress.Contains(":")) ? UriKind.Absolute : UriKind.Relative)), true, relID);
 
                         runProperties.Append(hpClick);
                     }

@@ -186,14 +186,15 @@ namespace N_Cleaner
         foreach (var slideObj in presentation._pSlides[slideNum]._pObjects)
         {
           bool found = false;
-          // No break here, so an object matching several groups' samples is added to each of them
-          // and may be removed more than once.
+          // An object matching several groups' samples joins only the first of them, so it is
+          // removed once.
           foreach (var repeatObj in _repeatingObjs)
           {
             if (objMatch(slideObj, repeatObj.objSample()))
             {
               repeatObj.addObj(new ObjInstance(slideObj, slideNum));
               found = true;
+              break;
             }
           }
 

@@ -87,6 +87,8 @@ namespace N_Extractor
                     if (!saveOriginalPresentationCopy()) return null;
                     xmlExtractor = new ExtractByXML(copiedPresentationFilename(),new Action(rewriteOrigPresXML),_origPresentation);
                     xmlExtractor.open();
+                    try
+                    {
                     
                     if (_isMaintainImages)
                     {
@@ -94,7 +96,11 @@ namespace N_Extractor
                     }
                     _saTypes = xmlExtractor.getSAtypes();
                     _symbolFonts = xmlExtractor.getSymbolFonts();
-                    xmlExtractor.close();
+                    }
+                    finally
+                    {
+                        xmlExtractor.close();
+                    }
                 }
                 var presentInfo = new Pr_Presentation(_origPresentationPath, _origPresentationName);
                 if (_origPresentation == null || _origPresentation.Slides == null)
@@ -220,10 +226,10 @@ namespace N_Extractor
                 _fontName = defaultTextStyle.TextFrame.TextRange.Font.Name,
                 _fontSize = defaultTextStyle.TextFrame.TextRange.Font.Size
             };
-            // RGB from COM is stored BGR with zero alpha, so FromArgb gives a colour with alpha 0
-            // and red and blue swapped.
+            // RGB from COM is stored BGR with zero alpha, so the channels are split out into an
+            // opaque colour.
             int ocolor = _origPresentation.SlideMaster.Background.Fill.ForeColor.RGB;
-            presentInfo._slideMaster._backgroundForeColor = System.Drawing.Color.FromArgb(ocolor);
+            presentInfo._slideMaster._backgroundForeColor = System.Drawing.Color.FromArgb(ocolor & 0xFF, (ocolor >> 8) & 0xFF, (ocolor >> 16) & 0xFF);
         }
 
         
@@ -415,9 +421,9 @@ namespace N_Extractor
             }
             catch (Exception ex)
             {
-                // Shape.Type is read again here and may throw a second time, outside this handler.
+                // Shape.Type is not read here, because reading it may be what failed.
                 Log.WriteError("Cannot get Shape.Type, assumung 'unknown' shape", ex);
-                Shape_UnKnown(shape, slider, shape.Type.ToString());
+                Shape_UnKnown(shape, slider, "unknown");
             }
         }
 
@@ -881,7 +887,7 @@ namespace N_Extractor
                                     while (!indentLevelMapping.ContainsKey(t2) && t2 > 1) t2--; // if the bullet of 2's and 4's is missing, we must find the nearest upper one...
                                     if (t2 == 1) // if not found...
                                         indentLevelMapping.Add(tParagraphTextRange.IndentLevel, 1);
-                                    else indentLevelMapping.Add(tParagraphTextRange.IndentLevel, t2);
+                                    else indentLevelMapping.Add(tParagraphTextRange.IndentLevel, indentLevelMapping[t2]);
                                 }
                         }
                     }
@@ -1101,7 +1107,7 @@ namespace N_Extractor
                                     while (!indentLevelMapping.ContainsKey(t2)&& t2>1) t2--; // if the bullet of 2's and 4's is missing, we must find the nearest upper one...
                                     if(t2==1) // if not found...
                                         indentLevelMapping.Add(tParagraphTextRange.IndentLevel, 1);
-                                    else indentLevelMapping.Add(tParagraphTextRange.IndentLevel, t2);
+                                    else indentLevelMapping.Add(tParagraphTextRange.IndentLevel, indentLevelMapping[t2]);
                                 }
                         }
                     }

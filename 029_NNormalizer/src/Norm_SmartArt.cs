@@ -46,7 +46,7 @@ namespace N_Normalizer
                         differentPictures = true;
 
                     //This layout has more pictures then the previous one
-                    if (prSmartArt._pictures != null && prevPicingLayout.Count < prSmartArt._pictures.Count)
+                    if (prSmartArt._pictures != null && (prevPicingLayout == null ? 0 : prevPicingLayout.Count) < prSmartArt._pictures.Count)
                         differentPictures = true;
 
                     // Pictures on a slide not flagged for re-enhancement always count as
@@ -55,7 +55,7 @@ namespace N_Normalizer
                         differentPictures = true;
 
                     //Same amount of pictures - compare each one
-                    if (!differentPictures && prSmartArt._pictures != null && prevPicingLayout.Count == prSmartArt._pictures.Count)
+                    if (!differentPictures && prSmartArt._pictures != null && prevPicingLayout != null && prevPicingLayout.Count == prSmartArt._pictures.Count)
                     {
                         List<KeyValuePair<int, PicTags>> prevPics = prevPicingLayout.ToList();
                         foreach (Pr_Picture p in prSmartArt._pictures)

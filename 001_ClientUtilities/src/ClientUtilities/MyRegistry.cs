@@ -89,10 +89,10 @@ namespace ClientUtilities
                     keyHub.Close();
                     return 0; 
                 }
-                var value = (Int32)keyOut.GetValue(key, 0);
+                var value = keyOut.GetValue(key, 0);
                 keyOut.Close();
                 keyHub.Close();
-                return value;
+                return (Int32)value;
             }
             catch (Exception e)
             {
@@ -149,8 +149,14 @@ namespace ClientUtilities
             {
                 var keyHub = (root == Root.HKLM) ? Registry.LocalMachine : Registry.CurrentUser;
                 var keyOut = keyHub.OpenSubKey(path, true);
-                keyOut.DeleteValue(value);
-                keyOut.Close();
+                try
+                {
+                    keyOut.DeleteValue(value);
+                }
+                finally
+                {
+                    keyOut.Close();
+                }
                 keyHub.Close();
                 return true;
             }

@@ -90,8 +90,9 @@ namespace LordeZo
                 if (!MyRegistry.WriteStr(MyRegistry.Root.HKCU, regKeyFileUrls, "PublicKey", @"<RSAKeyValue><Modulus>mKe30CY0zk0zZ8vIDJiKpb2H+Y0JD+tgvvXmL2EZPYUSTMnent25XEmpi1tf+6Z5MfIasRZM0iygd0FCbMDsl7tn3+zdjfPZ7zNRq67cK/rEKB0c/I2yE5jPWKekFSzxOANMyJKlSP8kkziBEgUB1eHinnECslWB048S1Q+wqmrjaFcBHr/tOkjIst5LGGemEQjshrGOT9khFN1p2G0uDIvR2/RGS8txPyC1MnoXSYT9XGkQyfltZcz5LmhizRxQSpLAF6ayXZxmaXjFGXM3C5ncyQg3xFl09w1+6cxlbFP8gFtMPu+UkFBeBslDDg0E0POO7yTbw9qREzyFp1L2xQ==</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>") && !silentMode)
                     DisplayErrorMessage("Error writing to registry PublicKey. Error- " + MyRegistry.GetError());
 
-                if (!MyRegistry.WriteStr(MyRegistry.Root.HKCU, regKeyFileUrls, "Url", "file:///" + installDir + "\\DraviMex.vsto") && !silentMode)
-                    DisplayErrorMessage("Error writing to registry Url. Error- " + MyRegistry.GetError());
+                if (installDir != null && installDir != "")
+                    if (!MyRegistry.WriteStr(MyRegistry.Root.HKCU, regKeyFileUrls, "Url", "file:///" + installDir + "\\DraviMex.vsto") && !silentMode)
+                        DisplayErrorMessage("Error writing to registry Url. Error- " + MyRegistry.GetError());
 
                 string regKeyDisabledItem12 = @"Software\Microsoft\Office\12.0\PowerPoint\Resiliency\DisabledItems";
                 string regKeyDisabledItem14 = @"Software\Microsoft\Office\14.0\PowerPoint\Resiliency\DisabledItems";
@@ -123,9 +124,15 @@ namespace LordeZo
                     // Any process whose main window title contains "PowerPoint" counts, and the
                     // match is case-sensitive. Processes with no window have an empty title and
                     // never match.
-                    if (theprocess.MainWindowTitle.Contains("PowerPoint"))
+                    try
                     {
-                        return true;
+                        if (theprocess.MainWindowTitle.Contains("PowerPoint"))
+                        {
+                            return true;
+                        }
+                    }
+                    catch
+                    {
                     }
                 }
                 return false;

@@ -900,9 +900,11 @@ namespace ClientComServices
             // "up\" and "C:\x\c.txt" give "up\c.txt".
             string filename = thread._localDir + Path.GetFileName(localFilename);
             FileStream fileStream = null;
+            Boolean slotTaken = false;
             try
             {
                 _waitForThread.WaitOne();    // block max to MAX_THREADS
+                slotTaken = true;
                 if (_abortAllThreads)
                 {
                     thread._result = true;    // No Error 
@@ -1006,7 +1008,8 @@ namespace ClientComServices
                 if (_uploadDoneEvent != null)
                     _uploadDoneEvent(localFilename, thread._errMessage);
                 Log.WriteLine(Log.MsgType.Error, thread._errMessage);
-                _waitForThread.Release();    // release Semaphore;
+                if (slotTaken)
+                    _waitForThread.Release();    // release Semaphore;
 
             }
             

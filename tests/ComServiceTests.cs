@@ -110,5 +110,38 @@ namespace DraviMex.Tests
             Assert.Equal(DomainFiles.DomainStatus.OK, again.GetStatus());
         }
 
+        [Fact]
+        public void DownloadAfterAnAbortedOneWaitsForItsOwnFile()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            HTTPFileService service = new HTTPFileService("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            string local = Path.Combine(_server.DataDir, "http_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(local);
+            Action<Socket, string> answer = (socket, text) =>
+            {
+                try { socket.Receive(new byte[8192]); socket.Send(System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + text.Length + "\r\nConnection: close\r\n\r\n" + text)); }
+                catch (SocketException) { } // the aborted request's connection may be gone
+                socket.Close();
+            };
+            bool result = true;
+            Thread download = new Thread(() => result = service.Downloadfile("first.zip", Path.Combine(local, "first.zip")));
+            download.Start();
+            Socket first = listener.AcceptSocket();
+            service.AbortDownload();
+            Assert.True(download.Join(30000));
+            Assert.False(result);
+            download = new Thread(() => result = service.Downloadfile("second.zip", Path.Combine(local, "second.zip")));
+            download.Start();
+            Socket second = listener.AcceptSocket();
+            answer(first, "old"); // the aborted transfer ends while the new one runs
+            Assert.False(download.Join(3000));
+            answer(second, "new");
+            Assert.True(download.Join(30000));
+            Assert.True(result);
+            Assert.Equal("new", File.ReadAllText(Path.Combine(local, "second.zip")));
+            listener.Stop();
+        }
+
     }
 }

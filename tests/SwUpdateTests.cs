@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -100,6 +103,43 @@ namespace DraviMex.Tests
             Assert.Equal("old", File.ReadAllText(_install + "DraviMex.dll"));
             Assert.Empty(Directory.GetFileSystemEntries(_download));
             Assert.Contains("User answer no update.", File.ReadAllText(Path.Combine(_server.DataDir, "server.log")));
+        }
+
+        [Fact]
+        public void DownloadCancelledByTheUserReportsNoFailure()
+        {
+            TcpListener fileServer = new TcpListener(IPAddress.Loopback, 0); // takes the download and never answers
+            fileServer.Start();
+            File.WriteAllText(Path.Combine(_download, "pending"), ""); // the form empties its temp folder when its download ends
+            SwUpdateForm form = new SwUpdateForm(new SwUpdateMsg { FileServiceURI = "http://127.0.0.1:" + ((IPEndPoint)fileServer.LocalEndpoint).Port,
+                zipFileURI = "swupdate/update.zip", TempDir = _download, InstallDir = _install });
+            bool failureShown = false;
+            Socket download = null;
+            // Clicks Cancel once the download runs, answers Yes to the question, and closes any failure box.
+            Thread user = new Thread(() =>
+            {
+                download = fileServer.AcceptSocket();
+                form.BeginInvoke(new Action(() => ((Button)form.Controls["buttonCancel"]).PerformClick()));
+                for (int i = 0; i < 300 && Directory.GetFileSystemEntries(_download).Length > 0; i++, Thread.Sleep(100))
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        if (open.Text == "Abort?") open.BeginInvoke(new Action(() => open.DialogResult = DialogResult.Yes));
+                        if (open.Text != "Error") continue;
+                        failureShown = true;
+                        open.BeginInvoke(new Action(() => open.DialogResult = DialogResult.OK));
+                    }
+                }
+            });
+            form.Shown += (sender, e) => user.Start();
+            Assert.True(form.StartDownloadFilesThread());
+            Assert.Equal(DialogResult.No, form.ShowDialog());
+            user.Join();
+            download.Close();
+            fileServer.Stop();
+            Assert.Empty(Directory.GetFileSystemEntries(_download));
+            Assert.False(failureShown);
+            Assert.Equal("old", File.ReadAllText(_install + "DraviMex.dll"));
         }
     }
 }

@@ -349,7 +349,8 @@ namespace TalneMex
 
         private void buttonSave_Click(object sender, EventArgs e)
         {
-            SaveUsernameAndPassword();
+            if (!SaveUsernameAndPassword())
+                return;
             SaveProxySettings();
             MessageBox.Show(Resources.SaveSettings, "Information",
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -358,9 +359,9 @@ namespace TalneMex
 
         /// <summary>
         /// Rejects the input with an error box and log entry, writing nothing, if either field
-        /// fails validation.
+        /// fails validation. True only when both values were written.
         /// </summary>
-        private void SaveUsernameAndPassword()
+        private bool SaveUsernameAndPassword()
         {
             string username = textBoxUsername.Text;
             string password = textBoxPassword.Text;
@@ -370,14 +371,14 @@ namespace TalneMex
                 MessageBox.Show(Resources.InvalidUsername, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Log.WriteLine(Log.MsgType.Error, Resources.InvalidUsername);
-                return;
+                return false;
             }
             if (!CheckValidPassword(password))
             {
                 MessageBox.Show(Resources.InvalidPassword, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Log.WriteLine(Log.MsgType.Error, Resources.InvalidPassword);
-                return;
+                return false;
             }
 
             string encPass = DataProtection.Protect(password);
@@ -397,12 +398,14 @@ namespace TalneMex
                     ClearCache();
                     _comService.EndCommServices();
                 }
+                return true;
             }
             else
             {
                 MessageBox.Show(Resources.FailSaving, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Log.WriteLine(Log.MsgType.Error, Resources.FailSaving);
+                return false;
             }
         }
 
@@ -513,6 +516,7 @@ namespace TalneMex
             SendLogForm form = new SendLogForm( _comService, null);
             form.Send();
             form.ShowDialog();
+            form.Dispose();
         }
 
         /// <summary>
@@ -569,11 +573,16 @@ namespace TalneMex
         }
 
         /// <summary>
-        /// panelPay is cleared first, so only one payment panel is ever shown. Each toggle builds a
-        /// fresh panel and swaps the button image.
+        /// panelPay's panels are released and disposed first, so only one payment panel is ever
+        /// shown. Each toggle builds a fresh panel and swaps the button image.
         /// </summary>
         private void buttonActivationCode_Click(object sender, EventArgs e)
         {
+            ReleaseImages();
+            while (panelPay.Controls.Count > 0)
+                panelPay.Controls[0].Dispose();
+            _payPanel = null;
+            _payByKeyPanel = null;
             panelPay.Controls.Clear();
             if (_paymentPanelOn)
             {

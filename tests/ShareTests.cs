@@ -59,8 +59,8 @@ namespace DraviMex.Tests
                 Click(form, "ButtonShare_Click");
                 string tweet = Get<ExtendedWebBrowser>(form, "webBrowser").Url.OriginalString;
                 Assert.StartsWith("http://twitter.com/intent/tweet?", tweet);
-                Assert.Contains("text=Check out this presentation: Sales (shared using http://VelleTec.com).&", tweet);
-                string link = Regex.Match(tweet, "&url=([^&]*)&").Groups[1].Value;
+                Assert.Equal("Check out this presentation: Sales (shared using http://VelleTec.com).", WebUtility.UrlDecode(Regex.Match(tweet, "&text=([^&]*)&").Groups[1].Value));
+                string link = WebUtility.UrlDecode(Regex.Match(tweet, "&url=([^&]*)&").Groups[1].Value);
                 Assert.Equal(File.ReadAllBytes(deck), new WebClient().DownloadData(link));
                 Assert.Contains("Stat share: demo@example.com Twitter", File.ReadAllText(Path.Combine(_server.DataDir, "server.log")));
             }

@@ -20,5 +20,24 @@ namespace DraviMex.Tests
 
             Assert.Equal(new Size(120, 90), box.Image.Size);
         }
+
+        [Fact]
+        public void SmallPictureIsCentredInTheThumbnail()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "thumb_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(dir);
+            string src = dir + "small.png";
+            using (var b = new Bitmap(60, 30))
+            {
+                using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.Black);
+                b.Save(src, System.Drawing.Imaging.ImageFormat.Png);
+            }
+
+            var box = ImageManipulator.createThumbnail(src, dir + "thumb.png", 100, 100, false, dir);
+
+            Bitmap thumb = (Bitmap)box.Image;
+            Assert.Equal(Color.Black.ToArgb(), thumb.GetPixel(50, 50).ToArgb());
+            Assert.NotEqual(Color.Black.ToArgb(), thumb.GetPixel(50, 20).ToArgb());
+        }
     }
 }

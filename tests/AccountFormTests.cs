@@ -184,6 +184,18 @@ namespace DraviMex.Tests
         }
 
         [Fact]
+        public void SaveWithATooShortPasswordOnlySaysSo()
+        {
+            AccountPanel panel;
+            using (AccountForm form = Open(out panel))
+            {
+                Find<TextBox>(panel, "textBoxPassword").Text = "abc";
+                Assert.Equal(new[] { "Error: Your password does not fulfill our strong password requirements." }, Run(panel, "buttonSave_Click"));
+                Assert.True(form.Visible);
+            }
+        }
+
+        [Fact]
         public void ClearCacheEmptiesTheUserFolder()
         {
             File.WriteAllText(_settings.UserDirectory + "cached.xml", "<x/>");

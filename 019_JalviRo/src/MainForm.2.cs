@@ -56,7 +56,7 @@ namespace JalviRo
             GUIparams._newTheme = null; 
             this._loginPanel = null; 
             this._detailsAndProcessPanel = null; 
-            EngineSettings._pptVersion = Convert.ToDouble(this._application.Version); 
+            EngineSettings._pptVersion = Convert.ToDouble(this._application.Version, System.Globalization.CultureInfo.InvariantCulture); 
             this._previewPanel = new UCpreview(this); 
             this._registrationPanel = null; 
             Log.OpenLogFile(this._settings.LogDirectory); 
@@ -607,7 +607,7 @@ namespace JalviRo
             // keepImage forces image keeping without a checkbox. The template and internal-use
             // checkboxes start unchecked, matching the false values set here. With neither
             // checkbox, the panel shows its no-settings state.
-            this._detailsAndProcessPanel.clearCheckboxes(); if (keepImage) { GUIparams._maintainImages = true; }
+            this._detailsAndProcessPanel.clearCheckboxes(); GUIparams._maintainImages = false; GUIparams._maintainTheme = false; if (keepImage) { GUIparams._maintainImages = true; }
             if (keepTemplate) { GUIparams._maintainTheme = false; this._detailsAndProcessPanel.addCheckbox(this.setKeepTemplate, "Keep My Template", "Select this Checkbox to use the same template in the enhanced presentation as in the original one.", false); }
             if (internalUse) { GUIparams._internalUse = false; this._detailsAndProcessPanel.addCheckbox(this.setInternalUse, "Internal Use", "This Checkbox is for internal use.", false); }
             if (!internalUse && !keepTemplate) { this._detailsAndProcessPanel.setNoSettings(); }
@@ -872,9 +872,9 @@ namespace JalviRo
                     bool value = false;
                     Log.WriteLine(Log.MsgType.ERROR, "VBA NOT INSTALLED!! Convincing user to install.");
                     OperatingSystem osversion = Environment.OSVersion;
-                    // Major 6 with MajorRevision 0, and Major 5, each get their own instruction
+                    // Major 6 with minor version 0, and Major 5, each get their own instruction
                     // text. Every other version gets the "Programs and Features" text.
-                    if (osversion.Version.Major == 6 && osversion.Version.MajorRevision == 0)
+                    if (osversion.Version.Major == 6 && osversion.Version.Minor == 0)
                     {
                         MessageBox.Show(new Form() { TopMost = true }, "You must install 'Visual Basic for Applications (VBA)' for VelleTec to Work properly!\n\r\n\rINSTRUCTIONS:\r\n- Open the Control Panel\n\r- Select 'Uninstall a Program''\n\r- Right-click 'Microsoft Office [your office version]' and select 'Change'\n\r- Select 'Add or Remove Features' and press 'Continue'\n\r- Click the '+' near 'Office Shared Features', find 'Visual Basic for \r\n   Applications' and set it to 'Run from my computer'\r\n- Press 'Continue'\r\n- Close and reopen PowerPoint.", "Visual Basic for Applicatons not installed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         value = true;

@@ -404,6 +404,26 @@ namespace DraviMex.Tests
         }
 
         [Fact]
+        public void ExitAfterAnEnhanceClosesTheHiddenCopyOfTheDeck()
+        {
+            var app = Deck();
+            MainForm form = Open("demo@example.com", "demo", true, app);
+            try
+            {
+                Enhance(form);
+                var copy = form._origPresentation;
+                form.buttonCancel_Click(null, null);
+                Call(Application.OpenForms.OfType<FormStopVelleTec>().Single(), "buttonYes_Click");
+                Assert.True(form.IsDisposed);
+                Assert.DoesNotContain(copy, app.Presentations.Cast<Microsoft.Office.Interop.PowerPoint.Presentation>());
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        [Fact]
         public void CancelOpensOneExitQuestionAndYesClosesTheWindow()
         {
             MainForm form = Open("demo@example.com", "wrong");

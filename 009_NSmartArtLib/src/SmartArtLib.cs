@@ -503,6 +503,8 @@ namespace N_SmartArtLib
       /// </summary>
       private void replaceNodeText(XElement bulletNode, string text)
       {
+         bulletNode.Elements(_a + "r").Skip(1).Remove();
+         bulletNode.Elements(_a + "br").Remove();
          char[] delimiterChars = { '\u000B' };
          string[] lines = text.Split(delimiterChars);
          XElement runNode = bulletNode.Element(_a + "r");

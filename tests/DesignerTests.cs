@@ -93,5 +93,12 @@ namespace DraviMex.Tests
             Assert.Equal(new[] { 2 }, get._qualifiedLayouts.Select(l => l.LayoutID).ToArray());
             Assert.Equal(3, get._qualifiedLayouts[0].Objects.Single(o => o.Type == ObjectType.TEXT_BOX).MatchSlideObjectID);
         }
+
+        [Fact]
+        public void TitleThatStillOverflowsAfterTheTenSmallerSizesDoesNotFit()
+        {
+            // Ten one-point steps down from 60 stay above the 70% a title needs, but no line fits 20 high.
+            Assert.Equal(-1, new TextStatistic().CheckTitle("Quarterly results", 300, 20, 60, 0, "Calibri"));
+        }
     }
 }

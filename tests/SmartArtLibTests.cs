@@ -57,5 +57,23 @@ namespace DraviMex.Tests
                 Assert.Equal(new[] { "0", "1", "2" }, lib.getPointIDs().ToArray());
             }
         }
+
+        [Fact]
+        public void LoweringTheNodeCountRemovesTheChildrenOfARemovedNode()
+        {
+            // Node 3 gets a child point 31.
+            string data = Data.Replace("</dgm:ptLst>", "<dgm:pt modelId=\"31\"><dgm:prSet/><dgm:spPr/><dgm:t><a:bodyPr/><a:p><a:r><a:t>Sub</a:t></a:r></a:p></dgm:t></dgm:pt></dgm:ptLst>")
+                .Replace("</dgm:cxnLst>", "<dgm:cxn modelId=\"8\" srcId=\"3\" destId=\"31\" srcOrd=\"0\" destOrd=\"0\"/></dgm:cxnLst>");
+            using (var doc = PresentationDocument.Create(new MemoryStream(), DocumentFormat.OpenXml.PresentationDocumentType.Presentation))
+            {
+                var part = doc.AddPresentationPart().AddNewPart<SlidePart>().AddNewPart<DiagramDataPart>();
+                using (var w = new StreamWriter(part.GetStream(FileMode.Create)))
+                    w.Write(data);
+                var lib = new SmartArtLib();
+                Assert.True(lib.load(part));
+                Assert.True(lib.setNumNodes(2));
+                Assert.Equal(new[] { "0", "1", "2" }, lib.getPointIDs().ToArray());
+            }
+        }
     }
 }

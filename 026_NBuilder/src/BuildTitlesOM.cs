@@ -362,20 +362,24 @@ namespace N_Builder
             {
                 Pr_Run origRun = origParagraph._pRuns[i];
 
-                // Empty runs are skipped but still advance i, so link indices keep following the
-                // source run numbering.
                 if (origRun._text == "")
                     continue;
 
                 if (origRun._symbolFont != null)
                 {
+                    PRES.TextRange symbolStart = null;
                     foreach (char s in origRun._text)
                     {
-                        newTextRange.InsertAfter(s + "");
+                        newTextRange = newTextRange.InsertAfter(s + "");
+                        if (symbolStart == null)
+                        {
+                            symbolStart = newTextRange;
+                        }
                         // Characters() with no arguments covers the whole range, so its Count
                         // points at the character just appended.
                         newTextRange.Characters(newTextRange.Characters().Count, 1).Font.NameOther = origRun._symbolFont._typeFace;
                     }
+                    newTextRange = shape2003.TextFrame.TextRange.Characters(symbolStart.Start, newTextRange.Start + newTextRange.Length - symbolStart.Start);
                 }
                 else
                  {
@@ -435,7 +439,7 @@ namespace N_Builder
                     {
                         try
                         {
-                            shape2003.TextFrame.TextRange.Runs(i + 1, 1).ActionSettings[PRES.PpMouseActivation.ppMouseClick]
+                            shape2003.TextFrame.TextRange.Characters(newTextRange.Start, newTextRange.Length).ActionSettings[PRES.PpMouseActivation.ppMouseClick]
                                 .Hyperlink.Address = action._hyperLink._address;
                         }
                         catch
@@ -443,7 +447,7 @@ namespace N_Builder
                         }
                         try
                         {
-                            shape2003.TextFrame.TextRange.Runs(i + 1, 1).ActionSettings[PRES.PpMouseActivation.ppMouseClick]
+                            shape2003.TextFrame.TextRange.Characters(newTextRange.Start, newTextRange.Length).ActionSettings[PRES.PpMouseActivation.ppMouseClick]
                                 .Hyperlink.SubAddress = action._hyperLink._subAddress;
                         }
                         catch

@@ -204,6 +204,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public TextRange _Index(int i) { return W(X.Item(i)); }
         public int Count { get { return X.Count; } }
         public string Text { get { return X.Text; } set { X.Text = value; } }
+        public int Start { get { return X.S + 1; } }
+        public int Length { get { return X.L; } }
         public TextRange Paragraphs(int Start = -1, int Length = -1) { return W(X.Sub(2, Start, Length)); }
         public TextRange Runs(int Start = -1, int Length = -1) { return W(X.Sub(3, Start, Length)); }
         public TextRange Characters(int Start = -1, int Length = -1) { return W(X.Sub(1, Start, Length)); }

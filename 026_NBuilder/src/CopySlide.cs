@@ -586,9 +586,7 @@ namespace N_Builder
                         destFill.ForeColor.RGB = origFill.ForeColor.RGB;
                         destFill.ForeColor.TintAndShade = origFill.ForeColor.TintAndShade;
                     }
-                    // The back color check reads the destination type, unlike the fore color check
-                    // above, which reads the source type.
-                    if (destFill.BackColor.Type == MsoColorType.msoColorTypeScheme)
+                    if (origFill.BackColor.Type == MsoColorType.msoColorTypeScheme)
                     {
                         destFill.BackColor.RGB = origFill.BackColor.RGB;
                         destFill.BackColor.TintAndShade = origFill.BackColor.TintAndShade;

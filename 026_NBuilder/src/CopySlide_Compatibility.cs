@@ -544,8 +544,8 @@ namespace N_Builder
 
         /// <summary>
         /// This maps each source effect's shape to its pasted shape through destShapesIndex, which
-        /// has the same positions as srcShapes. The matching effects on the target are cloned in
-        /// source order, and the first N effects are then deleted.
+        /// has the same positions as srcShapes. The matching effects on the target are cloned to
+        /// the head of the sequence in source order, and the originals are then deleted.
         /// </summary>
         static void adjustAnimationOrder(Sequence srcTimeLineSeq, Microsoft.Office.Interop.PowerPoint.Shapes srcShapes, Sequence destTimeLineSeq, List<ShapeRange> destShapesIndex)
         {
@@ -598,17 +598,18 @@ namespace N_Builder
             }
 
             int deleteIndexesCount = deleteIndexes.Count;
+            List<Effect> deleteEffects = deleteIndexes.Select(idx => destTimeLineSeq[idx + 1]).ToList();
 
             // We need to clone ALL animations to other shape
             for (int deleteIndex = 0; deleteIndex < deleteIndexesCount; deleteIndex++)
             {
-                // Clone the effect at the left position of that animation
-                destTimeLineSeq.Clone(destTimeLineSeq[deleteIndexes[deleteIndex] + 1], deleteIndexesCount + deleteIndex + 1);
+                // Clone the effect to the next position at the head of the sequence
+                destTimeLineSeq.Clone(deleteEffects[deleteIndex], deleteIndex + 1);
             }
 
             for (int deleteIndex = 0; deleteIndex < deleteIndexesCount; deleteIndex++)
             {
-                destTimeLineSeq[1].Delete();
+                deleteEffects[deleteIndex].Delete();
             }
         }
 

@@ -63,5 +63,45 @@ namespace DraviMex.Tests
             Assert.Null(written[1].ParagraphProperties.GetFirstChild<A.NoBullet>());
             Assert.Equal(2, paragraphs[1]._bulletLevel);
         }
+
+        static Pr_Action Link(string address, string subAddress)
+        {
+            return new Pr_Action { _actionType = PpActionType.ppActionHyperlink, _hyperLink = new Pr_HyperLink { _address = address, _subAddress = subAddress } };
+        }
+
+        [Fact]
+        public void ReplaceTextWritesALinkToAnotherDecksSlideWithAPlainAmpersand()
+        {
+            var paragraph = Para(1, BulletSignType.NONE, "Intro");
+            paragraph._pRuns[0]._mouseClickAction = Link("http://example.com/deck.pptx", "256,3,Intro");
+            var xml = new ModifyXML();
+            Assert.True(xml.loadDocument(LayoutCopy()));
+            var replaceText = typeof(ModifyXML).GetMethod("replaceText", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.True((bool)replaceText.Invoke(xml, new object[] { new List<Pr_Paragraph> { paragraph }, 3, new Pr_Run() }));
+            string action = xml._slidePart.Slide.Descendants<A.HyperlinkOnClick>().Single().Action.Value;
+            xml.saveClose();
+
+            Assert.Equal("ppaction://hlinkpres?slideindex=3&slidetitle=Intro", action);
+        }
+
+        [Fact]
+        public void TitleRunsKeepSymbolCharactersInOrderAndTheLinkOnItsRun()
+        {
+            var paragraph = new Pr_Paragraph(1);
+            paragraph._pRuns.Add(new Pr_Run(""));
+            paragraph._pRuns.Add(new Pr_Run("Home") { _bold = true, _mouseClickAction = Link("http://example.com/", "") });
+            paragraph._pRuns.Add(new Pr_Run("ab") { _symbolFont = new Pr_SymbolFont { _typeFace = "Symbol" } });
+            var title = new Pr_Title();
+            title.Text._pParagraphs.Add(paragraph);
+            Shape box = new Application().Presentations.Open(LayoutCopy()).Slides[1].Shapes.AddTextbox(
+                Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 400, 50);
+            // BuildTitlesOM is internal to the builder.
+            typeof(Builder).Assembly.GetType("N_Builder.BuildTitlesOM").GetMethod("buildTitleOM").Invoke(null, new object[] { new Pr_Slide(), box, null, title });
+
+            TextRange text = box.TextFrame.TextRange;
+            Assert.Equal("Homeab", text.Text);
+            Assert.Equal("http://example.com/", text.Characters(1, 4).ActionSettings[PpMouseActivation.ppMouseClick].Hyperlink.Address);
+            Assert.Equal("Symbol", text.Characters(5, 2).Font.NameOther);
+        }
     }
 }

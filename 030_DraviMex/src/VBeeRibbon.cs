@@ -671,6 +671,7 @@ namespace DraviMex
                 string presentationTitle = CustomTags.getPresentationTitle(Globals.DraviMex.Application.ActivePresentation);
                 FormFacebook facebookForm = new FormFacebook(presentationPath, presentationTitle, false, presentationImgPath, _comService);
                 facebookForm.ShowDialog();
+                facebookForm.Dispose();
             }
         }
 
@@ -685,6 +686,7 @@ namespace DraviMex
                 string presentationTitle = CustomTags.getPresentationTitle(Globals.DraviMex.Application.ActivePresentation);
                 FormTwitter twitterForm = new FormTwitter(presentationPath, presentationTitle, false, _comService);
                 twitterForm.ShowDialog();
+                twitterForm.Dispose();
             }
         }
 
@@ -739,6 +741,7 @@ namespace DraviMex
                 string presentationTitle = CustomTags.getPresentationTitle(Globals.DraviMex.Application.ActivePresentation);
                 FormSlideShare slideshareForm = new FormSlideShare(pptFullPath, presentationTitle, false, _comService);
                 slideshareForm.ShowDialog();
+                slideshareForm.Dispose();
             }
         }
 
@@ -759,7 +762,7 @@ namespace DraviMex
             // This version check governs only the next statement. On host versions below 14, a
             // click while the single tracked search pane is visible just hides that pane and stops
             // there.
-            if (Convert.ToDouble(Globals.DraviMex.Application.Version) < 14)
+            if (Convert.ToDouble(Globals.DraviMex.Application.Version, System.Globalization.CultureInfo.InvariantCulture) < 14)
             if (_searchUserPane != null && _searchUserPane.Visible) { 
                 _searchUserPane.Visible = false;
                 return;

@@ -22,8 +22,7 @@ namespace TalneMex
 
         /// <summary>
         /// Shows the login panel while sign-in runs and swaps in the account page when it ends. If
-        /// the service fails to start, the failure path runs at once and the account page opens
-        /// with the service's error message.
+        /// the session is already signed in, Start returns false and the account page opens at once.
         /// </summary>
         public AccountForm(Microsoft.Office.Interop.PowerPoint.Application application, 
                             ClientUtilities.Settings settings,                             

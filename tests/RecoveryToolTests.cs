@@ -5,7 +5,7 @@ using Xunit;
 
 namespace DraviMex.Tests
 {
-    // The recovery tool (031_LordeZo) run as a user runs it, against a throw-away Mono registry.
+    // The recovery tool (LordeZo) run as a user runs it, against a throw-away Mono registry.
     public class RecoveryToolTests
     {
         static string RunSilent(string installDir)

@@ -1,5 +1,5 @@
 // Stand-in for the Wnlib library (a WordNet reader), which no registry serves. Own code written from
-// what 005_NWordNetHelper/src/WordNetHelper.cs calls and from the WordNet 3.0 file formats (wndb(5WN),
+// what N_WordNetHelper/WordNetHelper.cs calls and from the WordNet 3.0 file formats (wndb(5WN),
 // morphy(7WN)): it reads index.*, data.* and *.exc in WNCommon.path (Debian's wordnet-base installs
 // them in /usr/share/wordnet), follows the search type's pointers (hypernyms) and finds base forms
 // through the exception lists and the rules of detachment.

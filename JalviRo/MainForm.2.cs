@@ -283,10 +283,8 @@ namespace JalviRo
             if (newname != null)
             {
                 Log.WriteLine("PREVIEW: Save Presentation"); this.sendEvent("SavePresentation", "", this._engine.getNumberOfSlides()); this.closeForm();
-                // closeForm runs first, and closeAll closes the hidden shadow copy there, before
-                // the temp files are deleted. Only the shadow copy is ever closed, and only when
-                // one was made, so the user's open presentation is not closed here.
-                if (this._origPresentation != null && this._isOriginalShadowCopy) { this._origPresentation.Close(); }
+                // closeForm runs closeAll, which closes the hidden shadow copy, when one was made,
+                // before the temp files are deleted; the user's open presentation is not closed.
             }
         }
 

@@ -590,8 +590,8 @@ namespace JalviRo
 
         /// <summary>
         /// Called from the preview page. A null save name means nothing was saved, and the window
-        /// stays open. After a save it records the slide count, closes this window, closes the
-        /// original only when it is the temporary copy, and opens the share form.
+        /// stays open. After a save it records the slide count, closes this window (which also
+        /// closes the original when it is the temporary copy), and opens the share form.
         /// </summary>
         public void SavePresentation()
         {
@@ -602,10 +602,6 @@ namespace JalviRo
                 Log.WriteLine("PREVIEW: Save Presentation");
                 _comService.UpdateSavePresStatistics(_engine.getNumberOfSlides());
                 closeForm();
-                if (_origPresentation != null && _isOriginalShadowCopy == true)
-                {
-                    _origPresentation.Close();
-                }
 
                 // The share form receives the save path, the presentation title and the thumbnail
                 // file that the engine stored in NewPresentation.

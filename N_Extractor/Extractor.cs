@@ -226,10 +226,9 @@ namespace N_Extractor
                 _fontName = defaultTextStyle.TextFrame.TextRange.Font.Name,
                 _fontSize = defaultTextStyle.TextFrame.TextRange.Font.Size
             };
-            // RGB from COM is stored BGR with zero alpha, so the channels are split out into an
-            // opaque colour.
+            // RGB from COM is stored BGR with zero alpha; RGB2ARGB splits it into an opaque colour.
             int ocolor = _origPresentation.SlideMaster.Background.Fill.ForeColor.RGB;
-            presentInfo._slideMaster._backgroundForeColor = System.Drawing.Color.FromArgb(ocolor & 0xFF, (ocolor >> 8) & 0xFF, (ocolor >> 16) & 0xFF);
+            presentInfo._slideMaster._backgroundForeColor = N_Builder.CopySlide_Compatibility.RGB2ARGB(ocolor);
         }
 
         

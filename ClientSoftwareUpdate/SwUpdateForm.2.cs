@@ -76,8 +76,9 @@ namespace ClientSoftwareUpdate
 
             if (dlgResult == DialogResult.Yes)
             {
-                this.DialogResult = System.Windows.Forms.DialogResult.No;
+                // Set first: under Mono the DialogResult closes the form at once, and its FormClosed wakes the download thread.
                 _cancelled = true;
+                this.DialogResult = System.Windows.Forms.DialogResult.No;
 
                 Log.WriteLine(Log.MsgType.NORMAL, "Update cancel by user!");
                 Close();

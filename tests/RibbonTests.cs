@@ -246,6 +246,7 @@ namespace DraviMex.Tests
         [Fact]
         public void ShareButtonsSaveACopyAndAThumbnailAndOpenTheirForms()
         {
+            foreach (string old in Directory.GetFiles(_temp, "publish_*.pptx")) File.Delete(old);
             OfficeRibbon ribbon = Start("demo@example.com", "demo");
             foreach (string button in new[] { "buttonShareFacebook", "buttonShareTwitter", "buttonSlideShare" }) Click(ribbon, button);
             foreach (string form in new[] { "FormFacebook", "FormTwitter", "FormSlideShare" })

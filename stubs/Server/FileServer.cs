@@ -48,8 +48,17 @@ namespace ServerStandIn
             }
             catch (Exception ex)
             {
-                response.StatusCode = ex is FileNotFoundException || ex is DirectoryNotFoundException ? 404 : 500;
                 _store.Log("HTTP error: " + context.Request.Url + " " + ex.Message);
+                try
+                {
+                    response.StatusCode = ex is FileNotFoundException || ex is DirectoryNotFoundException ? 404 : 500;
+                }
+                catch (InvalidOperationException)
+                {
+                    // The headers are out: the client left mid-download (a cancelled software update).
+                    response.Abort();
+                    return;
+                }
             }
             response.Close();
         }

@@ -105,8 +105,8 @@ namespace N_Builder
                 }
                 catch (Exception)
                 {
-                    Log.WriteLine(Log.MsgType.ERROR, "Cannot load changed theme:" + GUIparams._newTheme._filename);
                     _errorMsg = "Cannot load changed theme:" + GUIparams._newTheme._filename;
+                    Log.WriteLine(Log.MsgType.ERROR, _errorMsg);
                     themeApplied = false;
                     GUIparams._newTheme = null;
 

@@ -768,8 +768,12 @@ namespace DraviMex
                 return;
             }
             // Search panes are keyed by the active presentation's full name, so each presentation
-            // window gets its own pane. This line assumes a presentation is open, because
-            // ActivePresentation is read without the isActivePresentation guard.
+            // window gets its own pane; with none open there is no window to tie a pane to.
+            if (!isActivePresentation(Globals.DraviMex.Application))
+            {
+                MessageBox.Show(DraviMex.Properties.Resources.NoActivePresentation, "Information", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             String key = Globals.DraviMex.Application.ActivePresentation.FullName;
 
             // A second click for the same presentation removes its entry. If that pane was

@@ -128,10 +128,9 @@ namespace N_ImageManipulator
 
                 if (ext == ".png")
                 {
-                    // The optimiser runs as a separate process and is not awaited here. The caller
-                    // receives it through the out parameter and must wait on it before relying on
-                    // the file. Quotes are stripped from the path so the argument stays one quoted
-                    // token.
+                    // The optimiser runs as a separate process; the size check below waits for it,
+                    // and the caller also receives it through the out parameter. Quotes are stripped
+                    // from the path so the argument stays one quoted token.
                     if (compressFlag) { process = Process.Start(@"C:\VelleTec\3rd_party\optipng\optipng.exe", " -o7 \"" + outFilename.Replace("\"", "") + "\""); }
                 }
             }
@@ -139,6 +138,8 @@ namespace N_ImageManipulator
             //verify if the new image is smaller in file size
             if (!isThumbnail)
             {
+                // The optimiser rewrites the file: its size counts only once it has finished.
+                if (process != null) process.WaitForExit();
                 FileInfo origFI = new FileInfo(inFilename);
                 FileInfo newFI = new FileInfo(outFilename);
                 if (origFI.Length < newFI.Length)

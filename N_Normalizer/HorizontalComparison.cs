@@ -50,8 +50,9 @@ namespace N_Normalizer
             }
 
             
-            // Returning false after this point leaves the slide's objects unchanged, but bullet
-            // levels of body paragraphs already visited have been raised.
+            // Returning false after this point leaves the slide unchanged: body paragraphs are
+            // only collected here, and their bullet levels are raised once every column matched.
+            List<Pr_Paragraph> bodyParagraphs = new List<Pr_Paragraph>();
             Pr_TextBox textbox = new Pr_TextBox(slide.GetObjectNewID(), 100, 36, 648, 360);
             textbox._designInfo.SmartArtGroup = DeTa_SmartArt.SmartArtGroups.HorizontalList;
             int columnCount = dict.Count;
@@ -80,11 +81,13 @@ namespace N_Normalizer
 
                 foreach(var para in body._text._pParagraphs)
                 {
-                    // Body lines move one level deeper so they sit under their heading.
-                    para._bulletLevel++;
+                    bodyParagraphs.Add(para);
                     textbox._text._pParagraphs.Add(para);
                 }                               
             }
+            // Body lines move one level deeper so they sit under their heading.
+            foreach (var para in bodyParagraphs)
+                para._bulletLevel++;
             slide._pObjects.RemoveAll(PredicateTextBox);
             slide._pObjects.Add(textbox);
             return true;

@@ -56,6 +56,8 @@ namespace WeldeTec
 
         private void buttonUpload_Click(object sender, EventArgs e)
         {
+            // One upload at a time: the chain shares the table, the row counter and _errMsg.
+            if (_status == Status.Running) return;
             // Read CSV file
             string filename = textBoxCSVFilename.Text.Trim();
             // The file name becomes the table name in ReadCSVFile's SELECT.
@@ -72,6 +74,7 @@ namespace WeldeTec
             }
             // Start uploading one by one
             _errMsg = null;
+            _stopRunning = false;
             // Starts at -1 so the first increment in StartUploadOneImage gives row 0.
             _rowCounter = -1;
             PrintMsg("Start uploading images...");
@@ -103,6 +106,8 @@ namespace WeldeTec
         /// </summary>
         private void StartUploadOneImage()
         {
+            // The window was closed: its handle is gone, BeginInvoke would throw, so the chain ends.
+            if (!IsHandleCreated) return;
             // Print error message of last image
             if (_errMsg != null)
             {
@@ -170,53 +175,65 @@ namespace WeldeTec
                 StartUploadOneImage();
                 return;
             }
-            // Check library access
-            ClientComServices.UserSecurityProfile userSecurityProfile = _comService.GetUserSecurityProfile();
-            // Uses the private library when the user has one, otherwise the domain library. UserID
-            // is set to 0 for the domain library.
-            LanbeTor.LibraryType library = userSecurityProfile.HasPrivateLibrary ? LanbeTor.LibraryType.USERLIB : LanbeTor.LibraryType.DomainLibrary;
-            // Set remaining fields of image
-            image.ID = 0;
-            image.Mood = 0;
-            image.Path = "";
-            image.Active = true;
-            image.Contrast = "Natural";
-            image.Cutout = false;
-            image.DomainID = _comService.GetUserDomainID();
-            image.Height = System.Drawing.Image.FromFile(image.Filename).Height;
-            image.Width = System.Drawing.Image.FromFile(image.Filename).Width;
-            image.Source = "";
-            image.UserID = (library == LibraryType.USERLIB) ? _comService.GetUserId() : 0;
-            image.ImageType = "image";
-            // Create dir
-            string root = _comService.CreateUploadDir();
-            if (root == null)
+            // A file that is no image, or a failing service call, is reported as this row's error.
+            try
             {
-                _errMsg = WeldeTec.Properties.Resources.UploadFilesError + " " + _comService.GetErrMessage();
+                // Check library access
+                ClientComServices.UserSecurityProfile userSecurityProfile = _comService.GetUserSecurityProfile();
+                // Uses the private library when the user has one, otherwise the domain library. UserID
+                // is set to 0 for the domain library.
+                LanbeTor.LibraryType library = userSecurityProfile.HasPrivateLibrary ? LanbeTor.LibraryType.USERLIB : LanbeTor.LibraryType.DomainLibrary;
+                // Set remaining fields of image
+                image.ID = 0;
+                image.Mood = 0;
+                image.Path = "";
+                image.Active = true;
+                image.Contrast = "Natural";
+                image.Cutout = false;
+                image.DomainID = _comService.GetUserDomainID();
+                using (System.Drawing.Image picture = System.Drawing.Image.FromFile(image.Filename))
+                {
+                    image.Height = picture.Height;
+                    image.Width = picture.Width;
+                }
+                image.Source = "";
+                image.UserID = (library == LibraryType.USERLIB) ? _comService.GetUserId() : 0;
+                image.ImageType = "image";
+                // Create dir
+                string root = _comService.CreateUploadDir();
+                if (root == null)
+                {
+                    _errMsg = WeldeTec.Properties.Resources.UploadFilesError + " " + _comService.GetErrMessage();
+                    StartUploadOneImage();
+                    return;
+                }
+                // Upload file to server
+                if (!_comService._httpFileService.Uploadfile(image.Filename, root))
+                {
+                    _errMsg = WeldeTec.Properties.Resources.UploadFilesError + " " + _comService._httpFileService.GetErrorMsg();
+                    StartUploadOneImage();
+                    return;
+                }
+                // After the upload, Filename holds the server path. root is joined directly, with no
+                // separator added.
+                image.Filename = root + Path.GetFileName(image.Filename);
+                // Save to DB
+                LanbeTor.ImageInfo imageInfo = _comService._dbService.Library_AddImage(image, _comService.GetUserDomainName(), library);
+                if (imageInfo == null)
+                {
+                    _errMsg = WeldeTec.Properties.Resources.DatabaseAddImageError + " " + _comService._dbService.GetErrorMsg();
+                    StartUploadOneImage();
+                    return;
+                }
+                // Finish
+                _errMsg = null;
                 StartUploadOneImage();
-                return;
             }
-            // Upload file to server
-            if (!_comService._httpFileService.Uploadfile(image.Filename, root))
+            catch (Exception exception)
             {
-                _errMsg = WeldeTec.Properties.Resources.UploadFilesError + " " + _comService._httpFileService.GetErrorMsg();
+                _errMsg = WeldeTec.Properties.Resources.UploadFilesError + " " + exception.Message;
                 StartUploadOneImage();
-                return;
             }
-            // After the upload, Filename holds the server path. root is joined directly, with no
-            // separator added.
-            image.Filename = root + Path.GetFileName(image.Filename);
-            // Save to DB
-            LanbeTor.ImageInfo imageInfo = _comService._dbService.Library_AddImage(image, _comService.GetUserDomainName(), library);
-            if (imageInfo == null)
-            {
-                _errMsg = WeldeTec.Properties.Resources.DatabaseAddImageError + " " + _comService._dbService.GetErrorMsg();
-                StartUploadOneImage();
-                return;
-            }
-            // Finish
-            _errMsg = null;
-            StartUploadOneImage();
         }
 
         /// <summary>

@@ -173,5 +173,26 @@ namespace DraviMex.Tests
             Assert.True(new TextboxToTitle().Execute(slide));
             Assert.IsType<Pr_Title>(slide._pObjects.Single());
         }
+
+        [Fact]
+        public void AComparisonIsMadeOnlyWhenEveryColumnHasAHeadingAndABody()
+        {
+            Func<int, float, float, string, Pr_TextBox> box = (id, top, left, text) =>
+            {
+                var b = new Pr_TextBox(id, top, left, 250, 80);
+                b._text._pParagraphs.Add(new Pr_Paragraph(1) { _pRuns = { new Pr_Run(text) } });
+                return b;
+            };
+            // The second column's two boxes share a Top, so neither is its heading; on the second slide it has one.
+            var body = box(6, 200, 60, "Fast servers");
+            var matched = box(8, 200, 60, "Fast servers");
+            var pres = new Pr_Presentation();
+            pres._pSlides.Add(new Pr_Slide { _slideIndex = 1, _pObjects = { box(5, 100, 60, "Cloud"), body, box(7, 100, 400, "Storage"), box(8, 100, 420, "Cheap disks") } });
+            pres._pSlides.Add(new Pr_Slide { _slideIndex = 1, _pObjects = { box(5, 100, 60, "Cloud"), matched, box(7, 100, 400, "Storage"), box(6, 200, 420, "Cheap disks") } });
+            new Normalizer(true).Normalize(pres);
+            Assert.Equal(1, body._text._pParagraphs.Single()._bulletLevel);
+            Assert.Equal(2, matched._text._pParagraphs.Single()._bulletLevel);
+            Assert.Equal(N_Design.DeTa_SmartArt.SmartArtGroups.HorizontalList, pres._pSlides[1]._pObjects.OfType<Pr_TextBox>().Single()._designInfo.SmartArtGroup);
+        }
     }
 }

@@ -32,6 +32,8 @@ namespace DraviMex.Tests
         {
             ClientSettingsClass settings = new ClientSettingsClass();
             settings.ReadSettings();
+            // The boxes' closer looks in it before a run on a new machine has made it.
+            Directory.CreateDirectory(settings._settings.TempDirectory);
             return settings._settings.TempDirectory;
         }
         private readonly string _temp = Temp();
@@ -309,11 +311,16 @@ namespace DraviMex.Tests
         }
 
         [Fact]
-        public void ShareWithNoActivePresentationSaysSo()
+        public void ShareAndSearchWithNoActivePresentationSaySo()
         {
-            Click(Start("demo@example.com", "demo", null), "buttonShareTwitter");
+            OfficeRibbon ribbon = Start("demo@example.com", "demo", null);
+            Click(ribbon, "buttonShareTwitter");
             Assert.Contains(_boxes, b => b.Contains("no active presentation"));
             Assert.DoesNotContain(_boxes, b => b.StartsWith("FormTwitter:"));
+            _boxes.Clear();
+            Click(ribbon, "buttonSearch");
+            Assert.Contains(_boxes, b => b.Contains("no active presentation"));
+            Assert.Empty(_addIn.CustomTaskPanes);
         }
 
         [Fact]
